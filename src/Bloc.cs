@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class Bloc : MonoBehaviour
+{
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+
+}

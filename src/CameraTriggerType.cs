@@ -1,0 +1,9 @@
+/// <summary>
+/// Three camera trigger modes. Target is first, so it is the zero default.
+/// </summary>
+public enum CameraTriggerType
+{
+    Target,
+    Player,
+    Fix
+}

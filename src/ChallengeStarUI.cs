@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ChallengeStarUI : MonoBehaviour
+{
+    public Image BG;
+    public Image Completed;
+}

@@ -1,0 +1,10 @@
+/*
+ * Base result interface, and every result exposes its Status through getStatus.
+ */
+namespace Com.Google.Android.Gms.Common.Api
+{
+    public interface Result
+    {
+        Status getStatus();
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * Generic callback whose onResult receives a type constrained to Result.
+ */
+namespace Com.Google.Android.Gms.Common.Api
+{
+    public interface ResultCallback<R> where R : Result
+    {
+        void onResult(R arg_Result_1);
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class CreditVisualEntry : MonoBehaviour
+{
+    public Text JobText;
+    public Text NameText;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Eclator : BasePowerUP
+{
+	public float BurstRadius = 1f;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class HyperjumpAsteroidCollided : MonoBehaviour, IJumperCollider {
+
+    public HyperJumpAsteroid HyperJumpAsteroid;
+
+    public void OnCollid(Player player)
+    {
+        HyperJumpAsteroid.OnCollid(player);
+    }
+}

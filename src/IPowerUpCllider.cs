@@ -1,0 +1,7 @@
+/// <summary>
+/// Implemented by objects that respond when a BasePowerUP collides with them.
+/// </summary>
+public interface IPowerUpCllider
+{
+  void OnPowerUpCollid(BasePowerUP powerup);
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Level modes. Endless is first, so it is the zero default.
+/// </summary>
+public enum LevelState
+{
+    Endless,
+    Debug,
+    Tuto,
+    DailyChallenge
+}

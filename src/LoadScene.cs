@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LoadScene : MonoBehaviour {
+
+	public string SceneName;
+
+	void Start() {
+		LoadingScene.instance.LoadScene (SceneName);
+	}
+}

@@ -1,0 +1,66 @@
+using UnityEngine;
+
+public class OxygenBottle : MonoBehaviour
+{
+    public GameObject Visual;
+
+    [HideInInspector]
+    public float MaxFillAmount = 3f;
+
+    [HideInInspector]
+    public bool ConsumeOxygen = true;
+
+    private float m_currentFill = 3f;
+
+    private FMOD.Studio.EventInstance m_warningSound;
+
+    public void Initialise()
+    {
+        Visual.SetActive(false);
+    }
+
+    // returns true if still have some oxygen
+    public bool UpdateBottle(bool hasReactor)
+    {
+        if (!ConsumeOxygen)
+        {
+            return true;
+        }
+
+        bool active = m_currentFill < 1.5f;
+
+        if (active && !Visual.activeSelf)
+        {
+            m_warningSound = FMODUnity.RuntimeManager.CreateInstance("event:/SD/Bot/SFX_Bot_Death_Warning_01");
+            m_warningSound.start();
+        }
+
+        Visual.SetActive(active && hasReactor);
+
+        m_currentFill -= Time.deltaTime;
+
+        return m_currentFill > 0f;
+    }
+
+    public void OnJump()
+    {
+        transform.rotation = Quaternion.identity;
+        ConsumeOxygen = true;
+    }
+
+    public void Refill()
+    {
+        m_currentFill = MaxFillAmount;
+        Visual.SetActive(false);
+    }
+
+    public void Empty()
+    {
+        m_currentFill = 0.5f;
+    }
+
+    public void OnUseReactor()
+    {
+        m_warningSound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+    }
+}

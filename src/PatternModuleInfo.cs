@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PatternModuleInfo : MonoBehaviour {
+
+    public int ID;
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class RestorePurchase : MonoBehaviour
+{
+    public void Awake()
+    {
+        Destroy(gameObject);
+    }
+
+    public void OnClic()
+    {
+        Purchaser.instance.CallRestorePurchases();
+    }
+}
