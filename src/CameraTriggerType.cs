@@ -1,9 +1,11 @@
 /// <summary>
-/// Three camera trigger modes. Target is first, so it is the zero default.
+/// Camera trigger modes. Target is first, so it is the zero default. Trigger blends the player
+/// and the target, weighted by CameraRoot.TargetWeight.
 /// </summary>
 public enum CameraTriggerType
 {
     Target,
     Player,
-    Fix
+    Fix,
+    Trigger
 }

@@ -106,6 +106,6 @@ public class ChallengeViewPanel : MonoBehaviour
 			ObscuredPrefs.GetString("NextReject",DateTime.MinValue.ToString());
 		DateTime challengeResetDateTime = DateTime.Parse(challengeRejectResetString);
 		_popup.Open();
-		_popup.SetAdMode(( cheating || challengeResetDateTime > DateTime.Now) ? PopupStyle.RESTRICTED: PopupStyle.AVAILABLE);
+		_popup.SetAdMode(( cheating || challengeResetDateTime > DateTime.Now) ? PopupStyle.AD: PopupStyle.NORMAL);
 	}
 }

@@ -25,7 +25,7 @@ public class Coin : CollectibleFollower
 
     public override void OnPowerUpCollid(BasePowerUP powerup)
     {
-        if (m_state == States.Idle)
+        if (m_state == FollowerState.Static)
         {
             powerup.OnCollidWithObject(gameObject);
         }

@@ -191,7 +191,7 @@ public class HyperJumpAsteroidManager : MonoBehaviour
                 aAsteroid.SetActive(true);
                 ASTEROID_TYPE aType = AsteroidCountBySquare[i][j] <= 1.5f
                     ? ASTEROID_TYPE.NORMAL
-                    : ASTEROID_TYPE.DOUBLE;
+                    : ASTEROID_TYPE.GOLD;
                 var aLocalType = aType;
                 if (State == LevelState.Tuto)
                 {

@@ -285,7 +285,7 @@ public class LevelControler : MonoBehaviour
             pud.SetPowerUpType(m_defaultPowerUpType);
         }
 
-        if (State == LevelState.Normal || State == LevelState.DailyChallenge)
+        if (State == LevelState.Endless || State == LevelState.DailyChallenge)
         {
             for (int i = 0; i < 3; i++)
                 InstanciatePattern();

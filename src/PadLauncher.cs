@@ -109,7 +109,7 @@ public class PadLauncher : MonoBehaviour
 
         for (int i = 0; i < 10; ++i)
         {
-            m_player.GivePiecesOffset(Camera.main.ViewportToWorldPoint(new Vector3(0.9f, 0.6f, 0f)), new Vector3(-Random.value, 1f, 0f) * 0.5f);
+            m_player.GivePiecesOffset(Camera.main.ViewportToWorldPoint(new Vector3(0.9f, 0.6f, 0f)), new Vector3(-Random.value, 1f, 0f) * 0.5f, false, true);
         }
     }
 

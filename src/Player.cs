@@ -495,7 +495,7 @@ public class Player : MonoBehaviour
 
     void UpdateGrappin()
     {
-        m_cameraRoot.SetTarget(transform, CameraTriggerType.Player);
+        m_cameraRoot.SetTarget(transform, CameraTriggerType.Player, Vector3.zero);
 
         if (m_nearestPlanets.Count == 0)
         {
@@ -1247,7 +1247,7 @@ public class Player : MonoBehaviour
 
             Reactor.Refill((int)(m_planet.GiveCharge() * Charac.GetReactorAmpli()));
 
-            if (m_planet.PlanetStyle == PlanetType.Default || m_planet.PlanetStyle == PlanetType.Bursting)
+            if (m_planet.PlanetStyle == PlanetType.Classic || m_planet.PlanetStyle == PlanetType.Bursting)
             {
                 Instantiate(HitFeedbacks[0],
                    VisualRoot.position,

@@ -10,7 +10,7 @@ public class ReactorChargeCollectible : CollectibleFollower
 
     public override void OnPowerUpCollid(BasePowerUP powerup)
     {
-        if (m_state == State.FOLLOWING)
+        if (m_state == FollowerState.Attracted)
         {
             // Feed powerup with gameobject
             powerup.OnCollidWithObject(gameObject);

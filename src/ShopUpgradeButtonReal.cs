@@ -13,7 +13,7 @@ public class ShopUpgradeButtonReal : ShopUpgradeButton
     {
         m_currentLevel = 0;
 
-        if (RealType == UpgradeButtonRealCurrencyType.REMOVE_ADS)
+        if (RealType == UpgradeButtonRealCurrencyType.AD_CLEANER)
         {
             m_currentLevel = PurchaseSaver.HasAdCleaner() ? 1 : 0;
         }
@@ -60,7 +60,7 @@ public class ShopUpgradeButtonReal : ShopUpgradeButton
 
     public override bool Byable()
     {
-        if (RealType == UpgradeButtonRealCurrencyType.REMOVE_ADS)
+        if (RealType == UpgradeButtonRealCurrencyType.AD_CLEANER)
         {
             return !PurchaseSaver.HasAdCleaner();
         }
@@ -118,7 +118,7 @@ public class ShopUpgradeButtonReal : ShopUpgradeButton
     {
         bool hasPurchasedItem = false;
 
-        if (RealType == UpgradeButtonRealCurrencyType.REMOVE_ADS)
+        if (RealType == UpgradeButtonRealCurrencyType.AD_CLEANER)
         {
             hasPurchasedItem = PurchaseSaver.HasAdCleaner();
         }

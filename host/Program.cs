@@ -1,0 +1,25 @@
+// The start: plays the Unity player's part. Builds scene 0 (the boot scene) and runs frames,
+// driven by a script (file or stdin) that plays the user's part, one command a line.
+using System;
+using System.IO;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        TextReader script = args.Length > 0 && args[0] != "-" ? new StreamReader(args[0]) : Console.In;
+        string dataPath = Environment.GetEnvironmentVariable("GAME_DATA");
+        Run(script, string.IsNullOrEmpty(dataPath) ? "save" : dataPath);
+        return 0;
+    }
+
+    public static void Run(TextReader script, string dataPath)
+    {
+        UnityEngine.Engine.Reset();
+        UnityEngine.Application.DataPath = Path.GetFullPath(dataPath);
+        Directory.CreateDirectory(UnityEngine.Application.DataPath);
+        Scenes.RegisterAll();
+        UnityEngine.Engine.Boot(Scenes.Boot);
+        new ScriptRunner().Run(script);
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the UnityEngine.UI.Extensions package (not rebuilt): src only imports the namespace, so it holds no public type.
+namespace UnityEngine.UI.Extensions
+{
+    internal static class ExtensionsNamespace
+    {
+    }
+}

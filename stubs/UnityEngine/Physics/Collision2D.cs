@@ -1,0 +1,47 @@
+// Stand-in for UnityEngine's Collision2D and RaycastHit2D (Unity engine, not rebuilt): what a contact message and a
+// physics query report.
+namespace UnityEngine
+{
+    public class Collision2D
+    {
+        private readonly Collider2D m_collider;
+
+        internal Collision2D(Collider2D other)
+        {
+            m_collider = other;
+        }
+
+        public Collider2D collider
+        {
+            get { return m_collider; }
+        }
+
+        public GameObject gameObject
+        {
+            get
+            {
+                Rigidbody2D body = m_collider.attachedRigidbody;
+                return body != null ? body.gameObject : m_collider.gameObject;
+            }
+        }
+    }
+
+    public struct RaycastHit2D
+    {
+        private Collider2D m_collider;
+        internal Vector2 point;
+        internal float distance;
+
+        internal RaycastHit2D(Collider2D collider, Vector2 point, float distance)
+        {
+            m_collider = collider;
+            this.point = point;
+            this.distance = distance;
+        }
+
+        public Collider2D collider
+        {
+            get { return m_collider; }
+        }
+    }
+}
