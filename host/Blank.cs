@@ -10,7 +10,7 @@ using UnityEngine.UI;
 
 public static class Blank
 {
-    private const int MaxDepth = 3;
+    private const int MaxDepth = 6;
 
     // Builds a prefab: an asset in no scene, never updated, that Instantiate clones.
     public static T Prefab<T>(Func<T> build)
@@ -65,6 +65,9 @@ public static class Blank
         { typeof(ShopPanel), new[] { typeof(CanvasGroup) } },
         { typeof(SkinPanel), new[] { typeof(CanvasGroup) } },
         { typeof(SplashCanvas), new[] { typeof(CanvasGroup) } },
+        { typeof(DailyChallengePanel), new[] { typeof(CanvasGroup) } },
+        { typeof(DailyLeaderboardsPanel), new[] { typeof(Canvas) } },
+        { typeof(SteppedScrollPanel), new[] { typeof(ScrollRect) } },
         { typeof(ChallengeViewPanel), new[] { typeof(Canvas) } },
         { typeof(CosmoPromoPopup), new[] { typeof(Canvas) } },
         { typeof(LootboxPanel), new[] { typeof(Canvas), typeof(Animator) } },
@@ -78,6 +81,7 @@ public static class Blank
         { typeof(SkinPanelView), new[] { typeof(ScrollRect) } },
         { typeof(HyperJumpAsteroid), new[] { typeof(CircleCollider2D), typeof(SpriteRenderer) } },
         { typeof(Planet), new[] { typeof(CircleCollider2D) } },
+        { typeof(Magnetor), new[] { typeof(CircleCollider2D) } },
         { typeof(Ship), new[] { typeof(CircleCollider2D) } },
         { typeof(ShopTabButton), new[] { typeof(Button) } },
         { typeof(ShopUpgradeButton), new[] { typeof(Button) } },
@@ -111,12 +115,45 @@ public static class Blank
     // Fills every component under root (set up by a builder), then activates root.
     public static GameObject Finish(GameObject root)
     {
-        foreach (Component component in root.GetComponentsInChildren<Component>(true))
+        FillAll(root);
+        root.SetActive(true);
+        return root;
+    }
+
+    public static void FillAll(GameObject root)
+    {
+        Component[] components = root.GetComponentsInChildren<Component>(true);
+        foreach (Component component in components)
+        {
+            Share(component);
+        }
+        foreach (Component component in components)
         {
             Fill(component, 0);
         }
-        root.SetActive(true);
-        return root;
+    }
+
+    // In a scene, a reference to a project component points at the one object of that type the scene
+    // holds (the menus reach each other so), made once.
+    private static readonly Dictionary<Type, Component> s_shared = new Dictionary<Type, Component>();
+    private static object s_sharedScene;
+
+    private static Dictionary<Type, Component> Shared()
+    {
+        if (s_sharedScene != Engine.s_buildingScene)
+        {
+            s_shared.Clear();
+            s_sharedScene = Engine.s_buildingScene;
+        }
+        return s_shared;
+    }
+
+    private static void Share(Component component)
+    {
+        if (!Engine.BuildingAsset && component.GetType().Namespace == null && !Shared().ContainsKey(component.GetType()))
+        {
+            s_shared[component.GetType()] = component;
+        }
     }
 
     // Gives every unset serialized Object reference of the component (or asset) a blank of its type.
@@ -125,8 +162,19 @@ public static class Blank
         Fill(owner, 0);
     }
 
+    private static readonly HashSet<UnityEngine.Object> s_populated = new HashSet<UnityEngine.Object>();
+
+    // What the prefabs of a project type hold beyond blanks (host/data/Prefabs.json, by type name).
+    private static Dictionary<string, Newtonsoft.Json.Linq.JObject> s_prefabData;
+
     private static void Fill(UnityEngine.Object owner, int depth)
     {
+        s_prefabData = s_prefabData ?? Data.Load<Dictionary<string, Newtonsoft.Json.Linq.JObject>>("Prefabs.json");
+        if (s_prefabData.TryGetValue(owner.GetType().Name, out Newtonsoft.Json.Linq.JObject data) && !s_populated.Contains(owner))
+        {
+            s_populated.Add(owner);
+            Newtonsoft.Json.JsonConvert.PopulateObject(data.ToString(), owner, Data.Settings);
+        }
         Transform parent = owner is Component c ? c.transform : null;
         for (Type type = owner.GetType(); type != null && type.Assembly == typeof(Blank).Assembly && type.Namespace == null; type = type.BaseType)
         {
@@ -138,7 +186,10 @@ public static class Blank
                 }
                 if (field.GetValue(owner) as UnityEngine.Object == null)
                 {
-                    UnityEngine.Object blank = Make(field.FieldType, field.Name, parent, depth);
+                    bool prefab = owner is PatternManager || field.Name.Contains("Prefab") || field.Name.EndsWith("FX") || s_prefabFields.Contains(field.Name);
+                    UnityEngine.Object blank = prefab
+                        ? Prefab(() => Make(field.FieldType, field.Name, PrefabRoot(field.Name), depth))
+                        : Make(field.FieldType, field.Name, parent, depth);
                     if (blank != null)
                     {
                         field.SetValue(owner, blank);
@@ -150,29 +201,56 @@ public static class Blank
 
     private static bool Serialized(FieldInfo field)
     {
-        return !field.IsStatic && !field.IsNotSerialized && (field.IsPublic || field.GetCustomAttribute<SerializeField>() != null);
+        return !field.IsStatic && !field.IsNotSerialized && field.GetCustomAttribute<HideInInspector>() == null
+            && (field.IsPublic || field.GetCustomAttribute<SerializeField>() != null);
+    }
+
+    // Fields the code hands to Instantiate: their blanks are prefabs, not scene objects.
+    private static readonly HashSet<string> s_prefabFields = new HashSet<string>
+    {
+        "BatteryFollower", "Challenge", "Coin", "CollectFeedback", "EndPowerUp", "GlassBreak", "HyperJumpFeedback",
+        "HyperLandFeedback", "JumpFeedback", "ReactorChargeFollower", "TutoCanvas", "Death_Particle", "reactorTarget",
+        "m_failFX", "m_failTextFX", "m_goodTextFX", "m_okTextFX", "m_perfectTextFX", "m_perfectTimeFX", "m_successFX",
+    };
+
+    // A prefab's blank root: the blank object is made under it, then it is the prefab.
+    private static Transform PrefabRoot(string name)
+    {
+        return new GameObject(name).transform;
     }
 
     private static UnityEngine.Object Make(Type type, string name, Transform parent, int depth)
     {
         if (type == typeof(GameObject))
         {
-            return parent == null ? null : Object(name, parent);
+            if (parent == null)
+            {
+                return null;
+            }
+            GameObject blank = Object(name, parent);
+            blank.AddComponent<CanvasGroup>();
+            blank.SetActive(true);
+            return blank;
         }
         if (typeof(Component).IsAssignableFrom(type))
         {
-            if (parent == null || depth >= MaxDepth)
+            Type concrete = Concrete(type);
+            bool project = concrete != null && concrete.Namespace == null;
+            if (parent == null || concrete == null || (project && depth >= MaxDepth))
             {
                 return null;
             }
-            Type concrete = Concrete(type);
-            if (concrete == null)
+            if (project && !Engine.BuildingAsset && Shared().TryGetValue(concrete, out Component shared))
             {
-                return null;
+                return shared;
             }
             GameObject go = Object(name, parent);
-            Component component = concrete == typeof(Transform) || concrete == typeof(RectTransform) ? go.transform : Add(go, concrete);
-            if (component != go.transform)
+            Component component = typeof(Transform).IsAssignableFrom(concrete) ? go.transform : Add(go, concrete);
+            if (project)
+            {
+                Share(component);
+            }
+            if (project)
             {
                 Fill(component, depth + 1);
             }

@@ -46,6 +46,7 @@ public static partial class Scenes
         Player player = Blank.Create<Player>("Player");
         player.gameObject.tag = "Player";
         Data.Populate(player, "Player.json");
+        player.SkinName = new List<string>(SkinNames);
         player.Charac = ScriptableObject.CreateInstance<PlayerStatistique>();
         Data.Populate(player.Charac, "PlayerStatistique.json");
         player.ChallengeManager = ScriptableObject.CreateInstance<ChallengeManager>();
@@ -79,11 +80,29 @@ public static partial class Scenes
         root.OptionUI = Blank.Create<OptionUICanvas>("OptionCanvas");
         Blank.Path(root.OptionUI.transform, "Panel/FixSizePanel/Cadre/CadreCenter/button/BigButton/Achievement");
         Blank.Path(root.OptionUI.transform, "Panel/FixSizePanel/Cadre/CadreCenter/Image/VersionLabal");
-        foreach (Component canvas in new Component[] { root.SplashCanvas, root.PlayerUI, root.PauseUI, root.OptionUI })
+        foreach (Component canvas in new Component[] { root.SplashCanvas, root.PlayerUI, root.PauseUI, root.OptionUI, root })
         {
-            Blank.Finish(canvas.gameObject);
+            Blank.FillAll(canvas.gameObject);
         }
-        Blank.Finish(root.gameObject);
+        foreach (Graphic blink in new Graphic[] { root.PlayerUI.ReactorRoot.BGGauge, root.PlayerUI.ReactorRoot.ReactorSprite })
+        {
+            TweenColor tween = blink.gameObject.AddComponent<TweenColor>();
+            tween.Target = blink.gameObject;
+            tween.Duration = 0.5f;
+            tween.Loop = true;
+            tween.enabled = false;
+        }
+        root.GameOverCanvas.Calendar.SkinRoot = root.Skins.SkinPanelView;
+        root.Skins.SkinPanelView.Skins = LoadSkins();
+        root.Skins.SkinPanelView.SkinVisuals = root.Skins.SkinPanelView.Skins.ConvertAll(skin => new Sprite());
+        foreach (Component view in new Component[] { root.Skins.SkinPanelView, root.Skins.EyePanelView })
+        {
+            Blank.Path(view.transform, "Content").AddComponent<ContentSizeFitter>();
+        }
+        foreach (Component canvas in new Component[] { root.SplashCanvas, root.PlayerUI, root.PauseUI, root.OptionUI, root })
+        {
+            canvas.gameObject.SetActive(true);
+        }
     }
 
     private static void RegisterLevelResources()
@@ -93,7 +112,12 @@ public static partial class Scenes
             int worldId = id;
             Resources.Register("World/World" + worldId.ToString("D2"), () => BuildWorld(worldId));
         }
-        Resources.Register("Skin/Skin000", () => BuildSkin(0));
+        for (int i = 0; i < SkinNames.Length; i++)
+        {
+            int skinId = i == SkinNames.Length - 1 ? 100 : i;
+            string productName = SkinNames[i];
+            Resources.Register("Skin/Skin" + skinId.ToString("D3"), () => BuildSkin(skinId, productName));
+        }
         Resources.Register("PUP/PowerUpManager", () => Blank.Finish(Populated<PowerUpManager>("PowerUpManager.json")));
         Resources.Register("LocalData/LootboxManager", () => Blank.Finish(Populated<LootboxManager>("LootboxManager.json")));
         Resources.Register("LocalData/Deadbot", () => Blank.Finish(Blank.Create<Deadbot>("Deadbot").gameObject));
@@ -111,6 +135,15 @@ public static partial class Scenes
         World world = Blank.Create<World>("World" + id.ToString("D2"));
         world.GlobalBG = Blank.Create<ParalaxRoot>("GlobalBG", world.transform).gameObject;
         world.PlanetSprites = new List<Sprite> { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
+        world.ProgressionRoot = Blank.Create<ProgressionVisualRoot>("ProgressionRoot", world.transform);
+        world.ProgressionRoot.Renderers = new List<SpriteRenderer>();
+        for (int i = 0; i < 10; i++)
+        {
+            world.ProgressionRoot.Renderers.Add(Blank.Create<SpriteRenderer>("Marker" + i, world.ProgressionRoot.transform));
+            world.ProgressionRoot.Renderers[i].transform.localPosition = new Vector3(0, 10 * i, 0);
+            world.ProgressionRoot.Renderers[i].gameObject.SetActive(true);
+        }
+        world.ProgressionRoot.gameObject.SetActive(true);
         if (id == 1 || id == 7)
         {
             PadElements pad = Blank.Create<PadElements>("Pad", world.transform);
@@ -119,11 +152,27 @@ public static partial class Scenes
         return Blank.Finish(world.gameObject);
     }
 
-    private static GameObject BuildSkin(int id)
+    // The skins: index 0 the default one, free ones won in loot boxes, premium ones sold, last the random one (ID 100).
+    private static readonly string[] SkinNames =
+    {
+        "Skin000", "LootSkin001", "LootSkin002", "LootSkin003", Purchaser.s_skinAstrobot, Purchaser.s_skinDevilbot, Purchaser.s_skinLicornobot, "Random",
+    };
+
+    private static List<Skin> LoadSkins()
+    {
+        List<Skin> skins = new List<Skin>();
+        for (int i = 0; i < SkinNames.Length; i++)
+        {
+            skins.Add(Resources.Load<Skin>("Skin/Skin" + (i == SkinNames.Length - 1 ? 100 : i).ToString("D3")));
+        }
+        return skins;
+    }
+
+    private static GameObject BuildSkin(int id, string productName)
     {
         Skin skin = Blank.Create<Skin>("Skin" + id.ToString("D3"));
         skin.ID = id;
-        skin.ProductName = "Skin" + id.ToString("D3");
+        skin.ProductName = productName;
         skin.IdlePSprite = new List<Sprite> { new Sprite() };
         return Blank.Finish(skin.gameObject);
     }

@@ -16,6 +16,10 @@ public static class Program
     public static void Run(TextReader script, string dataPath)
     {
         UnityEngine.Engine.Reset();
+        UnityEngine.AndroidBridge.Reset();
+        FMODUnity.RuntimeManager.Reset();
+        GooglePlayGames.PlayGamesPlatform.Reset();
+        Facebook.Unity.FB.Reset();
         UnityEngine.Application.DataPath = Path.GetFullPath(dataPath);
         Directory.CreateDirectory(UnityEngine.Application.DataPath);
         Scenes.RegisterAll();

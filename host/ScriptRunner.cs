@@ -117,12 +117,26 @@ public class ScriptRunner
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
+    // What a faded-out CanvasGroup (alpha 0) holds is not seen.
+    private static bool Visible(Transform transform)
+    {
+        for (; transform != null; transform = transform.parent)
+        {
+            CanvasGroup group = transform.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha <= 0)
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
     private static void PrintScreen()
     {
         Console.WriteLine("[screen]");
         foreach (UnityEngine.UI.Text text in Engine.FindActive<UnityEngine.UI.Text>())
         {
-            if (!string.IsNullOrEmpty(text.text))
+            if (!string.IsNullOrEmpty(text.text) && Visible(text.transform))
             {
                 Console.WriteLine("  " + text.gameObject.name + ": " + text.text);
             }

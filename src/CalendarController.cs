@@ -44,27 +44,13 @@ public class CalendarController : MonoBehaviour
         {
             var skin = SkinRoot.Skins[i];
 
-            if (Purchaser.instance != null)
+            if ((Purchaser.instance != null && Purchaser.instance.IsBuyableItem(skin.ProductName)) || skin.ProductName.Contains("com.pelnerix"))
             {
-                if (Purchaser.instance.IsBuyableItem(skin.ProductName))
-                {
-                    m_premiumSkins.Add(skin);
-                }
-                else
-                {
-                    m_freeSkin.Add(skin);
-                }
+                m_premiumSkins.Add(skin);
             }
             else
             {
-                if (skin.ProductName.Contains("com.pelnerix"))
-                {
-                    m_premiumSkins.Add(skin);
-                }
-                else
-                {
-                    m_freeSkin.Add(skin);
-                }
+                m_freeSkin.Add(skin);
             }
         }
     }

@@ -30,22 +30,30 @@ namespace UnityEngine
             }
 
             List<Collider2D> colliders = Engine.FindActive<Collider2D>();
-            List<Rigidbody2D> bodies = new List<Rigidbody2D>(colliders.Count);
-            foreach (Collider2D c in colliders)
+            int n = colliders.Count;
+            Rigidbody2D[] bodies = new Rigidbody2D[n];
+            Vector2[] centers = new Vector2[n];
+            Vector2[] extents = new Vector2[n];
+            float[] radii = new float[n];
+            for (int i = 0; i < n; i++)
             {
-                bodies.Add(c.attachedRigidbody);
+                Collider2D c = colliders[i];
+                bodies[i] = c.attachedRigidbody;
+                centers[i] = c.WorldCenter;
+                extents[i] = c.WorldExtents;
+                radii[i] = c is CircleCollider2D ? extents[i].x : -1f;
             }
 
             HashSet<long> touching = new HashSet<long>();
             List<Action> messages = new List<Action>();
-            for (int i = 0; i < colliders.Count; i++)
+            for (int i = 0; i < n; i++)
             {
-                for (int j = i + 1; j < colliders.Count; j++)
+                for (int j = i + 1; j < n; j++)
                 {
                     Collider2D a = colliders[i];
                     Collider2D b = colliders[j];
                     bool trigger = a.isTrigger || b.isTrigger;
-                    if (!CanTouch(a, bodies[i], b, bodies[j], trigger) || !Overlap(a, b))
+                    if (!CanTouch(a, bodies[i], b, bodies[j], trigger) || !Overlap(centers[i], radii[i], extents[i], centers[j], radii[j], extents[j]))
                     {
                         continue;
                     }
@@ -130,27 +138,23 @@ namespace UnityEngine
             }
         }
 
-        private static bool Overlap(Collider2D a, Collider2D b)
+        // Circles have radius >= 0; boxes have radius -1 and use their extents.
+        private static bool Overlap(Vector2 pa, float ra, Vector2 ea, Vector2 pb, float rb, Vector2 eb)
         {
-            CircleCollider2D ca = a as CircleCollider2D;
-            CircleCollider2D cb = b as CircleCollider2D;
-            Vector2 pa = a.WorldCenter;
-            Vector2 pb = b.WorldCenter;
-            if (ca != null && cb != null)
+            if (ra >= 0f && rb >= 0f)
             {
-                float r = ca.WorldRadius + cb.WorldRadius;
+                float r = ra + rb;
                 float dx = pa.x - pb.x, dy = pa.y - pb.y;
                 return dx * dx + dy * dy <= r * r;
             }
-            if (ca != null)
+            if (ra >= 0f)
             {
-                return CircleBox(pa, ca.WorldRadius, pb, b.WorldExtents);
+                return CircleBox(pa, ra, pb, eb);
             }
-            if (cb != null)
+            if (rb >= 0f)
             {
-                return CircleBox(pb, cb.WorldRadius, pa, a.WorldExtents);
+                return CircleBox(pb, rb, pa, ea);
             }
-            Vector2 ea = a.WorldExtents, eb = b.WorldExtents;
             return Math.Abs(pa.x - pb.x) <= ea.x + eb.x && Math.Abs(pa.y - pb.y) <= ea.y + eb.y;
         }
 
