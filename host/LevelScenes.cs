@@ -80,10 +80,12 @@ public static partial class Scenes
         root.OptionUI = Blank.Create<OptionUICanvas>("OptionCanvas");
         Blank.Path(root.OptionUI.transform, "Panel/FixSizePanel/Cadre/CadreCenter/button/BigButton/Achievement");
         Blank.Path(root.OptionUI.transform, "Panel/FixSizePanel/Cadre/CadreCenter/Image/VersionLabal");
+        BuildMenus(root);
         foreach (Component canvas in new Component[] { root.SplashCanvas, root.PlayerUI, root.PauseUI, root.OptionUI, root })
         {
             Blank.FillAll(canvas.gameObject);
         }
+        SetUpMenus(root);
         foreach (Graphic blink in new Graphic[] { root.PlayerUI.ReactorRoot.BGGauge, root.PlayerUI.ReactorRoot.ReactorSprite })
         {
             TweenColor tween = blink.gameObject.AddComponent<TweenColor>();

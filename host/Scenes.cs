@@ -18,6 +18,7 @@ public static partial class Scenes
         Engine.RegisterScene("LevelComponent", BuildLevelComponent);
         RegisterResources();
         RegisterLevelResources();
+        RegisterServiceScenes();
     }
 
     // Scene 0: InitialSettings and the service objects the code calls without creating them.
