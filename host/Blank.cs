@@ -164,12 +164,12 @@ public static class Blank
 
     private static readonly HashSet<UnityEngine.Object> s_populated = new HashSet<UnityEngine.Object>();
 
-    // What the prefabs of a project type hold beyond blanks (host/data/Prefabs.json, by type name).
+    // What the prefabs of a project type hold beyond blanks (host/data/Prefabs*.json, by type name).
     private static Dictionary<string, Newtonsoft.Json.Linq.JObject> s_prefabData;
 
     private static void Fill(UnityEngine.Object owner, int depth)
     {
-        s_prefabData = s_prefabData ?? Data.Load<Dictionary<string, Newtonsoft.Json.Linq.JObject>>("Prefabs.json");
+        s_prefabData = s_prefabData ?? Data.LoadAll<Newtonsoft.Json.Linq.JObject>("Prefabs*.json");
         if (s_prefabData.TryGetValue(owner.GetType().Name, out Newtonsoft.Json.Linq.JObject data) && !s_populated.Contains(owner))
         {
             s_populated.Add(owner);

@@ -32,6 +32,20 @@ public static class Data
         return JsonConvert.DeserializeObject<T>(Read(file), Settings);
     }
 
+    // The entries of every data file whose name matches pattern, merged by key.
+    public static System.Collections.Generic.Dictionary<string, T> LoadAll<T>(string pattern)
+    {
+        System.Collections.Generic.Dictionary<string, T> all = new System.Collections.Generic.Dictionary<string, T>();
+        foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data"), pattern))
+        {
+            foreach (var entry in Load<System.Collections.Generic.Dictionary<string, T>>(Path.GetFileName(file)))
+            {
+                all[entry.Key] = entry.Value;
+            }
+        }
+        return all;
+    }
+
     // Sets the fields that file names on target, as the prefab or asset holds them.
     public static void Populate(object target, string file)
     {
