@@ -12,6 +12,12 @@ public static class Blank
 {
     private const int MaxDepth = 6;
 
+    // Sets a private serialized field, as the prefab holds it.
+    public static void Set(object owner, string field, object value)
+    {
+        owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(owner, value);
+    }
+
     // Builds a prefab: an asset in no scene, never updated, that Instantiate clones.
     public static T Prefab<T>(Func<T> build)
     {
@@ -120,9 +126,9 @@ public static class Blank
         return root;
     }
 
-    public static void FillAll(GameObject root)
+    public static void FillAll(params GameObject[] roots)
     {
-        Component[] components = root.GetComponentsInChildren<Component>(true);
+        Component[] components = roots.SelectMany(root => root.GetComponentsInChildren<Component>(true)).ToArray();
         foreach (Component component in components)
         {
             Share(component);
@@ -148,9 +154,13 @@ public static class Blank
         return s_shared;
     }
 
+    // The scene's one-of-a-kind objects: the camera root and the menus it holds.
+    private static readonly HashSet<Type> s_shareable = new HashSet<Type>(
+        typeof(CameraRoot).GetFields().Select(field => field.FieldType).Concat(new[] { typeof(CameraRoot), typeof(PromoManager) }));
+
     private static void Share(Component component)
     {
-        if (!Engine.BuildingAsset && component.GetType().Namespace == null && !Shared().ContainsKey(component.GetType()))
+        if (!Engine.BuildingAsset && s_shareable.Contains(component.GetType()) && !Shared().ContainsKey(component.GetType()))
         {
             s_shared[component.GetType()] = component;
         }
@@ -229,6 +239,10 @@ public static class Blank
             }
             GameObject blank = Object(name, parent);
             blank.AddComponent<CanvasGroup>();
+            if (name.Contains("Button") || name.Contains("Btn"))
+            {
+                blank.AddComponent<Button>();
+            }
             blank.SetActive(true);
             return blank;
         }

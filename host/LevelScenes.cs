@@ -2,6 +2,7 @@
 // and data they reference: what the game's scenes and prefabs hold, in their plainest working form.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,6 +14,7 @@ public static partial class Scenes
         level.State = state;
         Data.Populate(level, "Level.json");
         level.Patterns = BuildPatternManager();
+        level.Patterns.transform.SetParent(level.transform, false);
         level.FirstSpawn = Point("FirstSpawn", level.transform, new Vector3(0, 12, 0));
         level.CameraSpawn = Point("CameraSpawn", level.transform, new Vector3(0, 4, -10));
         level.LaunchPoint = Point("LaunchPoint", level.transform, new Vector3(0, 0, 0));
@@ -29,16 +31,134 @@ public static partial class Scenes
         return go.transform;
     }
 
+    // Collectibles by module ID: [0] coin, [2] fuel barrel, [3] loot box, [6] daily collectible.
+    private const int CoinId = 0, FuelId = 2, LootboxId = 3, DailyId = 6;
+
     private static PatternManager BuildPatternManager()
     {
         PatternManager patterns = Blank.Create<PatternManager>("PatternManager");
         patterns.CollectibleList = new List<GameObject>();
         for (int i = 0; i < 7; i++)
         {
-            patterns.CollectibleList.Add(Blank.Prefab(() => Blank.Finish(Blank.Object("Collectible" + i))));
+            patterns.CollectibleList.Add(Blank.Prefab(() => Blank.Finish(Blank.Object("Collectible"))));
         }
-        patterns.CollectibleList[2] = Blank.Prefab(() => Blank.Finish(Blank.Create<Fuel_Barrel>("Fuel_Barrel").gameObject));
-        return Blank.Finish(patterns.gameObject).GetComponent<PatternManager>();
+        patterns.CollectibleList[CoinId] = Blank.Prefab(() => Collectible<Coin>(new Vector2(1, 1)));
+        patterns.CollectibleList[FuelId] = Blank.Prefab(() => Collectible<Fuel_Barrel>(new Vector2(1.5f, 1.5f)));
+        patterns.CollectibleList[LootboxId] = Blank.Prefab(() => Collectible<Lootbox>(new Vector2(1.5f, 1.5f)));
+        patterns.CollectibleList[DailyId] = Blank.Prefab(() => Collectible<Daily_Collectible>(new Vector2(1.5f, 1.5f)));
+        patterns.PlanetList = new List<Planet> { Blank.Prefab(() => BuildPlanet<Planet>("Planet")) };
+        patterns.Ship = Blank.Prefab(() => BuildPlanet<Ship>("Ship"));
+        patterns.Patterns = new List<PatternInfo>();
+        for (int difficulty = 1; difficulty <= 10; difficulty++)
+        {
+            foreach (BonusType bonus in new[] { BonusType.NONE, BonusType.FUEL, BonusType.LOOTBOX })
+            {
+                int d = difficulty;
+                BonusType b = bonus;
+                patterns.Patterns.Add(Blank.Prefab(() => BuildPattern(d, b, 2)));
+            }
+        }
+        patterns.PowerUpPattern = Blank.Prefab(() => BuildPattern(0, BonusType.POWERUP, 1));
+        patterns.ShipPattern = Blank.Prefab(() => BuildPattern(0, BonusType.NONE, 0, ship: true));
+        patterns.MeteorPattern = Blank.Prefab(() => BuildPattern(0, BonusType.NONE, 1));
+        patterns.CreditPattern = Blank.Prefab(() => BuildPattern(0, BonusType.NONE, 1));
+        patterns.gameObject.SetActive(true);
+        return patterns;
+    }
+
+    private static GameObject Collectible<T>(Vector2 size) where T : Component
+    {
+        T collectible = Blank.Create<T>(typeof(T).Name);
+        BoxCollider2D box = collectible.gameObject.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = size;
+        if (collectible is CollectibleFollower follower)
+        {
+            follower.AttractionSpeed = 20;
+            follower.Visual = Blank.Object("Visual", follower.transform);
+            follower.Visual.AddComponent<SpriteRenderer>();
+            follower.Visual.SetActive(true);
+        }
+        return Blank.Finish(collectible.gameObject);
+    }
+
+    // A planet: a solid circle tagged Planet with a gravity field around it, tagged Gravity.
+    private static T BuildPlanet<T>(string name) where T : Planet
+    {
+        T planet = Blank.Create<T>(name);
+        planet.gameObject.tag = "Planet";
+        planet.Targetable = true;
+        planet.TextureID = 0;
+        planet.GetComponent<CircleCollider2D>().radius = 1.5f;
+        Blank.Create<SpriteRenderer>("Visual", planet.transform).gameObject.SetActive(true);
+        PlanetGravity gravity = Blank.Create<PlanetGravity>("Gravity", planet.transform);
+        gravity.gameObject.tag = "Gravity";
+        CircleCollider2D field = gravity.gameObject.AddComponent<CircleCollider2D>();
+        field.isTrigger = true;
+        field.radius = 5;
+        gravity.GravityIntensity = 0.05f;
+        gravity.NearGravityIntensity = 0.15f;
+        gravity.gameObject.SetActive(true);
+        return Blank.Finish(planet.gameObject).GetComponent<T>();
+    }
+
+    // A pattern 30 units tall: planets up the middle, coins between them, the bonus on the way, and the
+    // trigger that asks for the next pattern near its end.
+    private static PatternInfo BuildPattern(int difficulty, BonusType bonus, int planetCount, bool ship = false)
+    {
+        PatternInfo pattern = Blank.Create<PatternInfo>("Pattern" + difficulty + bonus);
+        pattern.Difficulty = difficulty;
+        pattern.Bonus = bonus;
+        pattern.Flippable = false;
+        pattern.EndTarget = Point("EndTarget", pattern.transform, new Vector3(0, 30, 0));
+        pattern.PlanetRoot = Blank.Object("PlanetRoot", pattern.transform);
+        pattern.CoinRoot = Blank.Object("CoinRoot", pattern.transform);
+        pattern.MobRoot = Blank.Object("MobRoot", pattern.transform);
+        for (int i = 0; i < planetCount; i++)
+        {
+            PlanetInfo planet = Blank.Create<PlanetInfo>("PlanetInfo", pattern.PlanetRoot.transform);
+            planet.transform.localPosition = new Vector3(0, 8 + 15 * i, 0);
+            planet.gameObject.SetActive(true);
+            CoinModuleInfo coin = Blank.Create<CoinModuleInfo>("Coin", pattern.CoinRoot.transform);
+            coin.ID = CoinId;
+            coin.transform.localPosition = new Vector3(0, 1 + 15 * i, 0);
+            coin.gameObject.SetActive(true);
+        }
+        if (ship)
+        {
+            PlanetInfo shipInfo = Blank.Create<PlanetInfo>("Ship", pattern.PlanetRoot.transform);
+            shipInfo.ID = 100;
+            shipInfo.transform.localPosition = new Vector3(0, 10, 0);
+            shipInfo.gameObject.SetActive(true);
+        }
+        int bonusId = bonus == BonusType.FUEL ? FuelId : bonus == BonusType.LOOTBOX ? LootboxId : -1;
+        if (bonusId >= 0)
+        {
+            PatternModuleInfo module = Blank.Create<PatternModuleInfo>("Bonus", pattern.CoinRoot.transform);
+            module.ID = bonusId;
+            module.transform.localPosition = new Vector3(0, 16, 0);
+            module.gameObject.SetActive(true);
+        }
+        if (bonus == BonusType.POWERUP)
+        {
+            PowerUpGift gift = Blank.Create<PowerUpGift>("PowerUpGift", pattern.transform);
+            gift.transform.localPosition = new Vector3(0, 16, 0);
+            gift.gameObject.AddComponent<CircleCollider2D>().isTrigger = true;
+            gift.gameObject.SetActive(true);
+        }
+        if (!ship)
+        {
+            EndPatterTrigger end = Blank.Create<EndPatterTrigger>("EndTrigger", pattern.transform);
+            end.transform.localPosition = new Vector3(0, 20, 0);
+            BoxCollider2D band = end.gameObject.AddComponent<BoxCollider2D>();
+            band.isTrigger = true;
+            band.size = new Vector2(200, 2);
+            end.gameObject.SetActive(true);
+        }
+        pattern.PlanetRoot.SetActive(true);
+        pattern.CoinRoot.SetActive(true);
+        pattern.MobRoot.SetActive(true);
+        return Blank.Finish(pattern.gameObject).GetComponent<PatternInfo>();
     }
 
     private static Player BuildPlayer()
@@ -47,6 +167,7 @@ public static partial class Scenes
         player.gameObject.tag = "Player";
         Data.Populate(player, "Player.json");
         player.SkinName = new List<string>(SkinNames);
+        player.HitFeedbacks = new[] { Blank.Prefab(() => Blank.Finish(Blank.Object("HitFeedback"))) };
         player.Charac = ScriptableObject.CreateInstance<PlayerStatistique>();
         Data.Populate(player.Charac, "PlayerStatistique.json");
         player.ChallengeManager = ScriptableObject.CreateInstance<ChallengeManager>();
@@ -54,12 +175,20 @@ public static partial class Scenes
         player.Eyes = Blank.Create<EyeRoot>("Eyes", player.transform);
         player.Eyes.Eyes = new List<Sprite> { new Sprite(), new Sprite() };
         player.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
-        player.Collider = player.gameObject.AddComponent<CircleCollider2D>();
+        player.DefaultMagnetor = Blank.Create<Magnetor>("Magnetor", player.transform);
+        player.DefaultMagnetor.GetComponent<CircleCollider2D>().isTrigger = true;
+        player.DefaultMagnetor.GetComponent<CircleCollider2D>().radius = 2;
+        player.DefaultMagnetor.gameObject.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+        player.DefaultMagnetor.gameObject.SetActive(true);
+        CircleCollider2D body = player.gameObject.AddComponent<CircleCollider2D>();
+        body.radius = 0.12f;
+        player.Collider = body;
         return Blank.Finish(player.gameObject).GetComponent<Player>();
     }
 
     private static void BuildLevelComponent()
     {
+        Blank.Finish(Blank.Create<UnityEngine.EventSystems.EventSystem>("EventSystem").gameObject);
         CameraRoot root = Blank.Create<CameraRoot>("CameraRoot");
         root.gameObject.tag = "CameraRoot";
         Data.Populate(root, "CameraRoot.json");
@@ -80,11 +209,10 @@ public static partial class Scenes
         root.OptionUI = Blank.Create<OptionUICanvas>("OptionCanvas");
         Blank.Path(root.OptionUI.transform, "Panel/FixSizePanel/Cadre/CadreCenter/button/BigButton/Achievement");
         Blank.Path(root.OptionUI.transform, "Panel/FixSizePanel/Cadre/CadreCenter/Image/VersionLabal");
+        root.PromoRoot = Blank.Create<PromoManager>("PromoRoot", root.transform).gameObject;
         BuildMenus(root);
-        foreach (Component canvas in new Component[] { root.SplashCanvas, root.PlayerUI, root.PauseUI, root.OptionUI, root })
-        {
-            Blank.FillAll(canvas.gameObject);
-        }
+        Component[] canvases = { root.SplashCanvas, root.PlayerUI, root.PauseUI, root.OptionUI, root };
+        Blank.FillAll(canvases.Select(canvas => canvas.gameObject).ToArray());
         SetUpMenus(root);
         foreach (Graphic blink in new Graphic[] { root.PlayerUI.ReactorRoot.BGGauge, root.PlayerUI.ReactorRoot.ReactorSprite })
         {
@@ -95,13 +223,19 @@ public static partial class Scenes
             tween.enabled = false;
         }
         root.GameOverCanvas.Calendar.SkinRoot = root.Skins.SkinPanelView;
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject star = Blank.Object("Star" + i, root.GameOverCanvas.transform);
+            star.AddComponent<Image>();
+            root.GameOverCanvas.Stars.Add(star);
+        }
         root.Skins.SkinPanelView.Skins = LoadSkins();
         root.Skins.SkinPanelView.SkinVisuals = root.Skins.SkinPanelView.Skins.ConvertAll(skin => new Sprite());
         foreach (Component view in new Component[] { root.Skins.SkinPanelView, root.Skins.EyePanelView })
         {
             Blank.Path(view.transform, "Content").AddComponent<ContentSizeFitter>();
         }
-        foreach (Component canvas in new Component[] { root.SplashCanvas, root.PlayerUI, root.PauseUI, root.OptionUI, root })
+        foreach (Component canvas in canvases)
         {
             canvas.gameObject.SetActive(true);
         }
@@ -149,7 +283,22 @@ public static partial class Scenes
         if (id == 1 || id == 7)
         {
             PadElements pad = Blank.Create<PadElements>("Pad", world.transform);
+            pad.PadHyperJumpReactor = Blank.Create<PadHyperJumpReactor>("HyperJumpReactor", pad.transform);
+            LineRenderer laser = Blank.Create<LineRenderer>("Laser", pad.PadHyperJumpReactor.transform);
+            laser.positionCount = 3;
+            laser.SetPositions(new[] { Vector3.zero, new Vector3(0, 1, 0), new Vector3(0, 2, 0) });
+            laser.gameObject.SetActive(true);
+            Blank.Set(pad.PadHyperJumpReactor, "laser", laser);
+            Blank.Set(pad.PadHyperJumpReactor, "openDuration", 0.5f);
+            Blank.Set(pad.PadHyperJumpReactor, "closeDuration", 0.5f);
+            pad.PadHyperJumpReactor.gameObject.SetActive(true);
             pad.gameObject.SetActive(true);
+            ItemPreviewAnimation preview = Blank.Create<ItemPreviewAnimation>("ItemPreview", world.transform);
+            preview.transform.localPosition = new Vector3(0, 15, 0);
+            BoxCollider2D band = preview.gameObject.AddComponent<BoxCollider2D>();
+            band.isTrigger = true;
+            band.size = new Vector2(200, 2);
+            preview.gameObject.SetActive(true);
         }
         return Blank.Finish(world.gameObject);
     }

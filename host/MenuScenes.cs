@@ -1,14 +1,163 @@
 // The menus of LevelComponent (shop, skins, loot boxes, challenges, calendar, options): what their
 // prefabs hold beyond blank placeholders.
+using UnityEngine;
+using UnityEngine.UI;
+
 public static partial class Scenes
 {
+    // The shop's pages: tab 0 must hold STARTJUMP at 2 and FUEL_TANKER at 3 (ShopRoot.OpenShop forces them).
+    private static readonly UpgradeButtonType[][] ShopPages =
+    {
+        new[] { UpgradeButtonType.REACTOR, UpgradeButtonType.BOTTLE, UpgradeButtonType.STARTJUMP, UpgradeButtonType.FUEL_TANKER,
+            UpgradeButtonType.FUEL_START, UpgradeButtonType.FUEL_AMPLI, UpgradeButtonType.REACTOR_AMPLI, UpgradeButtonType.PUNCHING_LEVEL },
+        new[] { UpgradeButtonType.MAGNETOR, UpgradeButtonType.DESTRUCTOR, UpgradeButtonType.PROPULSOR, UpgradeButtonType.METEOR, UpgradeButtonType.ESQUIVATOR },
+        new[] { UpgradeButtonType.BONUS_CASH, UpgradeButtonType.BONUS_DRINK, UpgradeButtonType.BONUS_SHIELD, UpgradeButtonType.BONUS_FUEL, UpgradeButtonType.BONUS_REVIVE },
+    };
+
+    // The real-money page: product and kind of each button.
+    private static readonly (string, UpgradeButtonRealCurrencyType)[] ShopRealItems =
+    {
+        (Purchaser.s_adCleaner, UpgradeButtonRealCurrencyType.AD_CLEANER),
+        (Purchaser.s_goldMultiplier, UpgradeButtonRealCurrencyType.GOLD_MULTIPLIER),
+        (Purchaser.s_turboLootbox, UpgradeButtonRealCurrencyType.MEGA_LOOTBOX),
+        (Purchaser.s_starterPack, UpgradeButtonRealCurrencyType.STARTER_PACK),
+    };
+
     // Before the blanks: objects the menus need under their own names or types.
     private static void BuildMenus(CameraRoot root)
     {
+        BuildShop(root);
+        BuildSkinPanel(root);
+        root.SplashCanvas.ChallengePanelPrefab = Blank.Prefab(BuildChallengePanel);
+        root.PromoRoot = Blank.Path(root.transform, "PromoRoot");
+        Blank.Create<PromoManager>("PromoManager", root.PromoRoot.transform).gameObject.SetActive(true);
+    }
+
+    private static void BuildShop(CameraRoot root)
+    {
+        ShopRoot shop = Blank.Create<ShopRoot>("ShopCanvas", root.transform);
+        root.ShopRoot = shop;
+        shop.Root = Blank.Path(shop.transform, "Root");
+        shop.GoldView = Blank.Create<GoldUIView>("ShopGold", shop.Root.transform);
+        shop.GoldView.CoinLabel = Blank.Create<Text>("ShopGoldLabel", shop.GoldView.transform);
+        shop.TabRoot = Blank.Create<ShopTabRoot>("Tabs", shop.Root.transform);
+        shop.PanelRoot = Blank.Create<ShopPanelRoot>("Panels", shop.Root.transform);
+        shop.PurchaseRoot = Blank.Create<PurchaseRoot>("Purchase", shop.Root.transform);
+        shop.PanelRoot.PurchaseRoot = shop.PurchaseRoot;
+        shop.BuyButton = shop.PurchaseRoot.BuyButton = Blank.Create<BuyButton>("BuyButton", shop.PurchaseRoot.transform);
+        shop.BuyButton.PriceLabel = Blank.Create<Text>("PriceLabel", shop.BuyButton.transform);
+        shop.BuyButton.ConsumUI = Blank.Create<ItemConsumeUI>("ItemConsume", shop.transform);
+        shop.BuyButton.ConsumUI.ProgressionLabel = Blank.Create<Text>("ConsumeProgression", shop.BuyButton.ConsumUI.transform);
+        for (int page = 0; page <= ShopPages.Length; page++)
+        {
+            ShopTabButton tab = Blank.Create<ShopTabButton>("Tab" + page, shop.TabRoot.transform);
+            tab.PanelToActivate = Blank.Create<ShopPanel>("Page" + page, shop.PanelRoot.transform);
+            tab.PanelToActivate.PageType = (ShopPageType)page;
+            if (page < ShopPages.Length)
+            {
+                foreach (UpgradeButtonType type in ShopPages[page])
+                {
+                    Blank.Create<ShopUpgradeButton>(type.ToString(), tab.PanelToActivate.transform).Type = type;
+                }
+            }
+            else
+            {
+                foreach ((string product, UpgradeButtonRealCurrencyType type) in ShopRealItems)
+                {
+                    ShopUpgradeButtonReal real = Blank.Create<ShopUpgradeButtonReal>(type.ToString(), tab.PanelToActivate.transform);
+                    real.ItemPackage = product;
+                    real.RealType = type;
+                }
+            }
+        }
+        foreach (Transform child in shop.GetComponentsInChildren<Transform>(true))
+        {
+            child.gameObject.SetActive(true);
+        }
+        ToShopButton toShop = Blank.Create<ToShopButton>("ShopButton", Blank.Path(root.SplashCanvas.transform, "Panel").transform);
+        toShop.ShopRoot = shop;
+        toShop.playerUI = root.PlayerUI;
+        toShop.gameObject.SetActive(true);
+        root.SplashCanvas.ShopButton = toShop;
+    }
+
+    // The skin panel: tab 0 the skins, tab 1 the eyes, each a scrolled list cloned from a template under its Content.
+    private static void BuildSkinPanel(CameraRoot root)
+    {
+        SkinPanel panel = Blank.Create<SkinPanel>("SkinCanvas", root.transform);
+        root.Skins = root.SplashCanvas.Skins = panel;
+        panel.StartCanvas = Blank.Path(root.SplashCanvas.transform, "Panel");
+        panel.TabRoot = Blank.Create<ShopTabRoot>("Tabs", panel.transform);
+        panel.PanelRoot = Blank.Create<ShopPanelRoot>("Panels", panel.transform);
+        panel.SkinPanelView = Blank.Create<SkinPanelView>("SkinPanelView", panel.PanelRoot.transform);
+        panel.SkinPanelView.PageType = ShopPageType.SKIN;
+        panel.SkinPanelView.ViewPrefab = Blank.Create<SkinUIView>("SkinView", ScrollContent(panel.SkinPanelView));
+        panel.EyePanelView = Blank.Create<ExpressionPanelView>("EyePanelView", panel.PanelRoot.transform);
+        panel.EyePanelView.PageType = ShopPageType.EXPRESSION;
+        panel.EyePanelView.ViewPrefab = Blank.Create<EyeUIView>("EyeView", ScrollContent(panel.EyePanelView));
+        Blank.Create<ShopTabButton>("SkinTab", panel.TabRoot.transform).PanelToActivate = panel.SkinPanelView;
+        Blank.Create<ShopTabButton>("EyeTab", panel.TabRoot.transform).PanelToActivate = panel.EyePanelView;
+        panel.RecapView = Blank.Create<SkinRecapView>("Recap", panel.transform);
+        panel.RecapView.BuyButton = Blank.Create<Button>("EquipButton", panel.RecapView.transform);
+        panel.RecapView.BuyButton.gameObject.AddComponent<Image>();
+        panel.RecapView.PriceLabel = Blank.Create<Text>("EquipLabel", panel.RecapView.transform);
+        panel.RecapView.BotName = Blank.Create<Text>("BotName", panel.RecapView.transform);
+        panel.PanelRoot.PurchaseRoot = Blank.Create<PurchaseRoot>("NoPurchase", panel.transform);
+        panel.CompletionText = Blank.Create<Text>("CompletionText", panel.transform);
+        foreach (Transform child in panel.GetComponentsInChildren<Transform>(true))
+        {
+            child.gameObject.SetActive(true);
+        }
+        SkinOpenButton open = Blank.Create<SkinOpenButton>("SkinButton", panel.StartCanvas.transform);
+        open.Panel = panel;
+        open.gameObject.SetActive(true);
+    }
+
+    private static Transform ScrollContent(Component view)
+    {
+        RectTransform content = (RectTransform)Blank.Path(view.transform, "Content").transform;
+        view.GetComponent<ScrollRect>().content = content;
+        return content;
+    }
+
+    // The challenge panel (prefab): three cards and the level's star row.
+    private static ChallengeViewPanel BuildChallengePanel()
+    {
+        ChallengeViewPanel panel = Blank.Create<ChallengeViewPanel>("ChallengeCanvas");
+        panel.ChallengeRoot = Blank.Create<ChallengeUIRoot>("ChallengeRoot", panel.transform);
+        panel.ChallengeRoot.StarRoot = Stars(panel.ChallengeRoot.transform, 20);
+        for (int i = 0; i < 3; i++)
+        {
+            ChallengeCard card = Blank.Create<ChallengeCard>("Card" + i, panel.ChallengeRoot.transform);
+            card.StarRoot = Stars(card.transform, 5);
+            card.gameObject.SetActive(true);
+        }
+        panel.ChallengeRoot.gameObject.SetActive(true);
+        return Blank.Finish(panel.gameObject).GetComponent<ChallengeViewPanel>();
+    }
+
+    private static GameObject Stars(Transform parent, int count)
+    {
+        GameObject stars = Blank.Path(parent, "Stars");
+        for (int i = 0; i < count; i++)
+        {
+            Blank.Create<ChallengeStarUI>("Star" + i, stars.transform).gameObject.SetActive(true);
+        }
+        return stars;
     }
 
     // After the blanks, before the menus wake: data and links between the menus.
     private static void SetUpMenus(CameraRoot root)
     {
+        // The Purchaser's buy button is the shop's, not a blank one of its own (a script's `call BuyButton` finds the shop's).
+        if (Purchaser.instance != null && Purchaser.instance.buyButton != null && Purchaser.instance.buyButton.transform.parent == Purchaser.instance.transform)
+        {
+            Object.DestroyImmediate(Purchaser.instance.buyButton.gameObject);
+        }
+        if (Purchaser.instance != null)
+        {
+            Purchaser.instance.buyButton = root.ShopRoot.BuyButton;
+        }
+        root.GameOverCanvas.Challenge = root.SplashCanvas.ChallengePanelPrefab;
     }
 }

@@ -15,7 +15,15 @@ public static class Program
 
     public static void Run(TextReader script, string dataPath)
     {
+        Boot(dataPath);
+        new ScriptRunner().Run(script);
+    }
+
+    // Builds scene 0 on a fresh engine, with the save in dataPath.
+    public static void Boot(string dataPath)
+    {
         UnityEngine.Engine.Reset();
+        UnityEngine.Random.InitState(0);
         UnityEngine.AndroidBridge.Reset();
         FMODUnity.RuntimeManager.Reset();
         GooglePlayGames.PlayGamesPlatform.Reset();
@@ -24,6 +32,5 @@ public static class Program
         Directory.CreateDirectory(UnityEngine.Application.DataPath);
         Scenes.RegisterAll();
         UnityEngine.Engine.Boot(Scenes.Boot);
-        new ScriptRunner().Run(script);
     }
 }

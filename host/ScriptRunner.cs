@@ -10,6 +10,15 @@ public class ScriptRunner
 {
     public void Run(TextReader script)
     {
+        if (RunLines(script))
+        {
+            Engine.Quit();
+        }
+    }
+
+    // Runs the script's lines; false once it has quit.
+    public bool RunLines(TextReader script)
+    {
         string line;
         while ((line = script.ReadLine()) != null)
         {
@@ -21,10 +30,10 @@ public class ScriptRunner
             Console.WriteLine("> " + line);
             if (!Execute(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)))
             {
-                return;
+                return false;
             }
         }
-        Engine.Quit();
+        return true;
     }
 
     private bool Execute(string[] words)

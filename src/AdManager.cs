@@ -37,6 +37,7 @@ public class AdManager : MonoBehaviour
             NextAdDate = DateTime.Now.AddMinutes(4);
 
             DontDestroyOnLoad(gameObject);
+            Initialize();
         }
         else 
         {

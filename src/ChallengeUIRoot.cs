@@ -136,7 +136,7 @@ public class ChallengeUIRoot : MonoBehaviour
 			}
 		}
 		if (index < 0)
-			index = 0;
+			index = Blazons.Length - 1;
 		return index;
 	}
 
@@ -347,7 +347,8 @@ public class ChallengeUIRoot : MonoBehaviour
 		TweenScale.AddTween(challengeCard.gameObject, Vector3.zero, Vector3.one, 0.2f);
 		yield return new WaitForSecondsRealtime(0.3f);
 		
-		OnChallengeChange(m_player);
+		if (OnChallengeChange != null)
+			OnChallengeChange(m_player);
 	}
 
 	void Update()

@@ -24,11 +24,11 @@ public class ChallengeViewPanel : MonoBehaviour
 	public void Initialise(Player player)
 	{
 		NextBtn.SetActive(false);
-		gameObject.SetActive(false);
 		Fader.alpha = 0;
 		PanelRoot.transform.localScale = Vector3.zero;
 		
 		ChallengeRoot.Initialise(player);
+		gameObject.SetActive(false);
 		ChallengeRoot.OnRejectAsked = OpenRejectPopup;
 		
 		GetComponent<Canvas>().worldCamera = FindObjectOfType<CameraRoot>().uiCamera;

@@ -106,7 +106,7 @@ public class GameOverView : MonoBehaviour
     {
         Debug.Log("CONTINUE " + gameObject.name);
         Debug.Log(new System.Diagnostics.StackTrace());
-        if (PurchaseSaver.HasAdCleaner() || AdUtils.getIsRemoveAd()) { return; }
+        if (PurchaseSaver.HasAdCleaner() || AdUtils.getIsRemoveAd()) { ContinueAccepted(); return; }
         AdManager.Instance.ShowRewardedVideo(ContinueAccepted, null, AdUtils.AdType.Restart.ToString());
     }
 
@@ -280,6 +280,7 @@ public class GameOverView : MonoBehaviour
         {
             yield return PlayChallengeReport(storyProgression);
             yield return PlayLootReport(player);
+            yield return RatePopup();
         }
 
         //If mobile and iphoneX -> smaller
@@ -536,7 +537,7 @@ public class GameOverView : MonoBehaviour
     {
         if (!SaveManager.instance.HasRated() && CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("StoryProgression") >= 3)
         {
-            SceneManager.LoadScene("null", LoadSceneMode.Additive);
+            SceneManager.LoadScene("RateUs", LoadSceneMode.Additive);
             WaitForEndOfFrame wait = new WaitForEndOfFrame();
             while (!SaveManager.instance.HasRated())
             { yield return wait; }

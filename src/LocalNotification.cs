@@ -29,6 +29,7 @@ internal class LocalNotification
     /// </summary>
     public static void SendNotification(int id, TimeSpan delay, string title, string message)
     {
+        SendNotification(id, (long)delay.TotalSeconds, title, message);
     }
 
     /// <summary>
@@ -37,6 +38,7 @@ internal class LocalNotification
     /// </summary>
     public static void SendNotification(int id, long delay, string title, string message, bool sound = true, bool vibrate = true, bool lights = true)
     {
+        new AndroidJavaClass(FullClassName).CallStatic("SendNotification", id, delay, title, message, sound, vibrate, lights, AndroidBigIcon, AndroidSmallIcon, MainActivityClassName);
     }
 
     private static void SendNotificationIOS(int id, TimeSpan delay, string title, string message)
@@ -52,6 +54,7 @@ internal class LocalNotification
 
     public static void SendRepeatingNotification(int id, long delay, long timeout, string title, string message, bool sound = true, bool vibrate = true, bool lights = true)
     {
+        new AndroidJavaClass(FullClassName).CallStatic("SendRepeatingNotification", id, delay, timeout, title, message, sound, vibrate, lights, AndroidBigIcon, AndroidSmallIcon, MainActivityClassName);
     }
 
     /// <summary>
@@ -60,6 +63,7 @@ internal class LocalNotification
     /// </summary>
     public static void CancelNotification(int id)
     {
+        new AndroidJavaClass(FullClassName).CallStatic("CancelNotification", id);
     }
 
     /// <summary>
@@ -67,5 +71,6 @@ internal class LocalNotification
     /// </summary>
     public static void DeleteAllNotifications()
     {
+        new AndroidJavaClass(FullClassName).CallStatic("DeleteAllNotifications");
     }
 }

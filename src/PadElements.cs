@@ -23,6 +23,7 @@ public class PadElements : MonoBehaviour
         PadValueChange(0f);
         
         PadDoor.Initialise();
+        PadHyperJumpReactor.Initialise();
     }
 
     public void PadValueChange(float percent)

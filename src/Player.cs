@@ -1601,6 +1601,7 @@ public class Player : MonoBehaviour
         OnConsumeItem(ItemConsumeType.BONUS_SHIELD);
 
         Collider.enabled = true;
+        gameObject.layer = DefaultCollision;
         PlayerTrail.ChangeTrailStat(3);
 
         _rigidbody.bodyType = RigidbodyType2D.Dynamic;
@@ -1875,8 +1876,7 @@ public class Player : MonoBehaviour
         {
             for (int i = 0; i < 10; i++)
             {
-                Vector3 offset = new Vector3(UnityEngine.Random.value - 0.5f, UnityEngine.Random.value - 0.5f, 0).normalized;
-                GivePieces(offset);
+                GivePieces(transform.position);
             }
             yield return new WaitForSecondsRealtime(0.25f);
 

@@ -196,6 +196,8 @@ public class PlayerStatistique : ScriptableObject
         m_typeToLevel.Add(UpgradeButtonType.PROPULSOR, PropulsorLevel);
         m_typeToLevel.Add(UpgradeButtonType.METEOR, MeteorLevel);
         m_typeToLevel.Add(UpgradeButtonType.ESQUIVATOR, EsquivLevel);
+        m_typeToLevel.Add(UpgradeButtonType.ECLATOR, 0);
+        m_typeToLevel.Add(UpgradeButtonType.INVADOR, 0);
         LoadFuel();
         LoadStart();
         LoadBonus();

@@ -73,6 +73,7 @@ public class SaveManager : MonoBehaviour
 
     private void Update()
     {
+        if (m_needSave) { SaveToCloud(); }
     }
 
     public void SaveToCloud()

@@ -18,7 +18,6 @@ public class BootTests
         Assert.DoesNotContain("Exception", output);
         string screen = output.Substring(output.IndexOf("[screen]"));
         Assert.Contains("JumpText: Tap to jump", screen);
-        Assert.Contains("ShopLabel: Shop", screen);
         Assert.Contains("BotCounter: 0000", screen);
     }
 
@@ -34,6 +33,7 @@ public class BootTests
         Assert.Contains("[scene] load Endless", output);
         Assert.DoesNotContain("[scene] load Tuto", output);
         Assert.Contains("BotCounter: 0001", output);
+        Assert.Contains("ShopLabel: Shop", output);
         Assert.DoesNotContain("JumpText", output);
     }
 }

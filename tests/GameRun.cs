@@ -1,34 +1,67 @@
 using System;
 using System.IO;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Runs the program's own start on a script, in a fresh save folder, and keeps what it printed.
+// Runs the program's own start on scripts, in a fresh save folder, and keeps what it printed.
 public sealed class GameRun
 {
-    public string Output { get; private set; }
+    private readonly StringWriter m_output = new StringWriter();
+    private readonly ScriptRunner m_runner = new ScriptRunner();
+
+    public string Output => m_output.ToString();
     public string DataPath { get; }
 
-    public GameRun()
+    public GameRun(string save = null)
     {
         DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(DataPath);
+        if (save != null)
+        {
+            File.WriteAllText(Path.Combine(DataPath, "playerprefs.json"), save);
+        }
     }
 
+    // Boots and plays script to its end, then quits as the player does.
     public GameRun Play(string script)
     {
+        return Capture(() => Program.Run(new StringReader(script), DataPath));
+    }
+
+    // Boots (first call) and plays script, leaving the game running.
+    public GameRun Do(string script)
+    {
+        return Capture(() =>
+        {
+            if (Output.Length == 0)
+            {
+                Program.Boot(DataPath);
+            }
+            m_runner.RunLines(new StringReader(script));
+        });
+    }
+
+    // The save as the game wrote it.
+    public JObject Save()
+    {
+        UnityEngine.PlayerPrefs.Flush();
+        return JObject.Parse(File.ReadAllText(Path.Combine(DataPath, "playerprefs.json")));
+    }
+
+    private GameRun Capture(Action action)
+    {
         TextWriter previous = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
+        Console.SetOut(m_output);
         try
         {
-            Program.Run(new StringReader(script), DataPath);
+            action();
         }
         finally
         {
             Console.SetOut(previous);
         }
-        Output = output.ToString();
         return this;
     }
 }

@@ -109,6 +109,7 @@ namespace UnityEngine
                     return true;
                 case "DeleteAllNotifications":
                     AndroidBridge.Notifications.Clear();
+                    Console.WriteLine("[notification] all cancelled");
                     return true;
             }
             return false;

@@ -1,5 +1,6 @@
-// Stand-in helper for Unity's web requests (UnityEngine.Networking, not rebuilt): one real HTTP GET run on a background Task.
+// Stand-in helper for Unity's web requests (UnityEngine.Networking, not rebuilt): one real HTTP GET, done before the call returns (a request takes no simulated time); the hosts the host names go to 127.0.0.1.
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -9,18 +10,20 @@ namespace UnityEngine.Networking
     {
         private static readonly HttpClient s_client = new HttpClient();
 
+        // Host name -> the local base URL ("http://127.0.0.1:port") that stands in for it.
+        internal static readonly Dictionary<string, string> Hosts = new Dictionary<string, string>();
+
         private readonly Task m_task;
         private byte[] m_data;
         private string m_error;
 
         internal HttpGet(string url)
         {
+            Uri uri = new Uri(url);
+            string local;
+            url = Hosts.TryGetValue(uri.Host, out local) ? local + uri.PathAndQuery : url;
             m_task = Task.Run(() => Run(url));
-        }
-
-        internal Task task
-        {
-            get { return m_task; }
+            m_task.Wait();
         }
 
         internal bool isDone

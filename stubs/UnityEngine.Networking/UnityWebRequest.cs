@@ -1,7 +1,4 @@
-// Stand-in for UnityEngine.Networking's UnityWebRequest and DownloadHandler (Unity engine, not rebuilt): a real HTTP GET; Send's operation is done when the answer is in.
-using System.Threading;
-using System.Threading.Tasks;
-
+// Stand-in for UnityEngine.Networking's UnityWebRequest and DownloadHandler (Unity engine, not rebuilt): a real HTTP GET; Send's operation is done on the next frame, the answer already in.
 namespace UnityEngine.Networking
 {
     public class DownloadHandler
@@ -37,19 +34,8 @@ namespace UnityEngine.Networking
 
         public AsyncOperation Send()
         {
-            HttpGet request = new HttpGet(m_url);
-            downloadHandler.m_request = request;
-            return new WebRequestOperation(request.task);
-        }
-
-        // Stays not done (AsyncOperation's done frame out of reach) until the request task ends.
-        private sealed class WebRequestOperation : AsyncOperation
-        {
-            internal WebRequestOperation(Task request)
-            {
-                m_doneFrame = int.MaxValue;
-                request.ContinueWith(t => Volatile.Write(ref m_doneFrame, int.MinValue));
-            }
+            downloadHandler.m_request = new HttpGet(m_url);
+            return new AsyncOperation();
         }
     }
 }

@@ -85,6 +85,8 @@ namespace Pelnerix.CrossPromo
             UpdateRawImageSize();
 
             GetLocalSettings();
+
+            StartCoroutine(DowloadConfiguration());
         }
 
         /// <summary>

@@ -1,0 +1,52 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+    private const string Menu = "wait 3\ntap\nwait 4\n";
+    private const string Launch = "tap\n";
+    // Lands on the first planet, jumps at the top of the orbit, dashes to the next planet with the
+    // reactor, then jumps off into space until the oxygen runs out.
+    private const string PlayToDeath = "wait 8.75\ntap\nwait 0.6\ntap\nwait 2.7\ntap\nwait 16\nscreen\n";
+
+    [Fact]
+    public void ARunFromLaunchToGameOverSavesTheBotGoldAndBestRun()
+    {
+        GameRun run = new GameRun("{\"BotCount\": 1}").Play(Menu + Launch + PlayToDeath + "call GameOverView.Restart\nwait 3\n");
+
+        string screen = run.Output.Substring(run.Output.IndexOf("[screen]"));
+        Assert.Contains("coinRunText: 2", screen);
+        Assert.Contains("MeterProgression: 166  m", screen);
+        Assert.Contains("DeathReason: Lost in space", screen);
+        Assert.DoesNotContain("Exception", run.Output);
+        Assert.Equal(2, (int)run.Save()["BotCount"]);
+        Assert.Equal(2, (int)run.Save()["Gold"]);
+        Assert.Equal(166f, (float)run.Save()["BestRun"]);
+        Assert.Equal(2, run.Output.Split("[scene] load Endless").Length - 1);
+    }
+
+    [Fact]
+    public void PauseHoldsTimeAndResumeRestoresIt()
+    {
+        GameRun run = new GameRun("{\"BotCount\": 1}").Do(Menu + Launch + "wait 8\ncall PauseUICanvas.Open\nwait 1\n");
+        Player player = Object.FindObjectOfType<Player>();
+        Vector3 paused = player.transform.position;
+
+        run.Do("wait 2\n");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(paused, player.transform.position);
+
+        run.Do("call PauseUICanvas.Close\nwait 1\n");
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void ATapOnTheUiBandAtTheTopDoesNotLaunch()
+    {
+        new GameRun("{\"BotCount\": 1}").Do(Menu + "tap 540 1900\nwait 3\n");
+
+        Assert.False(Object.FindObjectOfType<Player>().IsinGame());
+        Assert.Equal(Vector3.zero, Object.FindObjectOfType<Player>().transform.position);
+    }
+}
