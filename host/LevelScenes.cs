@@ -62,6 +62,7 @@ public static partial class Scenes
         patterns.ShipPattern = Blank.Prefab(() => BuildPattern(0, BonusType.NONE, 0, ship: true));
         patterns.MeteorPattern = Blank.Prefab(() => BuildPattern(0, BonusType.NONE, 1));
         patterns.CreditPattern = Blank.Prefab(() => BuildPattern(0, BonusType.NONE, 1));
+        BuildItems(patterns);
         patterns.gameObject.SetActive(true);
         return patterns;
     }
@@ -183,6 +184,7 @@ public static partial class Scenes
         CircleCollider2D body = player.gameObject.AddComponent<CircleCollider2D>();
         body.radius = 0.12f;
         player.Collider = body;
+        BuildPlayerItems(player);
         return Blank.Finish(player.gameObject).GetComponent<Player>();
     }
 

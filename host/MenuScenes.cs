@@ -146,6 +146,20 @@ public static partial class Scenes
         return stars;
     }
 
+    // The loot box panel (prefab): six cards, four dealt open (six with the turbo loot box).
+    private static LootboxPanel BuildLootboxPanel()
+    {
+        LootboxPanel panel = Blank.Create<LootboxPanel>("LootboxCanvas");
+        panel.Lootbox = Blank.Create<LootboxUI>("Lootbox", panel.transform);
+        panel.Lootbox.CardRoot = Blank.Path(panel.Lootbox.transform, "Cards");
+        for (int i = 0; i < 6; i++)
+        {
+            Blank.Create<LootboxCard>("Card" + i, panel.Lootbox.CardRoot.transform).gameObject.SetActive(true);
+        }
+        panel.Lootbox.gameObject.SetActive(true);
+        return Blank.Finish(panel.gameObject).GetComponent<LootboxPanel>();
+    }
+
     // After the blanks, before the menus wake: data and links between the menus.
     private static void SetUpMenus(CameraRoot root)
     {
@@ -159,5 +173,7 @@ public static partial class Scenes
             Purchaser.instance.buyButton = root.ShopRoot.BuyButton;
         }
         root.GameOverCanvas.Challenge = root.SplashCanvas.ChallengePanelPrefab;
+        root.GameOverCanvas.LootPanelPrefab = root.SplashCanvas.DailyBox.LootPanelPrefab = Blank.Prefab(BuildLootboxPanel);
+        root.SplashCanvas.DailyBox.ShopButton = root.SplashCanvas.ShopButton;
     }
 }

@@ -250,7 +250,7 @@ public class Purchaser : MonoBehaviour, IStoreListener {
 
         if (realID.Contains("promo"))
         {
-            realID = realID.Substring(0, realID.Length - 5);
+            realID = realID == s_skinLicornobotpromo ? s_skinLicornobot : realID.Substring(0, realID.Length - 5);
         }
 
         if (String.Equals(realID, s_starterPack, StringComparison.Ordinal))
@@ -306,7 +306,7 @@ public class Purchaser : MonoBehaviour, IStoreListener {
         if (m_skinList.Contains(realID))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
-            PurchaseSaver.UnlockSkin(args.purchasedProduct.definition.id);
+            PurchaseSaver.UnlockSkin(realID);
         }
 
 
@@ -381,7 +381,7 @@ public class Purchaser : MonoBehaviour, IStoreListener {
 
         if (realID.Contains("promo"))
         {
-            realID = realID.Substring(0, realID.Length - 5);
+            realID = realID == s_skinLicornobotpromo ? s_skinLicornobot : realID.Substring(0, realID.Length - 5);
         }
 
         if (String.Equals(realID, s_starterPack, StringComparison.Ordinal))
@@ -427,7 +427,7 @@ public class Purchaser : MonoBehaviour, IStoreListener {
 
         if (m_skinList.Contains(realID))
         {
-            PurchaseSaver.UnlockSkin(productId);
+            PurchaseSaver.UnlockSkin(realID);
         }
 
         if (OnPurchaseCompleteAction != null)

@@ -44,7 +44,32 @@ namespace UnityEngine
                 JsonProperty property = base.CreateProperty(member, memberSerialization);
                 property.Readable = true;
                 property.Writable = true;
+                if (property.PropertyType == typeof(string))
+                {
+                    property.ValueProvider = new NullAsEmpty(property.ValueProvider);
+                }
                 return property;
+            }
+        }
+
+        // Unity writes a null string field as "".
+        private sealed class NullAsEmpty : IValueProvider
+        {
+            private readonly IValueProvider m_inner;
+
+            internal NullAsEmpty(IValueProvider inner)
+            {
+                m_inner = inner;
+            }
+
+            public object GetValue(object target)
+            {
+                return m_inner.GetValue(target) ?? "";
+            }
+
+            public void SetValue(object target, object value)
+            {
+                m_inner.SetValue(target, value);
             }
         }
     }
