@@ -220,7 +220,7 @@ public static class Blank
     {
         "BatteryFollower", "Challenge", "Coin", "CollectFeedback", "EndPowerUp", "GlassBreak", "HyperJumpFeedback",
         "HyperLandFeedback", "JumpFeedback", "ReactorChargeFollower", "TutoCanvas", "Death_Particle", "reactorTarget",
-        "m_failFX", "m_failTextFX", "m_goodTextFX", "m_okTextFX", "m_perfectTextFX", "m_perfectTimeFX", "m_successFX",
+        "m_failFX", "m_failTextFX", "m_goodTextFX", "m_okTextFX", "m_perfectTextFX", "m_perfectTimeFX", "m_successFX", "buyButton",
     };
 
     // A prefab's blank root: the blank object is made under it, then it is the prefab.

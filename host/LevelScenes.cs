@@ -174,7 +174,7 @@ public static partial class Scenes
         player.ChallengeManager = ScriptableObject.CreateInstance<ChallengeManager>();
         Data.Populate(player.ChallengeManager, "ChallengeManager.json");
         player.Eyes = Blank.Create<EyeRoot>("Eyes", player.transform);
-        player.Eyes.Eyes = new List<Sprite> { new Sprite(), new Sprite() };
+        player.Eyes.Eyes = new List<Sprite> { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
         player.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
         player.DefaultMagnetor = Blank.Create<Magnetor>("Magnetor", player.transform);
         player.DefaultMagnetor.GetComponent<CircleCollider2D>().isTrigger = true;
@@ -274,12 +274,18 @@ public static partial class Scenes
         world.GlobalBG = Blank.Create<ParalaxRoot>("GlobalBG", world.transform).gameObject;
         world.PlanetSprites = new List<Sprite> { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
         world.ProgressionRoot = Blank.Create<ProgressionVisualRoot>("ProgressionRoot", world.transform);
+        // A marker a wave (or a day of the week) and the top one; three stars a day.
         world.ProgressionRoot.Renderers = new List<SpriteRenderer>();
-        for (int i = 0; i < 10; i++)
+        world.ProgressionRoot.Stars = new List<SpriteRenderer>();
+        for (int i = 0; i < 8; i++)
         {
             world.ProgressionRoot.Renderers.Add(Blank.Create<SpriteRenderer>("Marker" + i, world.ProgressionRoot.transform));
             world.ProgressionRoot.Renderers[i].transform.localPosition = new Vector3(0, 10 * i, 0);
             world.ProgressionRoot.Renderers[i].gameObject.SetActive(true);
+        }
+        for (int i = 0; i < 21; i++)
+        {
+            world.ProgressionRoot.Stars.Add(Blank.Create<SpriteRenderer>("Star" + i, world.ProgressionRoot.transform));
         }
         world.ProgressionRoot.gameObject.SetActive(true);
         if (id == 1 || id == 7)
@@ -308,7 +314,7 @@ public static partial class Scenes
     // The skins: index 0 the default one, free ones won in loot boxes, premium ones sold, last the random one (ID 100).
     private static readonly string[] SkinNames =
     {
-        "Skin000", "LootSkin001", "LootSkin002", "LootSkin003", Purchaser.s_skinAstrobot, Purchaser.s_skinDevilbot, Purchaser.s_skinLicornobot, "Random",
+        "", "LootSkin001", "LootSkin002", "LootSkin003", Purchaser.s_skinAstrobot, Purchaser.s_skinDevilbot, Purchaser.s_skinLicornobot, "Random",
     };
 
     private static List<Skin> LoadSkins()

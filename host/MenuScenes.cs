@@ -29,6 +29,15 @@ public static partial class Scenes
         BuildShop(root);
         BuildSkinPanel(root);
         root.SplashCanvas.ChallengePanelPrefab = Blank.Prefab(BuildChallengePanel);
+        Transform options = Blank.Path(root.OptionUI.transform, "Panel/FixSizePanel/Cadre/CadreCenter/button").transform;
+        Blank.Create<OptionDeleteSaveButton>("DeleteSave", options).gameObject.SetActive(true);
+        foreach (AudioButtonType type in new[] { AudioButtonType.MUSIC, AudioButtonType.SOUNDS })
+        {
+            AudioButtonControler audio = Blank.Create<AudioButtonControler>(type.ToString(), options);
+            audio.AudioControl = type;
+            audio.Toggle = audio.gameObject.AddComponent<Toggle>();
+            audio.gameObject.SetActive(true);
+        }
         root.PromoRoot = Blank.Path(root.transform, "PromoRoot");
         Blank.Create<PromoManager>("PromoManager", root.PromoRoot.transform).gameObject.SetActive(true);
     }

@@ -21,7 +21,7 @@ public class DailyChallengeUIBtn : MonoBehaviour
         }
 
         this.InvokeRepeating("UpdateDailyChallengeCountdown", 0f, 1f);
-        if (LocalSaveData.instance.GameMode == LevelState.DailyChallenge)
+        if (LocalSaveData.instance.GameMode == LevelState.DailyChallenge && this.m_world.DailyButton.GetState() != LevelState.DailyChallenge)
         {
             this.OnClic();
         }

@@ -69,6 +69,8 @@ public class LevelControler : MonoBehaviour
     private System.Collections.IEnumerator Start()
     {
         m_curentBotCount = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("BotCount", 0);
+        if (State == LevelState.DailyChallenge)
+            LocalSaveData.instance.GameMode = State;
 
         AudioSaveManager.LoadAudioPreferences();
         AudioControler.instance.PlayMusic("event:/MUSIC/MUS_SplashScreen_01", 0);

@@ -76,6 +76,7 @@ public class Player : MonoBehaviour
     [Header("Bonus")]
     public JumperShield Shield;
     public CashMachine CashMachine;
+    public ReviveRoot Revive;
 
     [Header("Hyperjump")]
     public float force_hyperjump = 25;
@@ -218,6 +219,7 @@ public class Player : MonoBehaviour
         CashMachine.LoadCharac(this, m_level.State);
 
         Shield.LoadCharac(this, m_level.State);
+        Revive.LoadCharac(this);
     }
 
     public void ChangeEyes()
@@ -444,7 +446,7 @@ public class Player : MonoBehaviour
     {
         m_cameraRoot.CurrentWorld.UpdateHyperJump(this);
 
-        if (m_state == PlayerState.HyperJump && Tanker.CurrentFuelCharge <= 0)
+        if (m_state == PlayerState.HyperJump && Tanker.CurrentFuelCharge <= 0 && !Tanker.Safe)
         {
             m_hyperFlyEvt.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             RunInformation.DeathrReason = TranslationBase.Instance.GetTranslationFor("Kill_Fuel", 
@@ -777,6 +779,8 @@ public class Player : MonoBehaviour
 
         Tanker.FirstJump(this);
 
+        Revive.FirstJump(this);
+
         Charac.SaveStatistics();
     }
 
@@ -784,9 +788,11 @@ public class Player : MonoBehaviour
     {
         if (Reactor.FirstJump(this))
         {
+            OnConsumeItem(ItemConsumeType.BONUS_DRINK);
         }
         if (CashMachine.FirstJump(this))
         {
+            OnConsumeItem(ItemConsumeType.BONUS_CASH);
         }
 
         if (m_level.GetCurrentWave() > 0)
@@ -1493,6 +1499,14 @@ public class Player : MonoBehaviour
             return false;
         }
 
+        if (Revive.CanRevive && m_level.State == LevelState.Endless && deathTrigger != "Death_Explode" && deathTrigger != "")
+        {
+            Revive.OnConsume();
+            Tanker.AddFuel(Revive.GetFuelBonus(Charac.GetReviveLevel(), this));
+            Revive.PlayReviveAnimation(this);
+            return false;
+        }
+
         m_hyperFlyEvt.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
 
         switch (deathTrigger)
@@ -1611,6 +1625,7 @@ public class Player : MonoBehaviour
         SetRotation(-Vector3.up);
 
         SetState(PlayerState.HyperJump);
+        Tanker.Safe = true;
         m_startJumpTimer = 20.15f;
         _rigidbody.drag = 0;
     }

@@ -50,3 +50,21 @@ public class RunTests
         Assert.Equal(Vector3.zero, Object.FindObjectOfType<Player>().transform.position);
     }
 }
+
+public class DailyRunTests
+{
+    [Fact]
+    public void ADailyRunPlaysWorld98AndSavesTheScoreUnderTheDayKey()
+    {
+        GameRun run = new GameRun("{\"BotCount\": 1}")
+            .Play("wait 3\ntap\nwait 4\ncall SplashCanvas.SwitchModeDaily\nwait 3\ntap\nwait 8\ntap\nwait 16\nscreen\n");
+
+        Assert.Contains("[scene] load DailyChallenge", run.Output);
+        Assert.Contains("WorldWorld98", run.Output);
+        Assert.Contains("DeathReason_Daily: Lost in space", run.Output);
+        Assert.DoesNotContain("Exception", run.Output);
+        string day = DailyChallengeManager.GetUTC7Date().ToString("M.d");
+        Assert.StartsWith(day + ";", (string)run.Save()[day]);
+        Assert.Equal(1, (int)run.Save()["BotCount"]);
+    }
+}
