@@ -19,7 +19,7 @@ public static partial class Scenes
         level.CameraSpawn = Point("CameraSpawn", level.transform, new Vector3(0, 4, -10));
         level.LaunchPoint = Point("LaunchPoint", level.transform, new Vector3(0, 0, 0));
         level.PlayerPrefab = Blank.Prefab(BuildPlayer);
-        level.HyperJumpAsteroidManager = Blank.Create<HyperJumpAsteroidManager>("HyperJumpAsteroidManager", level.transform);
+        level.HyperJumpAsteroidManager = BuildAsteroidBelt(level.transform);
         Blank.Finish(level.gameObject);
     }
 
@@ -29,6 +29,29 @@ public static partial class Scenes
         go.transform.position = position;
         go.SetActive(true);
         return go.transform;
+    }
+
+    // The asteroid belt above the ship: asteroids 8 units a line, the safe area above the last line.
+    private static HyperJumpAsteroidManager BuildAsteroidBelt(Transform parent)
+    {
+        HyperJumpAsteroidManager belt = Blank.Create<HyperJumpAsteroidManager>("HyperJumpAsteroidManager", parent);
+        belt.AsteroidPrefab = Blank.Prefab(() =>
+        {
+            HyperJumpAsteroid asteroid = Blank.Create<HyperJumpAsteroid>("Asteroid");
+            asteroid.RandomSprites = new List<Sprite> { new Sprite() };
+            asteroid.GetComponent<CircleCollider2D>().isTrigger = true;
+            asteroid.GetComponent<CircleCollider2D>().radius = 2;
+            asteroid.gameObject.AddComponent<HyperjumpAsteroidCollided>().HyperJumpAsteroid = asteroid;
+            return Blank.Finish(asteroid.gameObject);
+        });
+        HyperjumpSafeArea safeArea = Blank.Create<HyperjumpSafeArea>("SafeArea", belt.transform);
+        safeArea.transform.localPosition = new Vector3(0, 80, 0);
+        BoxCollider2D band = safeArea.gameObject.AddComponent<BoxCollider2D>();
+        band.isTrigger = true;
+        band.size = new Vector2(400, 2);
+        safeArea.gameObject.SetActive(true);
+        belt.gameObject.SetActive(true);
+        return belt;
     }
 
     // Collectibles by module ID: [0] coin, [2] fuel barrel, [3] loot box, [6] daily collectible.
@@ -47,7 +70,12 @@ public static partial class Scenes
         patterns.CollectibleList[LootboxId] = Blank.Prefab(() => Collectible<Lootbox>(new Vector2(1.5f, 1.5f)));
         patterns.CollectibleList[DailyId] = Blank.Prefab(() => Collectible<Daily_Collectible>(new Vector2(1.5f, 1.5f)));
         patterns.PlanetList = new List<Planet> { Blank.Prefab(() => BuildPlanet<Planet>("Planet")) };
-        patterns.Ship = Blank.Prefab(() => BuildPlanet<Ship>("Ship"));
+        patterns.Ship = Blank.Prefab(() =>
+        {
+            Ship ship = BuildPlanet<Ship>("Ship");
+            ship.LaunchingPad = Point("LaunchingPad", ship.transform, new Vector3(0, 1.7f, 0));
+            return ship;
+        });
         patterns.Patterns = new List<PatternInfo>();
         for (int difficulty = 1; difficulty <= 10; difficulty++)
         {
@@ -225,6 +253,8 @@ public static partial class Scenes
             tween.enabled = false;
         }
         root.GameOverCanvas.Calendar.SkinRoot = root.Skins.SkinPanelView;
+        root.Dialogue.Root = root.Dialogue.gameObject;
+        root.PlayerUI.ReactorRoot.SubGauge.StepFillReactor.AddComponent<Image>();
         for (int i = 0; i < 3; i++)
         {
             GameObject star = Blank.Object("Star" + i, root.GameOverCanvas.transform);

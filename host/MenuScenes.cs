@@ -28,6 +28,7 @@ public static partial class Scenes
     {
         BuildShop(root);
         BuildSkinPanel(root);
+        BuildCalendar(root);
         root.SplashCanvas.ChallengePanelPrefab = Blank.Prefab(BuildChallengePanel);
         Transform options = Blank.Path(root.OptionUI.transform, "Panel/FixSizePanel/Cadre/CadreCenter/button").transform;
         Blank.Create<OptionDeleteSaveButton>("DeleteSave", options).gameObject.SetActive(true);
@@ -38,6 +39,9 @@ public static partial class Scenes
             audio.Toggle = audio.gameObject.AddComponent<Toggle>();
             audio.gameObject.SetActive(true);
         }
+        // The item banner plays over the game-over screen too (a challenge level-up's box), so it is not under the run's UI canvas.
+        root.PlayerUI.ConsumeUi = Blank.Create<ItemConsumeUI>("ConsumeUi", root.transform);
+        root.PlayerUI.ConsumeUi.gameObject.SetActive(true);
         root.PromoRoot = Blank.Path(root.transform, "PromoRoot");
         Blank.Create<PromoManager>("PromoManager", root.PromoRoot.transform).gameObject.SetActive(true);
     }
@@ -120,6 +124,24 @@ public static partial class Scenes
         SkinOpenButton open = Blank.Create<SkinOpenButton>("SkinButton", panel.StartCanvas.transform);
         open.Panel = panel;
         open.gameObject.SetActive(true);
+    }
+
+    // The daily panel's calendar: the week template sits in the week list (the calendar clones it beside itself
+    // and hides it); the week rewards are the skin panel's skins.
+    private static void BuildCalendar(CameraRoot root)
+    {
+        root.DailySplash = Blank.Create<DailyChallengePanel>("DailySplash", root.transform);
+        root.DailySplash.CalendarRoot = Blank.Create<CalendarRoot>("CalendarRoot", root.DailySplash.transform);
+        CalendarController calendar = Blank.Create<CalendarController>("Calendar", root.DailySplash.CalendarRoot.transform);
+        root.DailySplash.CalendarRoot.CalendarController = calendar;
+        calendar.SkinRoot = root.Skins.SkinPanelView;
+        calendar.WeekPanel = Blank.Create<CanvasGroup>("WeekPanel", calendar.transform);
+        calendar.VerticalGrid = Blank.Create<VerticalLayoutGroup>("Weeks", calendar.WeekPanel.transform);
+        calendar.WeekPrefab = Blank.Create<CalendarWeekItem>("Week", calendar.VerticalGrid.transform);
+        foreach (Transform child in root.DailySplash.GetComponentsInChildren<Transform>(true))
+        {
+            child.gameObject.SetActive(true);
+        }
     }
 
     private static Transform ScrollContent(Component view)

@@ -90,10 +90,11 @@ public class HyperJumpAsteroidManager : MonoBehaviour
 
     public IEnumerator SpawnAsteroids(int world, float fuelRemovedPerAsteroid, int beltCount, int goldCount)
     {
+        CurrentWave = world;
+        FuelPerAsteroid = fuelRemovedPerAsteroid;
         if (m_beltCount != beltCount)
         {
             m_beltCount = beltCount;
-            FuelPerAsteroid = fuelRemovedPerAsteroid;
         }
 
         if (m_asteroidCreated == false)

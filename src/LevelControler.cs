@@ -789,7 +789,7 @@ public class LevelControler : MonoBehaviour
 
     private void RemovePattern(int id)
     {
-        Planet[] planets = m_patterns[id].GetComponentsInChildren<Planet>();
+        Planet[] planets = m_patterns[id].GetComponentsInChildren<Planet>(true);
 
         for (int i = 0; i < planets.Length; i++)
             m_AllPlanets.Remove(planets[i]);

@@ -99,4 +99,77 @@ public class MetaTests
         Assert.Null(run.Save()["Gold"]);
         Assert.Null(run.Save()["BotCount"]);
     }
+
+    // A run whose two coins complete a coin challenge one short: the challenge pays at game over, its star
+    // levels the player up, and the level-up's box opens after a rewarded ad (Animator events by `call`).
+    private const string RunToGameOver = Boot + "tap\nwait 8.75\ntap\nwait 0.6\ntap\nwait 2.7\ntap\nwait 26\n"
+        + "call ChallengeViewPanel.Close\nwait 1\ncall LootboxPanel.SetClicable\ncall LootboxPanel.OnClic\nwait 1\n";
+    private const string NearlyDone = "{\"BotCount\": 3, \"StoryProgression\": 3, \"ChallengeStar\": 2, \"Gold\": 10, \"Rated\": 1, "
+        + "\"CurentChallenge\": \"[4,98];[9,0];[16,0];\"}";
+
+    [Fact]
+    public void ACompletedChallengePaysAtGameOverAndItsLevelUpBoxOpensAfterAnAd()
+    {
+        GameRun run = new GameRun(NearlyDone).Do(RunToGameOver + "call Popup.OnPopupAdValidate\nwait 1\n"
+            + "call LootboxPanel.RevealEnd\nwait 3\nscreen\ncall LootboxPanel.OnClic\nwait 1\ncall LootboxPanel.OnClose\nwait 3\nscreen\n");
+
+        Assert.DoesNotContain("Exception:", run.Output);
+        Assert.Contains("[analytics] CollectChallenge", run.Output);
+        Assert.Equal(3, (int)run.Save()["ChallengeStar"]);
+        Assert.StartsWith("[6,0];", run.Save()["CurentChallenge"].ToString());
+        Assert.Contains("Title: LOOTBOX_DRINK", run.Output);
+        Assert.Equal(1, (int)run.Save()["Drink"]);
+        Assert.Equal(1, (int)run.Save()["FuelBonus"]);
+        Assert.Equal(12 + 100 + 2 * 50, (int)run.Save()["Gold"]);
+        Assert.Contains("DeathReason: Lost in space", run.Output.Substring(run.Output.LastIndexOf("[screen]")));
+    }
+
+    [Fact]
+    public void ARefusedAdLosesTheRunBox()
+    {
+        GameRun run = new GameRun(NearlyDone).Do(RunToGameOver + "call Popup.OnCancel\nwait 1\ncall LootboxPanel.OnClose\nwait 3\nscreen\n");
+
+        Assert.DoesNotContain("Title: LOOTBOX_", run.Output);
+        Assert.Equal(0, (int)run.Save()["Drink"]);
+        Assert.Equal(112, (int)run.Save()["Gold"]);
+        Assert.Contains("DeathReason: Lost in space", run.Output.Substring(run.Output.LastIndexOf("[screen]")));
+    }
+
+    // The first two weeks of the calendar's current four-week page: the stars of each day, keyed as the calendar reads them.
+    private static string CalendarSave(int firstWeekStars, int secondWeekStars, out int firstWeek)
+    {
+        System.DateTime saturday = System.DateTime.Now.AddDays(-(((int)System.DateTime.Now.DayOfWeek + 1) % 7));
+        firstWeek = CalendarController.GetIso8601WeekOfYear(saturday);
+        System.DateTime start = saturday.AddDays(-7 * (firstWeek % 4));
+        firstWeek -= firstWeek % 4;
+        string save = "{\"BotCount\": 3, \"BestWave\": 2";
+        for (int day = 0; day < 14; day++)
+        {
+            int stars = System.Math.Min(3, System.Math.Max(0, (day < 7 ? firstWeekStars : secondWeekStars) - 3 * (day % 7)));
+            string key = DailyChallengeData.GetDateKey(start.AddDays(day));
+            save += ", \"" + key + "\": \"" + key + ";100;" + stars + "\"";
+        }
+        return save + "}";
+    }
+
+    [Fact]
+    public void TheCalendarShowsTheWeeksStarsAndUnlocksTheFreeSkinAtNineAndThePremiumOneAtTwenty()
+    {
+        GameRun run = new GameRun(CalendarSave(12, 21, out int week)).Do(Boot + "call DailyChallengeUIBtn.OnClic\nwait 2\n"
+            + "call DailyChallengePanel.OpenCalendar\nwait 1\nscreen\ncall CalendarWeekItem.OnClic\n"
+            + "call CalendarRoot.OpenLeaderboards\nwait 1\nscreen\ncall DailyLeaderboardsPanel.Close\nwait 1\nscreen\n");
+
+        Assert.DoesNotContain("Exception:", run.Output);
+        Assert.Contains("ProgressionText: 12/21\n  WeekText: Week " + week + "\n  ProgressionText: 21/21", run.Output);
+        Assert.Contains("Leaderboard: Leaderboard loading: YOUR_DAILY_LEADERBOARD_ID", run.Output);
+        Assert.Contains("WeekIndicator: " + (week / 4 + 1) + "/13", run.Output.Substring(run.Output.LastIndexOf("[screen]")));
+        string[] free = { "LootSkin001", "LootSkin002", "LootSkin003" };
+        string[] premium = { Purchaser.s_skinAstrobot, Purchaser.s_skinDevilbot, Purchaser.s_skinLicornobot };
+        Assert.Equal(1, (int)run.Save()[free[week % 3]]);
+        Assert.Null(run.Save()[premium[week % 3]]);
+
+        System.Array.Find(UnityEngine.Object.FindObjectsOfType<CalendarWeekItem>(), item => item.WeekText.text == "Week " + (week + 1)).OnClic();
+        Assert.Equal(1, (int)run.Save()[free[(week + 1) % 3]]);
+        Assert.Equal(1, (int)run.Save()[premium[(week + 1) % 3]]);
+    }
 }

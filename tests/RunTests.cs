@@ -68,3 +68,19 @@ public class DailyRunTests
         Assert.Equal(1, (int)run.Save()["BotCount"]);
     }
 }
+
+public class HyperjumpTests
+{
+    [Fact]
+    public void TheShipHyperjumpsThroughTheBeltToTheNextWorld()
+    {
+        GameRun run = new GameRun("{\"BotCount\": 1}").Play(File.ReadAllText("../../../../host/examples/hyperjump.txt"));
+
+        Assert.Contains("WorldWorld02", run.Output);
+        Assert.Contains("Dialogue: W0_DIAL_000", run.Output);
+        Assert.DoesNotContain("Exception", run.Output);
+        Assert.Equal(1, (int)run.Save()["BestWave"]);
+        Assert.Equal(3, (int)run.Save()["StoryProgression"]);
+        Assert.Contains("0", ((string)run.Save()["HyperJumpAsteroids0"]).Split(',', ';'));
+    }
+}
