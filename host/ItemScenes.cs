@@ -42,6 +42,7 @@ public static partial class Scenes
                 gift.CollectEffect.gameObject.AddComponent<PowerUpAnimatorListener>().Provider = gift;
             }
         }
+        BuildEnemies(patterns);
     }
 
     private static BasePowerUP BuildPowerUp(PowerUpType type)
@@ -75,6 +76,83 @@ public static partial class Scenes
         tuto.Title.gameObject.SetActive(true);
         tuto.Desc.gameObject.SetActive(true);
         return Blank.Finish(tuto.gameObject);
+    }
+
+    // Enemies by module ID, and one pattern of each at a difficulty the waves of Level.json never ask for
+    // (MobDifficulty + ID): a test reaches it by asking for that difficulty.
+    public const int PikeId = 0, LaserMobId = 1, MobMovingId = 2, PropulsorMobId = 3, MobDifficulty = 11;
+
+    private static void BuildEnemies(PatternManager patterns)
+    {
+        patterns.EnemyList = new List<BaseEnemy>
+        {
+            Blank.Prefab(() => BuildEnemy<Pike>(KillReason.MOB)),
+            Blank.Prefab(() => BuildEnemy<LaserMob>(KillReason.LASER)),
+            Blank.Prefab(() => BuildEnemy<MobMoving>(KillReason.MOBMOVE)),
+            Blank.Prefab(() => BuildEnemy<PropulsorMobs>(KillReason.BIGMOB)),
+        };
+        // Markers (x, y, mob ID within the group); a pattern's planets are at (0, 8) and (0, 23).
+        (int id, float x, float y, int mob)[][] groups =
+        {
+            new[] { (PikeId, -2.4f, 3f, 0), (PikeId, 0.5f, 3f, 0), (PikeId, 3.5f, 3f, 0) },
+            new[] { (LaserMobId, -2.6f, -1f, 0), (LaserMobId, -2.6f, 9f, 1) },
+            new[] { (MobMovingId, -10.5f, 3f, 0), (MobMovingId, -10.5f, 3f, 1), (MobMovingId, 1.5f, 3f, 2) },
+            new[] { (PropulsorMobId, 0f, 3f, 0) },
+        };
+        for (int i = 0; i < groups.Length; i++)
+        {
+            var group = groups[i];
+            int difficulty = MobDifficulty + i;
+            patterns.Patterns.Add(Blank.Prefab(() =>
+            {
+                PatternInfo pattern = BuildPattern(difficulty, BonusType.NONE, 2);
+                foreach ((int id, float x, float y, int mob) in group)
+                {
+                    MobModuleInfo marker = Blank.Create<MobModuleInfo>("Mob", pattern.MobRoot.transform);
+                    marker.ID = id;
+                    marker.MobID = mob;
+                    marker.PatternID = 0;
+                    marker.transform.localPosition = new Vector3(x, y, 0);
+                    marker.gameObject.SetActive(true);
+                }
+                return pattern;
+            }));
+        }
+    }
+
+    // A mob: a trigger circle on its own object (the bot's contact finds it there), an eye that follows the bot.
+    private static T BuildEnemy<T>(KillReason reason) where T : BaseEnemy
+    {
+        T enemy = Blank.Create<T>(typeof(T).Name);
+        enemy.KillReason = reason;
+        CircleCollider2D body = enemy.gameObject.AddComponent<CircleCollider2D>();
+        body.isTrigger = true;
+        body.radius = 0.8f;
+        SpriteRenderer eye = Blank.Create<SpriteRenderer>("Eye", enemy.transform);
+        eye.gameObject.SetActive(true);
+        if (enemy is Pike pike)
+        {
+            pike.Eye = eye;
+        }
+        if (enemy is LaserMob laser)
+        {
+            laser.Eye = eye;
+            // Scaled along y from the mob to its partner: a thin box from 0 to 1 up its local y.
+            LaserCollider beam = Blank.Create<LaserCollider>("LaserTrigger", laser.transform);
+            beam.Parent = laser;
+            BoxCollider2D box = beam.gameObject.AddComponent<BoxCollider2D>();
+            box.isTrigger = true;
+            box.size = new Vector2(0.3f, 1);
+            box.offset = new Vector2(0, 0.5f);
+            Blank.Create<LineRenderer>("Line", beam.transform).gameObject.SetActive(true);
+            laser.LaserTrigger = beam.gameObject;
+            beam.gameObject.SetActive(true);
+        }
+        if (enemy is MobMoving moving)
+        {
+            moving.Reactors = new List<GameObject> { Point("ReactorLeft", moving.transform, new Vector3(-1, 0, 0)).gameObject, Point("ReactorRight", moving.transform, new Vector3(1, 0, 0)).gameObject };
+        }
+        return Blank.Finish(enemy.gameObject).GetComponent<T>();
     }
 
     // Sets up the player prefab's items before its blanks are filled.

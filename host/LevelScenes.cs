@@ -20,7 +20,55 @@ public static partial class Scenes
         level.LaunchPoint = Point("LaunchPoint", level.transform, new Vector3(0, 0, 0));
         level.PlayerPrefab = Blank.Prefab(BuildPlayer);
         level.HyperJumpAsteroidManager = BuildAsteroidBelt(level.transform);
+        if (state == LevelState.Tuto)
+        {
+            level.DebugInfo = Blank.Prefab(BuildTutoPattern);
+            BuildTutorial(level);
+        }
         Blank.Finish(level.gameObject);
+    }
+
+    // The tutorial's cinematic and its tips canvas (tag TutoCanvas).
+    private static void BuildTutorial(LevelControler level)
+    {
+        TutoCinematique cinematique = Blank.Create<TutoCinematique>("TutoCinematique", level.transform);
+        cinematique.Level = level;
+        cinematique.gameObject.SetActive(true);
+        TutoCanvas canvas = Blank.Create<TutoCanvas>("TutoCanvas");
+        canvas.gameObject.tag = "TutoCanvas";
+        canvas.Group = canvas.gameObject.AddComponent<CanvasGroup>();
+        canvas.Hand = Blank.Object("Hand", canvas.transform);
+        canvas.Hand.AddComponent<Animator>();
+        canvas.Tips = Blank.Create<Text>("Tips", canvas.transform);
+        canvas.Tips.gameObject.SetActive(true);
+        Blank.Finish(canvas.gameObject);
+    }
+
+    // The tutorial's pattern: three planets up the middle; the tips come on the first planet's top (jump),
+    // the second's (fuel, a barrel above it), in flight after it (reactor) and on the third's top (oxygen
+    // runs out).
+    private static PatternInfo BuildTutoPattern()
+    {
+        PatternInfo pattern = BuildPattern(0, BonusType.NONE, 3);
+        float[] tips = { 8 + 1.41f, 23 + 1.41f, 31, 38 + 1.41f };
+        for (int id = 0; id < tips.Length; id++)
+        {
+            TutoCollider tip = Blank.Create<TutoCollider>("Tip" + id, pattern.transform);
+            tip.ID = id;
+            tip.transform.localPosition = new Vector3(0, tips[id], 0);
+            BoxCollider2D band = tip.gameObject.AddComponent<BoxCollider2D>();
+            band.isTrigger = true;
+            band.size = new Vector2(id == 2 ? 200 : 0.5f, 0.5f);
+            tip.gameObject.SetActive(true);
+        }
+        PatternModuleInfo fuel = Blank.Create<PatternModuleInfo>("Fuel", pattern.CoinRoot.transform);
+        fuel.ID = FuelId;
+        fuel.transform.localPosition = new Vector3(0, 27, 0);
+        fuel.gameObject.SetActive(true);
+        pattern.EndTarget.localPosition = new Vector3(0, 60, 0);
+        pattern.GetComponentInChildren<EndPatterTrigger>().transform.localPosition = new Vector3(0, 55, 0);
+        pattern.gameObject.SetActive(true);
+        return pattern;
     }
 
     private static Transform Point(string name, Transform parent, Vector3 position)
@@ -89,7 +137,7 @@ public static partial class Scenes
         patterns.PowerUpPattern = Blank.Prefab(() => BuildPattern(0, BonusType.POWERUP, 1));
         patterns.ShipPattern = Blank.Prefab(() => BuildPattern(0, BonusType.NONE, 0, ship: true));
         patterns.MeteorPattern = Blank.Prefab(() => BuildPattern(0, BonusType.NONE, 1));
-        patterns.CreditPattern = Blank.Prefab(() => BuildPattern(0, BonusType.NONE, 1));
+        patterns.CreditPattern = Blank.Prefab(BuildCreditPattern);
         BuildItems(patterns);
         patterns.gameObject.SetActive(true);
         return patterns;

@@ -1,5 +1,6 @@
 // The menus of LevelComponent (shop, skins, loot boxes, challenges, calendar, options): what their
 // prefabs hold beyond blank placeholders.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -38,6 +39,16 @@ public static partial class Scenes
             audio.AudioControl = type;
             audio.Toggle = audio.gameObject.AddComponent<Toggle>();
             audio.gameObject.SetActive(true);
+        }
+        options.gameObject.AddComponent<ToggleTap>();
+        // The flags, in the order of TranslationBase.LangageUsed.
+        root.OptionUI.FlagRoot = Blank.Path(root.OptionUI.transform, "Panel/FixSizePanel/Cadre/Flags");
+        foreach (string lang in new[] { "FR", "EN" })
+        {
+            ChangeLangBtn flag = Blank.Create<ChangeLangBtn>(lang, root.OptionUI.FlagRoot.transform);
+            flag.Lang = lang;
+            flag.CheckMark = Blank.Path(flag.transform, "CheckMark");
+            flag.gameObject.SetActive(true);
         }
         // The item banner plays over the game-over screen too (a challenge level-up's box), so it is not under the run's UI canvas.
         root.PlayerUI.ConsumeUi = Blank.Create<ItemConsumeUI>("ConsumeUi", root.transform);
@@ -191,14 +202,42 @@ public static partial class Scenes
         return Blank.Finish(panel.gameObject).GetComponent<LootboxPanel>();
     }
 
+    // The end credits (pattern prefab): a row per entry cloned from the template row, a drifting dead bot per entry
+    // with a bot, and the band at its foot that ends the run (the bot, rising slowly, reaches it before its oxygen runs out).
+    private static PatternInfo BuildCreditPattern()
+    {
+        PatternInfo pattern = Blank.Create<PatternInfo>("CreditPattern");
+        pattern.EndTarget = Blank.Path(pattern.transform, "EndTarget").transform;
+        pattern.EndTarget.localPosition = new Vector3(0, 60, 0);
+        CreditControler credits = Blank.Create<CreditControler>("Credits", pattern.transform);
+        credits.EntryPrefab = Blank.Create<CreditVisualEntry>("Entry", Blank.Path(credits.transform, "Rows").transform);
+        credits.EntryPrefab.JobText = Blank.Create<Text>("JobText", credits.EntryPrefab.transform);
+        credits.EntryPrefab.NameText = Blank.Create<Text>("NameText", credits.EntryPrefab.transform);
+        credits.dead = Resources.Load<Deadbot>("LocalData/Deadbot");
+        credits.entries = new List<CreditEntry>
+        {
+            new CreditEntry { Job = "CREDITS", IsTitle = true },
+            new CreditEntry { Job = "Game design and code", Identity = "The developers", BotVisual = new Sprite() },
+            new CreditEntry { Job = "Art", Identity = "The artists" },
+            new CreditEntry { Job = "Music and sound", Identity = "The composers", BotVisual = new Sprite() },
+            new CreditEntry { Job = "Thank you for playing!", IsTitle = true },
+        };
+        EndCreditTrigger end = Blank.Create<EndCreditTrigger>("EndCredit", pattern.transform);
+        end.transform.localPosition = new Vector3(0, -5, 0);
+        BoxCollider2D band = end.gameObject.AddComponent<BoxCollider2D>();
+        band.isTrigger = true;
+        band.size = new Vector2(200, 2);
+        foreach (Transform child in pattern.GetComponentsInChildren<Transform>(true))
+        {
+            child.gameObject.SetActive(true);
+        }
+        return Blank.Finish(pattern.gameObject).GetComponent<PatternInfo>();
+    }
+
     // After the blanks, before the menus wake: data and links between the menus.
     private static void SetUpMenus(CameraRoot root)
     {
-        // The Purchaser's buy button is the shop's, not a blank one of its own (a script's `call BuyButton` finds the shop's).
-        if (Purchaser.instance != null && Purchaser.instance.buyButton != null && Purchaser.instance.buyButton.transform.parent == Purchaser.instance.transform)
-        {
-            Object.DestroyImmediate(Purchaser.instance.buyButton.gameObject);
-        }
+        // The Purchaser's buy button is the shop's.
         if (Purchaser.instance != null)
         {
             Purchaser.instance.buyButton = root.ShopRoot.BuyButton;
@@ -206,5 +245,22 @@ public static partial class Scenes
         root.GameOverCanvas.Challenge = root.SplashCanvas.ChallengePanelPrefab;
         root.GameOverCanvas.LootPanelPrefab = root.SplashCanvas.DailyBox.LootPanelPrefab = Blank.Prefab(BuildLootboxPanel);
         root.SplashCanvas.DailyBox.ShopButton = root.SplashCanvas.ShopButton;
+    }
+}
+
+// What a tap on an options toggle does in uGUI: the Toggle flips, then its onValueChanged runs the
+// AudioButtonControler.OnClic wired to it in the inspector.
+public class ToggleTap : MonoBehaviour
+{
+    public void Tap(AudioButtonType type)
+    {
+        foreach (AudioButtonControler button in GetComponentsInChildren<AudioButtonControler>())
+        {
+            if (button.AudioControl == type)
+            {
+                button.Toggle.isOn = !button.Toggle.isOn;
+                button.OnClic();
+            }
+        }
     }
 }

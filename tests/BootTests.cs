@@ -3,7 +3,7 @@ using Xunit;
 
 public class BootTests
 {
-    private const string BootScript = "wait 3\ntap\nwait 4\nscreen\nquit\n";
+    private const string BootScript = "wait 3\ntap\nwait 16\nscreen\nquit\n";
 
     [Fact]
     public void AFreshSaveBootsThroughTheSplashToTheTutorialMenu()

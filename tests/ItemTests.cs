@@ -61,6 +61,30 @@ public class ItemTests
         Assert.Equal(1, (int)run.Save()["BotCount"]);
     }
 
+    // The run's second pattern is the pikes' one (a difficulty no wave asks for); the third tap jumps the bot into them.
+    private static GameRun IntoPikes(string save)
+    {
+        GameRun run = new GameRun(save).Do("wait 3\ntap\nwait 4\n");
+        Object.FindObjectOfType<LevelControler>().Waves[0].Difficulties[2] = Scenes.MobDifficulty;
+        return run.Do("tap\nwait 10.75\ntap\nwait 0.6\ntap\nwait 2.7\ntap\nwait 4\n");
+    }
+
+    [Fact]
+    public void AMobKillsTheBotUnlessTheShieldBlowsUpTheMobs()
+    {
+        GameRun run = IntoPikes("{\"BotCount\": 1}").Do("screen\n");
+        System.IO.File.WriteAllText("/tmp/h5/t.txt", run.Output);
+        Assert.Contains("DeathReason: Caught by a mob", run.Output);
+        Assert.Equal(2, (int)run.Save()["BotCount"]);
+
+        run = IntoPikes("{\"BotCount\": 1, \"Shield\": 1}");
+        Assert.True(Object.FindObjectOfType<Player>().IsAlive());
+        Assert.Empty(Object.FindObjectsOfType<Pike>());
+        Assert.Equal(0, (int)run.Save()["Shield"]);
+        Assert.Equal(1, (int)run.Save()["BotCount"]);
+        Assert.DoesNotContain("Exception:", run.Output);
+    }
+
     [Fact]
     public void TheReviveItemBringsTheBotBackOnce()
     {

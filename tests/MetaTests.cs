@@ -172,4 +172,33 @@ public class MetaTests
         Assert.Equal(1, (int)run.Save()[free[(week + 1) % 3]]);
         Assert.Equal(1, (int)run.Save()[premium[(week + 1) % 3]]);
     }
+
+    [Fact]
+    public void TheOptionsMuteTheMusicBusAndSwitchTheLanguageByAReload()
+    {
+        GameRun run = new GameRun("{\"BotCount\": 3}").Do(Boot + "call OptionUICanvas.Open\nwait 1\ncall ToggleTap.Tap MUSIC\n"
+            + "call ToggleTap.Tap SOUNDS\ncall ToggleTap.Tap SOUNDS\ncall ChangeLangBtn.OnClic\nwait 4\nscreen\ncall ChangeLangBtn.OnClic\nwait 4\n");
+
+        Assert.Equal(0, (int)run.Save()["Music"]);
+        Assert.Equal(1, (int)run.Save()["Sound"]);
+        Assert.True(FMODUnity.RuntimeManager.GetBus("bus:/MUSIC").Muted);
+        Assert.False(FMODUnity.RuntimeManager.GetBus("bus:/SOUND_DESIGN").Muted);
+        Assert.True(UnityEngine.Object.FindObjectOfType<AudioButtonControler>().Toggle.isOn);
+        Assert.Equal("FR", (string)run.Save()["Language"]);
+        Assert.Contains("ShopLabel: Boutique", run.Output);
+        Assert.Equal(2, run.Output.Split("[scene] load Endless").Length - 1);
+    }
+
+    [Fact]
+    public void AfterTheMegaMeteorTheCreditsRollAndTheirBandEndsTheRun()
+    {
+        GameRun run = new GameRun("{\"BotCount\": 3, \"Rated\": 1}").Do(Boot + "tap\nwait 8.75\ntap\nwait 0.6\ntap\nwait 2.7\ntap\nwait 1\n"
+            + "call Player.EndMegaMeteor true\nwait 4\nscreen\nwait 16\nscreen\n");
+
+        Assert.DoesNotContain("Exception:", run.Output);
+        Assert.Contains("WorldWorld99", run.Output);
+        Assert.Contains("JobText: Music and sound\n  NameText: The composers", run.Output);
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Deadbot>().Length);
+        Assert.Contains("MeterProgression: 50 000  m", run.Output.Substring(run.Output.LastIndexOf("[screen]")));
+    }
 }

@@ -84,3 +84,19 @@ public class HyperjumpTests
         Assert.Contains("0", ((string)run.Save()["HyperJumpAsteroids0"]).Split(',', ';'));
     }
 }
+
+public class TutorialTests
+{
+    [Fact]
+    public void TheTutorialTeachesJumpFuelReactorAndOxygenThenLeadsToEndless()
+    {
+        GameRun run = new GameRun().Play(File.ReadAllText("../../../../host/examples/tutorial.txt"));
+
+        string output = run.Output;
+        Assert.DoesNotContain("Exception", output);
+        Assert.Contains("[scene] load Tuto", output);
+        Assert.True(output.IndexOf("[analytics] gameOver") > output.IndexOf("[scene] load Tuto"), output);
+        Assert.True(output.LastIndexOf("[scene] load Endless") > output.IndexOf("[analytics] gameOver"), output);
+        Assert.Equal(1, (int)run.Save()["BotCount"]);
+    }
+}
