@@ -102,6 +102,32 @@ public static partial class Scenes
         return belt;
     }
 
+    // The end of the last wave: a planet, the band that sends the bot up to the mega meteor, and the band
+    // near it where the meteor comes down and the taps strike it.
+    private static PatternInfo BuildMeteorPattern()
+    {
+        PatternInfo pattern = BuildPattern(0, BonusType.NONE, 1);
+        Transform root = Point("MeteorRoot", pattern.transform, Vector3.zero);
+        MegaMeteor meteor = Blank.Create<MegaMeteor>("MegaMeteor", root);
+        meteor.rootTransform = root;
+        meteor.Visual = Blank.Create<SpriteRenderer>("Visual", meteor.transform);
+        meteor.Visual.gameObject.SetActive(true);
+        Blank.Fill(meteor);
+        meteor.ShakeController.gameObject.SetActive(true);
+        for (int i = 0; i < 2; i++)
+        {
+            MegaMeteor_Start band = Blank.Create<MegaMeteor_Start>(i == 0 ? "Enter" : "Near", pattern.transform);
+            band.Meteor = meteor;
+            band.Start = i == 0;
+            band.transform.localPosition = new Vector3(0, i == 0 ? 12 : 60, 0);
+            BoxCollider2D collider = band.gameObject.AddComponent<BoxCollider2D>();
+            collider.isTrigger = true;
+            collider.size = new Vector2(200, 2);
+            band.gameObject.SetActive(true);
+        }
+        return pattern;
+    }
+
     // Collectibles by module ID: [0] coin, [2] fuel barrel, [3] loot box, [6] daily collectible.
     private const int CoinId = 0, FuelId = 2, LootboxId = 3, DailyId = 6;
 
@@ -136,7 +162,7 @@ public static partial class Scenes
         }
         patterns.PowerUpPattern = Blank.Prefab(() => BuildPattern(0, BonusType.POWERUP, 1));
         patterns.ShipPattern = Blank.Prefab(() => BuildPattern(0, BonusType.NONE, 0, ship: true));
-        patterns.MeteorPattern = Blank.Prefab(() => BuildPattern(0, BonusType.NONE, 1));
+        patterns.MeteorPattern = Blank.Prefab(BuildMeteorPattern);
         patterns.CreditPattern = Blank.Prefab(BuildCreditPattern);
         BuildItems(patterns);
         patterns.gameObject.SetActive(true);
@@ -379,6 +405,9 @@ public static partial class Scenes
             Blank.Set(pad.PadHyperJumpReactor, "closeDuration", 0.5f);
             pad.PadHyperJumpReactor.gameObject.SetActive(true);
             pad.gameObject.SetActive(true);
+        }
+        if (id == 1)
+        {
             ItemPreviewAnimation preview = Blank.Create<ItemPreviewAnimation>("ItemPreview", world.transform);
             preview.transform.localPosition = new Vector3(0, 15, 0);
             BoxCollider2D band = preview.gameObject.AddComponent<BoxCollider2D>();

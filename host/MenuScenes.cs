@@ -245,6 +245,15 @@ public static partial class Scenes
         root.GameOverCanvas.Challenge = root.SplashCanvas.ChallengePanelPrefab;
         root.GameOverCanvas.LootPanelPrefab = root.SplashCanvas.DailyBox.LootPanelPrefab = Blank.Prefab(BuildLootboxPanel);
         root.SplashCanvas.DailyBox.ShopButton = root.SplashCanvas.ShopButton;
+        // The calendar canvas's share button (beside the old one its Awake hides) takes its shot from the main camera's render.
+        root.DailySplash.CalendarRoot.gameObject.name = "CalendarCanvas";
+        Transform cadre = Blank.Path(root.DailySplash.CalendarRoot.Panel.transform, "FixSizePanel/Cadre").transform;
+        Blank.Path(cadre, "FBButton (1)");
+        FacebookButton share = Blank.Create<FacebookButton>("FBButton", cadre);
+        share.button = share.gameObject.AddComponent<Button>();
+        share.TweenTarget = share.gameObject;
+        share.CameraRenderTools = root.mainCamera.gameObject.AddComponent<CameraRenderMethod>();
+        share.gameObject.SetActive(true);
     }
 }
 

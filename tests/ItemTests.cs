@@ -61,28 +61,55 @@ public class ItemTests
         Assert.Equal(1, (int)run.Save()["BotCount"]);
     }
 
-    // The run's second pattern is the pikes' one (a difficulty no wave asks for); the third tap jumps the bot into them.
-    private static GameRun IntoPikes(string save)
+    // The run's second pattern is a mob pattern (a difficulty no wave asks for); the third tap jumps the bot into its mobs.
+    private static GameRun IntoMobs(string save, int mobId = Scenes.PikeId)
     {
         GameRun run = new GameRun(save).Do("wait 3\ntap\nwait 4\n");
-        Object.FindObjectOfType<LevelControler>().Waves[0].Difficulties[2] = Scenes.MobDifficulty;
+        Object.FindObjectOfType<LevelControler>().Waves[0].Difficulties[2] = Scenes.MobDifficulty + mobId;
         return run.Do("tap\nwait 10.75\ntap\nwait 0.6\ntap\nwait 2.7\ntap\nwait 4\n");
     }
 
     [Fact]
     public void AMobKillsTheBotUnlessTheShieldBlowsUpTheMobs()
     {
-        GameRun run = IntoPikes("{\"BotCount\": 1}").Do("screen\n");
-        System.IO.File.WriteAllText("/tmp/h5/t.txt", run.Output);
+        GameRun run = IntoMobs("{\"BotCount\": 1}").Do("screen\n");
         Assert.Contains("DeathReason: Caught by a mob", run.Output);
         Assert.Equal(2, (int)run.Save()["BotCount"]);
 
-        run = IntoPikes("{\"BotCount\": 1, \"Shield\": 1}");
+        run = IntoMobs("{\"BotCount\": 1, \"Shield\": 1}");
         Assert.True(Object.FindObjectOfType<Player>().IsAlive());
         Assert.Empty(Object.FindObjectsOfType<Pike>());
         Assert.Equal(0, (int)run.Save()["Shield"]);
         Assert.Equal(1, (int)run.Save()["BotCount"]);
         Assert.DoesNotContain("Exception:", run.Output);
+    }
+
+    [Fact]
+    public void ALaserBeamKillsAndLeavesItsMobs()
+    {
+        GameRun run = IntoMobs("{\"BotCount\": 1}", Scenes.LaserMobId).Do("screen\n");
+        Assert.Contains("DeathReason: Cut by a laser", run.Output);
+        Assert.Equal(2, Object.FindObjectsOfType<LaserMob>().Length);
+        Assert.Contains("event:/SD/Bot/SFX_Bot_Lazer_Death_01", FMODUnity.RuntimeManager.OneShots);
+    }
+
+    [Fact]
+    public void APropulsorLiftsTheBotAtEachTapThenRefundsTheFuelItSkipped()
+    {
+        const string tap = "event:/SD/Bot/SFX_Bot_Reactor_Tap_01";
+        GameRun run = new GameRun("{\"BotCount\": 1, \"PatternFinished\": 31, \"MAGNETOR\": 1, \"DESTRUCTOR\": 1}").Do(Menu
+            + "wait 7.5\ntap\nwait 1\ncall PowerUpAnimatorListener.TakeOff\nwait 2\ncall PowerUpAnimatorListener.OnShuttleDestroy\nwait 1\n"
+            + "call TutoPowerUpRoot.OnClic\nwait 0.2\ncall TutoPowerUpRoot.OnTutoClose\nwait 1\n");
+        Player player = Object.FindObjectOfType<Player>();
+        Assert.Equal(PowerUpType.Propulsor, player.GetPowerType());
+        int taps = FMODUnity.RuntimeManager.OneShots.Count(name => name == tap);
+        float fuel = player.Tanker.CurrentFuelCharge;
+
+        run.Do("tap\nwait 0.5\n");
+        Assert.Equal(taps + 1, FMODUnity.RuntimeManager.OneShots.Count(name => name == tap));
+        run.Do("wait 8\n");
+        Assert.Equal(PowerUpType.None, player.GetPowerType());
+        Assert.Equal(fuel + 3, player.Tanker.CurrentFuelCharge);
     }
 
     [Fact]

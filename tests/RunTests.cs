@@ -100,3 +100,20 @@ public class TutorialTests
         Assert.Equal(1, (int)run.Save()["BotCount"]);
     }
 }
+
+public class MegaMeteorTests
+{
+    [Fact]
+    public void TheStartJumpReachesTheLastWaveWhereStrikesDestroyTheMegaMeteorAndTheCreditsEndTheRun()
+    {
+        GameRun run = new GameRun("{\"BotCount\": 1, \"StartJump\": 4}").Play(File.ReadAllText("../../../../host/examples/mega-meteor.txt"));
+
+        Assert.Contains("WorldPath 6", run.Output);
+        Assert.Contains("report Ach: ACHIEVEMENT_ID_PLACEHOLDER", run.Output);
+        Assert.Contains("WorldWorld99", run.Output);
+        Assert.Contains("JobText: Thank you for playing!", run.Output);
+        Assert.DoesNotContain("Exception", run.Output);
+        Assert.Equal(50000f, (float)run.Save()["BestRun"]);
+        Assert.Equal(6, (int)run.Save()["BestWave"]);
+    }
+}

@@ -133,6 +133,19 @@ public class ServiceTests
         Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, File.ReadAllBytes(frames[0])[..4]);
     }
 
+    [Theory]
+    [InlineData("{\"BotCount\": 1}", true)]
+    [InlineData("{}", false)]
+    public void TheCalendarShareButtonSharesTheCameraShotOnceABotHasFlown(string save, bool shared)
+    {
+        GameRun run = new GameRun(save).Play(Boot + "call DailyChallengeUIBtn.OnClic\ncall DailyChallengePanel.OpenCalendar\nwait 1\n"
+            + "call FacebookButton.OnClic\nwait 1\n");
+        string shot = Path.Combine(run.DataPath, "cosmobot.png");
+
+        Assert.Equal(shared ? new[] { shot } : new string[0], AndroidBridge.SharedPaths);
+        Assert.Equal(shared, File.Exists(shot) && File.ReadAllBytes(shot)[..4].AsSpan().SequenceEqual(new byte[] { 0x89, 0x50, 0x4E, 0x47 }));
+    }
+
     // Unity's JsonUtility writes the fresh local state's null strings as "".
     private const string FreshPromoState = "{\"CrossPromo_SplashScreen_Local_Data\": "
         + "\"{\\\"RemoteDataHash\\\":\\\"\\\",\\\"LastDisplayDate\\\":\\\"0001.01.01 00:00:00\\\",\\\"CurrentGame\\\":\\\"\\\",\\\"DisplayedGames\\\":[]}\"}";

@@ -109,6 +109,7 @@ namespace UnityEngine
             RunInvokes();
             ResumeCoroutines(false);
             CallAll("LateUpdate");
+            PostRender();
             ResumeCoroutines(true);
             ProcessDestroys();
             ProcessSceneOps();

@@ -109,6 +109,20 @@ namespace UnityEngine
             }
         }
 
+        // The render: OnPostRender (also a coroutine) on the enabled scripts beside an enabled camera.
+        private static void PostRender()
+        {
+            foreach (MonoBehaviour mb in s_behaviours.ToArray())
+            {
+                if (!mb.m_destroyed && mb.m_enabledState && FindMethod(mb.GetType(), "OnPostRender") != null
+                    && mb.m_gameObject.GetComponent<Camera>() is Camera camera && camera.m_enabled
+                    && CallMessage(mb, "OnPostRender") is IEnumerator routine)
+                {
+                    StartCoroutine(mb, routine);
+                }
+            }
+        }
+
         private static void SendToAll(string name, object arg)
         {
             foreach (MonoBehaviour mb in s_behaviours.ToArray())
