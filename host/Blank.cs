@@ -12,6 +12,15 @@ public static class Blank
 {
     private const int MaxDepth = 6;
 
+    // A trigger box of that size on the owner's object (a band the bot crosses, a pick-up).
+    public static BoxCollider2D Trigger(Component owner, Vector2 size)
+    {
+        BoxCollider2D box = owner.gameObject.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = size;
+        return box;
+    }
+
     // Sets a private serialized field, as the prefab holds it.
     public static void Set(object owner, string field, object value)
     {

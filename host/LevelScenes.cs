@@ -56,9 +56,7 @@ public static partial class Scenes
             TutoCollider tip = Blank.Create<TutoCollider>("Tip" + id, pattern.transform);
             tip.ID = id;
             tip.transform.localPosition = new Vector3(0, tips[id], 0);
-            BoxCollider2D band = tip.gameObject.AddComponent<BoxCollider2D>();
-            band.isTrigger = true;
-            band.size = new Vector2(id == 2 ? 200 : 0.5f, 0.5f);
+            Blank.Trigger(tip, new Vector2(id == 2 ? 200 : 0.5f, 0.5f));
             tip.gameObject.SetActive(true);
         }
         PatternModuleInfo fuel = Blank.Create<PatternModuleInfo>("Fuel", pattern.CoinRoot.transform);
@@ -94,9 +92,7 @@ public static partial class Scenes
         });
         HyperjumpSafeArea safeArea = Blank.Create<HyperjumpSafeArea>("SafeArea", belt.transform);
         safeArea.transform.localPosition = new Vector3(0, 80, 0);
-        BoxCollider2D band = safeArea.gameObject.AddComponent<BoxCollider2D>();
-        band.isTrigger = true;
-        band.size = new Vector2(400, 2);
+        Blank.Trigger(safeArea, new Vector2(400, 2));
         safeArea.gameObject.SetActive(true);
         belt.gameObject.SetActive(true);
         return belt;
@@ -120,9 +116,7 @@ public static partial class Scenes
             band.Meteor = meteor;
             band.Start = i == 0;
             band.transform.localPosition = new Vector3(0, i == 0 ? 12 : 60, 0);
-            BoxCollider2D collider = band.gameObject.AddComponent<BoxCollider2D>();
-            collider.isTrigger = true;
-            collider.size = new Vector2(200, 2);
+            Blank.Trigger(band, new Vector2(200, 2));
             band.gameObject.SetActive(true);
         }
         return pattern;
@@ -172,9 +166,7 @@ public static partial class Scenes
     private static GameObject Collectible<T>(Vector2 size) where T : Component
     {
         T collectible = Blank.Create<T>(typeof(T).Name);
-        BoxCollider2D box = collectible.gameObject.AddComponent<BoxCollider2D>();
-        box.isTrigger = true;
-        box.size = size;
+        Blank.Trigger(collectible, size);
         if (collectible is CollectibleFollower follower)
         {
             follower.AttractionSpeed = 20;
@@ -253,9 +245,7 @@ public static partial class Scenes
         {
             EndPatterTrigger end = Blank.Create<EndPatterTrigger>("EndTrigger", pattern.transform);
             end.transform.localPosition = new Vector3(0, 20, 0);
-            BoxCollider2D band = end.gameObject.AddComponent<BoxCollider2D>();
-            band.isTrigger = true;
-            band.size = new Vector2(200, 2);
+            Blank.Trigger(end, new Vector2(200, 2));
             end.gameObject.SetActive(true);
         }
         pattern.PlanetRoot.SetActive(true);
@@ -410,9 +400,7 @@ public static partial class Scenes
         {
             ItemPreviewAnimation preview = Blank.Create<ItemPreviewAnimation>("ItemPreview", world.transform);
             preview.transform.localPosition = new Vector3(0, 15, 0);
-            BoxCollider2D band = preview.gameObject.AddComponent<BoxCollider2D>();
-            band.isTrigger = true;
-            band.size = new Vector2(200, 2);
+            Blank.Trigger(preview, new Vector2(200, 2));
             preview.gameObject.SetActive(true);
         }
         return Blank.Finish(world.gameObject);

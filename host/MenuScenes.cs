@@ -224,9 +224,7 @@ public static partial class Scenes
         };
         EndCreditTrigger end = Blank.Create<EndCreditTrigger>("EndCredit", pattern.transform);
         end.transform.localPosition = new Vector3(0, -5, 0);
-        BoxCollider2D band = end.gameObject.AddComponent<BoxCollider2D>();
-        band.isTrigger = true;
-        band.size = new Vector2(200, 2);
+        Blank.Trigger(end, new Vector2(200, 2));
         foreach (Transform child in pattern.GetComponentsInChildren<Transform>(true))
         {
             child.gameObject.SetActive(true);
