@@ -297,6 +297,11 @@ public static partial class Scenes
         Label("ShopLabel", Blank.Path(root.SplashCanvas.transform, "Panel").transform, "MENU_SHOP");
         Label("ChallengesLabel", Blank.Path(root.SplashCanvas.transform, "Panel").transform, "MENU_CHALLENGES");
         root.PlayerUI = Blank.Create<PlayerUIRoot>("PlayerUICanvas");
+        GameObject chrono = Blank.Object("ChronoRoot", root.PlayerUI.transform);
+        Text chronoText = Blank.Create<Text>("ChronoText", chrono.transform);
+        chronoText.gameObject.SetActive(true);
+        Blank.Set(root.PlayerUI, "m_chronoRoot", chrono);
+        Blank.Set(root.PlayerUI, "m_chronoText", chronoText);
         Blank.Path(root.PlayerUI.transform, "Panel/FuelWarningRoot/Text").AddComponent<Text>();
         root.PauseUI = Blank.Create<PauseUICanvas>("PauseCanvas");
         Blank.Path(root.PauseUI.transform, "Panel/FixSizePanel/Cadre/PauseTitle (3)").AddComponent<Text>();
@@ -385,6 +390,7 @@ public static partial class Scenes
         if (id == 1 || id == 7)
         {
             PadElements pad = Blank.Create<PadElements>("Pad", world.transform);
+            pad.activateReactor = true;
             pad.PadHyperJumpReactor = Blank.Create<PadHyperJumpReactor>("HyperJumpReactor", pad.transform);
             LineRenderer laser = Blank.Create<LineRenderer>("Laser", pad.PadHyperJumpReactor.transform);
             laser.positionCount = 3;
