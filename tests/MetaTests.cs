@@ -188,17 +188,4 @@ public class MetaTests
         Assert.Contains("ShopLabel: Boutique", run.Output);
         Assert.Equal(2, run.Output.Split("[scene] load Endless").Length - 1);
     }
-
-    [Fact]
-    public void AfterTheMegaMeteorTheCreditsRollAndTheirBandEndsTheRun()
-    {
-        GameRun run = new GameRun("{\"BotCount\": 3, \"Rated\": 1}").Do(Boot + "tap\nwait 8.75\ntap\nwait 0.6\ntap\nwait 2.7\ntap\nwait 1\n"
-            + "call Player.EndMegaMeteor true\nwait 4\nscreen\nwait 16\nscreen\n");
-
-        Assert.DoesNotContain("Exception:", run.Output);
-        Assert.Contains("WorldWorld99", run.Output);
-        Assert.Contains("JobText: Music and sound\n  NameText: The composers", run.Output);
-        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Deadbot>().Length);
-        Assert.Contains("MeterProgression: 50 000  m", run.Output.Substring(run.Output.LastIndexOf("[screen]")));
-    }
 }

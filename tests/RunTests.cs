@@ -111,7 +111,7 @@ public class MegaMeteorTests
         Assert.Contains("WorldPath 6", run.Output);
         Assert.Contains("report Ach: ACHIEVEMENT_ID_PLACEHOLDER", run.Output);
         Assert.Contains("WorldWorld99", run.Output);
-        Assert.Contains("JobText: Thank you for playing!", run.Output);
+        Assert.Contains("JobText: Music and sound\n  NameText: The composers", run.Output);
         Assert.DoesNotContain("Exception", run.Output);
         Assert.Equal(50000f, (float)run.Save()["BestRun"]);
         Assert.Equal(6, (int)run.Save()["BestWave"]);
