@@ -27,6 +27,18 @@ public class RunTests
     }
 
     [Fact]
+    public void APaidGoldMultiplierDoublesTheGoldARunSaves()
+    {
+        GameRun run = new GameRun("{\"BotCount\": 1}").Do(Menu);
+        Purchaser.instance.successPurchase(Purchaser.s_goldMultiplier + ",order");
+
+        run.Do(Launch + PlayToDeath);
+
+        Assert.Contains("coinRunText: 2", run.Output);
+        Assert.Equal(4, (int)run.Save()["Gold"]);
+    }
+
+    [Fact]
     public void PauseHoldsTimeAndResumeRestoresIt()
     {
         GameRun run = new GameRun("{\"BotCount\": 1}").Do(Menu + Launch + "wait 8\ncall PauseUICanvas.Open\nwait 1\n");
