@@ -24,10 +24,10 @@ public sealed class GameRun
         }
     }
 
-    // Boots and plays script to its end, then quits as the player does.
-    public GameRun Play(string script)
+    // Boots (scene 0, or the scene given) and plays script to its end, then quits as the player does.
+    public GameRun Play(string script, string scene = Scenes.Boot)
     {
-        return Capture(() => Program.Run(new StringReader(script), DataPath));
+        return Capture(() => Program.Run(new StringReader(script), DataPath, scene));
     }
 
     // Boots (first call) and plays script, leaving the game running.

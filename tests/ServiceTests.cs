@@ -110,10 +110,7 @@ public class ServiceTests
     public void ThePermissionTestScreenGetsTheGrantAndPushesAndCancelsNotifications()
     {
         ClearNotificationGuard();
-        GameRun run = new GameRun().Do("wait 1");
-        UnityEngine.SceneManagement.SceneManager.LoadScene("PermissionTest");
-        run.Do("wait 0.1\ncall PermissionGranterAndNotificationTest.GrantAudioPermission\nscreen\n"
-            + "call PermissionGranterAndNotificationTest.PushNotif\ncall PermissionGranterAndNotificationTest.CancelNotif\nscreen");
+        GameRun run = new GameRun().Play(File.ReadAllText("../../../../host/examples/permission-test.txt"), "PermissionTest");
 
         Assert.Contains("StatusText: Permission granted !\nandroid.permission.RECORD_AUDIO", run.Output);
         int pushed = run.Output.IndexOf("[notification] 0 in 172800s: Your bot misses you");
@@ -124,9 +121,7 @@ public class ServiceTests
     [Fact]
     public void SpaceCapturesTheParticleSystemAsPngFrames()
     {
-        GameRun run = new GameRun().Do("wait 1");
-        UnityEngine.SceneManagement.SceneManager.LoadScene("ParticleCapture");
-        run.Do("wait 0.1\nkey Space\nwait 3");
+        GameRun run = new GameRun().Play("wait 0.1\nkey Space\nwait 3\n", "ParticleCapture");
 
         string[] frames = Directory.GetFiles(Path.Combine(run.DataPath, "ScreenShots", "Sparks"), "*.png");
         Assert.Equal(4, frames.Length);
