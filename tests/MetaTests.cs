@@ -70,6 +70,26 @@ public class MetaTests
     }
 
     [Fact]
+    public void APaidTurboLootBoxUnlocksItsTwoLastCards()
+    {
+        const string openBox = "call LootboxDailyRoot.OnClic\nwait 1\ncall LootboxPanel.SetClicable\ncall LootboxPanel.OnClic\nwait 1\n";
+        new GameRun("{\"BotCount\": 3, \"StoryProgression\": 3}").Do(Boot + openBox);
+        int lockedPlain = LockedCards();
+        GameRun turbo = new GameRun("{\"BotCount\": 3, \"StoryProgression\": 3}").Do(Boot);
+        Purchaser.instance.successPurchase(Purchaser.s_turboLootbox + ",order");
+        turbo.Do(openBox);
+
+        Assert.Equal(2, lockedPlain);
+        Assert.Equal(0, LockedCards());
+        Assert.Equal(1, (int)turbo.Save()["turboLoot"]);
+    }
+
+    private static int LockedCards()
+    {
+        return System.Array.FindAll(UnityEngine.Object.FindObjectsOfType<LootboxCard>(), card => card.Lock.gameObject.activeSelf).Length;
+    }
+
+    [Fact]
     public void ARealMoneyItemIsGrantedOnlyByAPaidAnswer()
     {
         GameRun run = new GameRun("{\"BotCount\": 1, \"TankerLevel\": 1}").Do(Boot
