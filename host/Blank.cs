@@ -108,9 +108,16 @@ public static class Blank
         return (T)Add(Object(name, parent), typeof(T));
     }
 
+    // Panels that cover the screen: the game hides behind them, and a tap on them is the UI's.
+    private static readonly Type[] s_covers = { typeof(GameOverView), typeof(LootboxPanel), typeof(Popup), typeof(DialogueRoot) };
+
     public static Component Add(GameObject go, Type type)
     {
         Component component = go.GetComponent(type) ?? go.AddComponent(type);
+        if (s_covers.Any(cover => cover.IsAssignableFrom(type)))
+        {
+            Cover(go);
+        }
         foreach (KeyValuePair<Type, Type[]> companions in s_companions)
         {
             if (companions.Key.IsAssignableFrom(type))
@@ -125,6 +132,17 @@ public static class Blank
             }
         }
         return component;
+    }
+
+    // A screen-covering UI part (a fader, a panel's backdrop): a graphic that blocks raycasts, on layer UI.
+    public static GameObject Cover(GameObject go)
+    {
+        go.layer = LayerMask.NameToLayer("UI");
+        if (go.GetComponent<Graphic>() == null)
+        {
+            go.AddComponent<Image>();
+        }
+        return go;
     }
 
     // Fills every component under root (set up by a builder), then activates root.

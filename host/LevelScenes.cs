@@ -33,6 +33,8 @@ public static partial class Scenes
     {
         TutoCinematique cinematique = Blank.Create<TutoCinematique>("TutoCinematique", level.transform);
         cinematique.Level = level;
+        cinematique.InputLocker = Blank.Cover(Blank.Object("InputLocker", cinematique.transform));
+        cinematique.InputLocker.SetActive(true);
         cinematique.gameObject.SetActive(true);
         TutoCanvas canvas = Blank.Create<TutoCanvas>("TutoCanvas");
         canvas.gameObject.tag = "TutoCanvas";
@@ -313,6 +315,7 @@ public static partial class Scenes
         Component[] canvases = { root.SplashCanvas, root.PlayerUI, root.PauseUI, root.OptionUI, root };
         Blank.FillAll(canvases.Select(canvas => canvas.gameObject).ToArray());
         SetUpMenus(root);
+        Blank.Cover(root.PauseUI.Fader.gameObject);
         foreach (Graphic blink in new Graphic[] { root.PlayerUI.ReactorRoot.BGGauge, root.PlayerUI.ReactorRoot.ReactorSprite })
         {
             TweenColor tween = blink.gameObject.AddComponent<TweenColor>();

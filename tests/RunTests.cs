@@ -38,16 +38,18 @@ public class RunTests
         Assert.Equal(4, (int)run.Save()["Gold"]);
     }
 
+    // The pause menu's fader covers the game: a tap on it does not reach the bot.
     [Fact]
-    public void PauseHoldsTimeAndResumeRestoresIt()
+    public void PauseHoldsTimeAndTapsAndResumeRestoresIt()
     {
         GameRun run = new GameRun("{\"BotCount\": 1}").Do(Menu + Launch + "wait 8\ncall PauseUICanvas.Open\nwait 1\n");
         Player player = Object.FindObjectOfType<Player>();
         Vector3 paused = player.transform.position;
 
-        run.Do("wait 2\n");
+        run.Do("tap\nwait 2\n");
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(paused, player.transform.position);
+        Assert.Equal(Vector2.zero, player.GetComponent<Rigidbody2D>().velocity);
 
         run.Do("call PauseUICanvas.Close\nwait 1\n");
         Assert.Equal(1f, Time.timeScale);

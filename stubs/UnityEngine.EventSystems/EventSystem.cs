@@ -1,4 +1,5 @@
-// Stand-in for uGUI's EventSystem (UnityEngine.EventSystems, not rebuilt): tracks the enabled event systems; with no UI geometry a raycast hits nothing.
+// Stand-in for uGUI's EventSystem (UnityEngine.EventSystems, not rebuilt): tracks the enabled event systems; a raycast hits
+// the UI graphics that block raycasts, each covering the whole screen (there is no layout).
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -20,9 +21,32 @@ namespace UnityEngine.EventSystems
             }
         }
 
+        // As the graphic raycasters: every active, enabled raycast target under no disabled Canvas and no CanvasGroup
+        // that stops raycasts (a faded-out group still blocks them, as in Unity).
         public void RaycastAll(PointerEventData e, List<RaycastResult> r)
         {
             r.Clear();
+            foreach (UI.Graphic graphic in Engine.FindActive<UI.Graphic>())
+            {
+                if (graphic.raycastTarget && Blocks(graphic.transform))
+                {
+                    r.Add(new RaycastResult { gameObject = graphic.gameObject });
+                }
+            }
+        }
+
+        private static bool Blocks(Transform transform)
+        {
+            for (; transform != null; transform = transform.parent)
+            {
+                Canvas canvas = transform.GetComponent<Canvas>();
+                CanvasGroup group = transform.GetComponent<CanvasGroup>();
+                if ((canvas != null && !canvas.enabled) || (group != null && !group.blocksRaycasts))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         private void OnEnable()
