@@ -22,6 +22,8 @@ public static partial class Scenes
         level.HyperJumpAsteroidManager = BuildAsteroidBelt(level.transform);
         if (state == LevelState.Tuto)
         {
+            // The tutorial's belt costs more fuel than a first bot carries through it: the tutorial ends there.
+            level.Waves[0].FuelRemovedPerAsteroid = 20;
             level.DebugInfo = Blank.Prefab(BuildTutoPattern);
             BuildTutorial(level);
         }
@@ -48,7 +50,9 @@ public static partial class Scenes
 
     // The tutorial's pattern: three planets up the middle; the tips come on the first planet's top (jump),
     // the second's (fuel, a barrel above it), in flight after it (reactor) and on the third's top (oxygen
-    // runs out).
+    // runs out). The oxygen tip does not stop the bot: it sits just past the top, where the bot (radius
+    // 0.12, coming round from the left) meets it at the top, so the jump it asks for goes straight up to
+    // the ship, 15 above (the ship pattern starts at the end target).
     private static PatternInfo BuildTutoPattern()
     {
         PatternInfo pattern = BuildPattern(0, BonusType.NONE, 3);
@@ -57,7 +61,7 @@ public static partial class Scenes
         {
             TutoCollider tip = Blank.Create<TutoCollider>("Tip" + id, pattern.transform);
             tip.ID = id;
-            tip.transform.localPosition = new Vector3(0, tips[id], 0);
+            tip.transform.localPosition = new Vector3(id == 3 ? 0.37f : 0, tips[id], 0);
             Blank.Trigger(tip, new Vector2(id == 2 ? 200 : 0.5f, 0.5f));
             tip.gameObject.SetActive(true);
         }
@@ -65,7 +69,7 @@ public static partial class Scenes
         fuel.ID = FuelId;
         fuel.transform.localPosition = new Vector3(0, 27, 0);
         fuel.gameObject.SetActive(true);
-        pattern.EndTarget.localPosition = new Vector3(0, 60, 0);
+        pattern.EndTarget.localPosition = new Vector3(0, 43, 0);
         pattern.GetComponentInChildren<EndPatterTrigger>().transform.localPosition = new Vector3(0, 55, 0);
         pattern.gameObject.SetActive(true);
         return pattern;

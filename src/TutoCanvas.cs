@@ -55,7 +55,7 @@ public class TutoCanvas : MonoBehaviour
                   m_player.LockInput(true);
             }
 
-            if(m_visible && IsUIClic() == false && Input.GetMouseButtonDown(0))
+            if(m_visible && m_player.IsUIClic() == false && Input.GetMouseButtonDown(0))
             {
                   m_visible = false;
                   Checked.SetActive(true);

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -101,17 +103,19 @@ public class HyperjumpTests
 
 public class TutorialTests
 {
+    // Each tip shown by a screen of the script; a tap in the top band leaves the jump tip up.
     [Fact]
-    public void TheTutorialTeachesJumpFuelReactorAndOxygenThenLeadsToEndless()
+    public void TheTutorialTakesATapOnEachTipThroughTheShipAndTheBeltToItsEndingThenEndless()
     {
         GameRun run = new GameRun().Play(File.ReadAllText("../../../../host/examples/tutorial.txt"));
 
         string output = run.Output;
         Assert.DoesNotContain("Exception", output);
-        Assert.Contains("[scene] load Tuto", output);
-        Assert.True(output.IndexOf("[analytics] gameOver") > output.IndexOf("[scene] load Tuto"), output);
+        string[] tips = { "TUTO_JMP", "TUTO_JMP", "TUTO_PILE", "TUTO_REACTOR", "TUTO_DEATH", "TUTO_ASTEROID", "TUTO_FIN_ASTEROID" };
+        Assert.Equal(tips, Regex.Matches(output, "Tips: (\\w+)").Select(match => match.Groups[1].Value));
         Assert.True(output.LastIndexOf("[scene] load Endless") > output.IndexOf("[analytics] gameOver"), output);
         Assert.Equal(1, (int)run.Save()["BotCount"]);
+        Assert.Equal(2, (int)run.Save()["StoryProgression"]);
     }
 }
 
