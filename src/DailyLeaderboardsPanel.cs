@@ -78,7 +78,7 @@ public class DailyLeaderboardsPanel : MonoBehaviour
         _currentUserScope = userScope;
         Leaderboard.text = "Loading...";
 
-        PlayGamesPlatform.Instance.LoadScores("YOUR_DAILY_LEADERBOARD_ID",
+        PlayGamesPlatform.Instance.LoadScores(GPGSIds.leaderboard_daily_challenge,
             LeaderboardStart.TopScores, 10,
             userScope == UserScope.FriendsOnly ? LeaderboardCollection.Social : LeaderboardCollection.Public,
             LeaderboardTimeSpan.Daily,

@@ -954,6 +954,7 @@ public class LevelControler : MonoBehaviour
             }
             DailyChallengeManager.CurrentDailyChallengeData.StarCount = nbStars;
             DailyChallengeManager.Save();
+            SocialManager.Instance.ReportLeaderboard(GPGSIds.leaderboard_daily_challenge, DailyChallengeManager.CurrentDailyChallengeData.Score);
         }
         else
         {

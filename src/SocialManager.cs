@@ -58,7 +58,10 @@ public class SocialManager : MonoBehaviour
     private void Start()
     {
         Debug.Log(Social.Active);
-        int socialEnabled = PlayerPrefs.GetInt(AUTO_SOCIAL_LOGIN_DISABLED, 0);
+        if (PlayerPrefs.GetInt(AUTO_SOCIAL_LOGIN_DISABLED, 0) == 0)
+        {
+            Authenticate();
+        }
     }
 
     public void Authenticate()

@@ -181,7 +181,6 @@ public class MetaTests
 
         Assert.DoesNotContain("Exception:", run.Output);
         Assert.Contains("ProgressionText: 12/21\n  WeekText: Week " + week + "\n  ProgressionText: 21/21", run.Output);
-        Assert.Contains("Leaderboard: Leaderboard loading: YOUR_DAILY_LEADERBOARD_ID", run.Output);
         Assert.Contains("WeekIndicator: " + (week / 4 + 1) + "/13", run.Output.Substring(run.Output.LastIndexOf("[screen]")));
         string[] free = { "LootSkin001", "LootSkin002", "LootSkin003" };
         string[] premium = { Purchaser.s_skinAstrobot, Purchaser.s_skinDevilbot, Purchaser.s_skinLicornobot };

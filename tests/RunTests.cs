@@ -69,7 +69,9 @@ public class DailyRunTests
     public void ADailyRunPlaysWorld98AndSavesTheScoreUnderTheDayKey()
     {
         GameRun run = new GameRun("{\"BotCount\": 1}")
-            .Play("wait 3\ntap\nwait 4\ncall SplashCanvas.SwitchModeDaily\nwait 3\ntap\nwait 8\ntap\nwait 16\nscreen\n");
+            .Play("wait 3\ntap\nwait 4\ncall SplashCanvas.SwitchModeDaily\nwait 3\ntap\nwait 8\ntap\nwait 16\nscreen\n"
+                + "call GameOverView.Restart\nwait 3\ncall DailyChallengeUIBtn.OnClic\nwait 2\ncall DailyChallengePanel.OpenCalendar\nwait 1\n"
+                + "call CalendarRoot.OpenLeaderboards\nwait 1\nscreen\n");
 
         Assert.Contains("[scene] load DailyChallenge", run.Output);
         Assert.Contains("WorldWorld98", run.Output);
@@ -77,6 +79,7 @@ public class DailyRunTests
         Assert.DoesNotContain("Exception", run.Output);
         string day = DailyChallengeManager.GetUTC7Date().ToString("M.d");
         Assert.StartsWith(day + ";", (string)run.Save()[day]);
+        Assert.Contains("Leaderboard: Leaderboard loading: YOUR_LEADERBOARD_DAILY_CHALLENGE_ID count = 1\n1 - Player - " + ((string)run.Save()[day]).Split(';')[1] + "\n", run.Output);
         Assert.Equal(1, (int)run.Save()["BotCount"]);
     }
 }

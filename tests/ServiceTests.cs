@@ -21,25 +21,29 @@ public class ServiceTests
     }
 
     [Fact]
-    public void ASignedInSaveGoesToTheCloudSlotAndComesBackOnTheNextSignIn()
+    public void AFreshSaveFolderHoldingOnlyACloudSlotBootsSignedInAndKeepsTheSlotsProgress()
     {
-        GameRun run = new GameRun("{\"BestWave\": 4}").Play(Boot + "call SocialManager.ShowAchievements\ncall SaveManager.SaveRequest\nwait 2\n");
-        Assert.Contains("|INT[BotCount:0][StoryProgression:0][ChallengeStar:0][BestWave:4]|", File.ReadAllText(Path.Combine(run.DataPath, "cloud_CosmoSave.bin")));
-
-        File.Delete(Path.Combine(run.DataPath, "playerprefs.json"));
-        run.Play("wait 1\ncall SocialManager.ShowAchievements\nwait 1\n");
+        GameRun device = new GameRun("{\"BotCount\": 15, \"Gold\": 1234, \"ReactorLevel\": 2}").Play(File.ReadAllText("../../../../host/examples/cloud-save.txt"));
+        GameRun run = new GameRun();
+        File.Copy(Path.Combine(device.DataPath, "cloud_CosmoSave.bin"), Path.Combine(run.DataPath, "cloud_CosmoSave.bin"));
+        run.Play(File.ReadAllText("../../../../host/examples/run.txt"));
 
         Assert.Contains("restore save: Autent OK", run.Output);
-        Assert.Equal(4, (int)run.Save()["BestWave"]);
+        Assert.Equal("ACHIEVEMENT_ID_BOTS_15", string.Join(",", GooglePlayGames.PlayGamesPlatform.Instance.Achievements.Keys));
+        Assert.Equal("1236 2 16", run.Save()["Gold"] + " " + run.Save()["ReactorLevel"] + " " + run.Save()["BotCount"]);
+        string slot = File.ReadAllText(Path.Combine(run.DataPath, "cloud_CosmoSave.bin"));
+        Assert.Contains("[Gold:1236][Punch:0][ReactorLevel:2]", slot);
+        Assert.Contains("|INT[BotCount:16]", slot);
     }
 
     [Fact]
-    public void ASignedOutSaveSendsNothing()
+    public void WithAutoSignInDisabledARunSendsNoAchievementAndWritesNoSlot()
     {
-        GameRun run = new GameRun().Play(Boot);
+        GameRun run = new GameRun("{\"BotCount\": 15, \"SocialEnable\": 1}").Play(File.ReadAllText("../../../../host/examples/run.txt"));
 
+        Assert.Contains("report Ach: ACHIEVEMENT_ID_BOTS_15", run.Output);
+        Assert.Empty(GooglePlayGames.PlayGamesPlatform.Instance.Achievements);
         Assert.Contains("Start push to cloud", run.Output);
-        Assert.DoesNotContain("savedGameClient != null", run.Output);
         Assert.False(File.Exists(Path.Combine(run.DataPath, "cloud_CosmoSave.bin")));
     }
 
@@ -172,20 +176,5 @@ public class ServiceTests
 
         Assert.Contains("Error .. Connection refused", run.Output);
         Assert.Equal(1f, Time.timeScale);
-    }
-
-    [Theory]
-    [InlineData(true, "ACHIEVEMENT_ID_WAVE_1,ACHIEVEMENT_ID_WAVE_2")]
-    [InlineData(false, "")]
-    public void ANewBestWaveReportsItsAchievementsOnlyWhenSignedIn(bool signIn, string expected)
-    {
-        GameRun run = new GameRun().Do(Boot + (signIn ? "call SocialManager.ShowAchievements" : ""));
-        UnityEngine.Object.FindObjectOfType<Player>().Charac.SetBestWave(2);
-        Root().DailyLaderboardCanvas.gameObject.SetActive(true);
-        Root().DailyLaderboardCanvas.Initialise(null, null);
-        run.Do("wait 0.1");
-
-        Assert.Equal(expected, string.Join(",", GooglePlayGames.PlayGamesPlatform.Instance.Achievements.Keys));
-        Assert.Equal("Leaderboard loading: YOUR_DAILY_LEADERBOARD_ID count = 0", Root().DailyLaderboardCanvas.Leaderboard.text);
     }
 }
