@@ -58,7 +58,8 @@ public class SocialManager : MonoBehaviour
     private void Start()
     {
         Debug.Log(Social.Active);
-        if (PlayerPrefs.GetInt(AUTO_SOCIAL_LOGIN_DISABLED, 0) == 0)
+        int socialEnabled = PlayerPrefs.GetInt(AUTO_SOCIAL_LOGIN_DISABLED, 0);
+        if (socialEnabled == 0)
         {
             Authenticate();
         }
