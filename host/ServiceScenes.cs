@@ -1,6 +1,6 @@
-// Scenes and objects of the outside services: the rate-us popup scene, the cross-promotion splash (in the
-// SplashScreen scene), the permission/notification test screen, the particle capture tool, and where the promotion
-// server's host goes.
+// Scenes and objects of the outside services: the rate-us popup scene ("null", the name GameOverView loads), the
+// cross-promotion splash (in the SplashScreen scene), the permission/notification test screen, the particle capture
+// tool, and where the promotion server's host goes.
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -18,7 +18,7 @@ public static partial class Scenes
 
     private static void RegisterServiceScenes()
     {
-        Engine.RegisterScene("RateUs", BuildRateUs);
+        Engine.RegisterScene("null", BuildRateUs);
         Engine.RegisterScene("SplashScreen", () => { BuildSplash(); BuildCrossPromo(); });
         Engine.RegisterScene("PermissionTest", BuildPermissionTest);
         Engine.RegisterScene("ParticleCapture", BuildParticleCapture);

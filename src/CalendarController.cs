@@ -44,13 +44,27 @@ public class CalendarController : MonoBehaviour
         {
             var skin = SkinRoot.Skins[i];
 
-            if ((Purchaser.instance != null && Purchaser.instance.IsBuyableItem(skin.ProductName)) || skin.ProductName.Contains("com.pelnerix"))
+            if (Purchaser.instance != null)
             {
-                m_premiumSkins.Add(skin);
+                if (Purchaser.instance.IsBuyableItem(skin.ProductName) || skin.ProductName.Contains("com.pelnerix"))
+                {
+                    m_premiumSkins.Add(skin);
+                }
+                else
+                {
+                    m_freeSkin.Add(skin);
+                }
             }
             else
             {
-                m_freeSkin.Add(skin);
+                if (skin.ProductName.Contains("com.pelnerix"))
+                {
+                    m_premiumSkins.Add(skin);
+                }
+                else
+                {
+                    m_freeSkin.Add(skin);
+                }
             }
         }
     }

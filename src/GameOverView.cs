@@ -537,7 +537,7 @@ public class GameOverView : MonoBehaviour
     {
         if (!SaveManager.instance.HasRated() && CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("StoryProgression") >= 3)
         {
-            SceneManager.LoadScene("RateUs", LoadSceneMode.Additive);
+            SceneManager.LoadScene("null", LoadSceneMode.Additive);
             WaitForEndOfFrame wait = new WaitForEndOfFrame();
             while (!SaveManager.instance.HasRated())
             { yield return wait; }

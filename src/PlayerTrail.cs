@@ -2,7 +2,7 @@
  * The bot's trail, on the player prefab. ChangeTrailStat switches between the trail looks of the
  * bot's phases: 0 at rest (pad, ship, cinematic power-up entry), 1 orbiting a planet, 2 jumping,
  * 3 hyperjump or boost. Each look is a child object (trail renderers and particles) and only the
- * current one is active. ChangeTrailColor takes the skin's trail gradient and glow colour.
+ * current one is active. ChangeTrailColor keeps nothing: no code reads the trail colours.
  */
 using UnityEngine;
 
@@ -10,13 +10,8 @@ public class PlayerTrail : MonoBehaviour
 {
     public GameObject[] StatTrails;
 
-    private int m_stat;
-    private Gradient m_trailGradient;
-    private Color m_glowColor;
-
     public void ChangeTrailStat(int stat)
     {
-        m_stat = stat;
         for (int i = 0; i < StatTrails.Length; i++)
         {
             StatTrails[i].SetActive(i == stat);
@@ -25,7 +20,5 @@ public class PlayerTrail : MonoBehaviour
 
     public void ChangeTrailColor(Gradient trail, Color glow)
     {
-        m_trailGradient = trail;
-        m_glowColor = glow;
     }
 }

@@ -9,8 +9,7 @@ public class StackableShake
 {
     public enum NoiseType
     {
-        Perlin,
-        Sine
+        Perlin
     }
 
     private StackableShakeParam m_param;
@@ -46,12 +45,9 @@ public class StackableShake
         return offset;
     }
 
-    // Both noises stay within -1..1.
+    // Stays within -1..1.
     private float Noise(float x)
     {
-        if (m_param.noiseType == NoiseType.Sine)
-            return Mathf.Sin(x * 2f * Mathf.PI);
-
         // 1D gradient noise: a pseudo-random slope at each integer, blended with a smoothstep.
         int i = (int)System.Math.Floor(x);
         float f = x - i;

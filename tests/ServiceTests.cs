@@ -101,7 +101,7 @@ public class ServiceTests
         Root().GameOverCanvas.gameObject.SetActive(true);
         run.Do("call GameOverView.RatePopup\nwait 1\ncall CosmoRateUsPopup.RateAccept\nwait 1");
 
-        Assert.Equal(shown, run.Output.Contains("[scene] load RateUs (additive)"));
+        Assert.Equal(shown, run.Output.Contains("[scene] load null (additive)"));
         Assert.Equal(shown, run.Output.Contains("[url] market://details?id=com.pelnerix.cosmobot"));
         Assert.Equal(shown, PlayerPrefs.GetInt("Rated") == 1);
     }
