@@ -224,7 +224,8 @@ public static class Blank
             && (field.IsPublic || field.GetCustomAttribute<SerializeField>() != null);
     }
 
-    // Fields the code hands to Instantiate: their blanks are prefabs, not scene objects.
+    // Fields the code hands to Instantiate, and the Purchaser's buyButton (a button of the shop, not of the boot
+    // scene): their blanks are prefabs, not scene objects.
     private static readonly HashSet<string> s_prefabFields = new HashSet<string>
     {
         "BatteryFollower", "Challenge", "Coin", "CollectFeedback", "EndPowerUp", "GlassBreak", "HyperJumpFeedback",

@@ -1,5 +1,5 @@
 // What a run's items, power-ups and enemies hold: power-up gifts and their power-ups, enemies and their
-// patterns, and the player's items.
+// patterns.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -78,8 +78,8 @@ public static partial class Scenes
         return Blank.Finish(tuto.gameObject);
     }
 
-    // Enemies by module ID, and one pattern of each at a difficulty the waves of Level.json never ask for
-    // (MobDifficulty + ID): a test reaches it by asking for that difficulty.
+    // Enemies by module ID, and one pattern of each at difficulty MobDifficulty + ID: the waves of Level.json after
+    // the first ask for them; a test reaches one in the first wave by asking for its difficulty.
     public const int PikeId = 0, LaserMobId = 1, MobMovingId = 2, PropulsorMobId = 3, MobDifficulty = 11;
 
     private static void BuildEnemies(PatternManager patterns)
@@ -153,10 +153,5 @@ public static partial class Scenes
             moving.Reactors = new List<GameObject> { Point("ReactorLeft", moving.transform, new Vector3(-1, 0, 0)).gameObject, Point("ReactorRight", moving.transform, new Vector3(1, 0, 0)).gameObject };
         }
         return Blank.Finish(enemy.gameObject).GetComponent<T>();
-    }
-
-    // Sets up the player prefab's items before its blanks are filled.
-    private static void BuildPlayerItems(Player player)
-    {
     }
 }

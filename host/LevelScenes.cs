@@ -276,7 +276,6 @@ public static partial class Scenes
         CircleCollider2D body = player.gameObject.AddComponent<CircleCollider2D>();
         body.radius = 0.12f;
         player.Collider = body;
-        BuildPlayerItems(player);
         return Blank.Finish(player.gameObject).GetComponent<Player>();
     }
 

@@ -235,11 +235,6 @@ public static partial class Scenes
     // After the blanks, before the menus wake: data and links between the menus.
     private static void SetUpMenus(CameraRoot root)
     {
-        // The Purchaser's buy button is the shop's.
-        if (Purchaser.instance != null)
-        {
-            Purchaser.instance.buyButton = root.ShopRoot.BuyButton;
-        }
         root.GameOverCanvas.Challenge = root.SplashCanvas.ChallengePanelPrefab;
         root.GameOverCanvas.LootPanelPrefab = root.SplashCanvas.DailyBox.LootPanelPrefab = Blank.Prefab(BuildLootboxPanel);
         root.SplashCanvas.DailyBox.ShopButton = root.SplashCanvas.ShopButton;

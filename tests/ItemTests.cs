@@ -61,7 +61,7 @@ public class ItemTests
         Assert.Equal(1, (int)run.Save()["BotCount"]);
     }
 
-    // The run's second pattern is a mob pattern (a difficulty no wave asks for); the third tap jumps the bot into its mobs.
+    // The run's second pattern is made a mob pattern (the first wave asks for none); the third tap jumps the bot into its mobs.
     private static GameRun IntoMobs(string save, int mobId = Scenes.PikeId)
     {
         GameRun run = new GameRun(save).Do("wait 3\ntap\nwait 4\n");
