@@ -67,19 +67,16 @@ public class MetaTests
         Assert.NotNull(run.Save()["lootDaily"]);
         Assert.Contains("Title: LOOTBOX_", run.Output);
         Assert.Contains("Chrono: 29:", run.Output);
+        Assert.Equal(2, LockedCards());
     }
 
     [Fact]
     public void APaidTurboLootBoxUnlocksItsTwoLastCards()
     {
-        const string openBox = "call LootboxDailyRoot.OnClic\nwait 1\ncall LootboxPanel.SetClicable\ncall LootboxPanel.OnClic\nwait 1\n";
-        new GameRun("{\"BotCount\": 3, \"StoryProgression\": 3}").Do(Boot + openBox);
-        int lockedPlain = LockedCards();
         GameRun turbo = new GameRun("{\"BotCount\": 3, \"StoryProgression\": 3}").Do(Boot);
         Purchaser.instance.successPurchase(Purchaser.s_turboLootbox + ",order");
-        turbo.Do(openBox);
+        turbo.Do("call LootboxDailyRoot.OnClic\nwait 1\ncall LootboxPanel.SetClicable\ncall LootboxPanel.OnClic\nwait 1\n");
 
-        Assert.Equal(2, lockedPlain);
         Assert.Equal(0, LockedCards());
         Assert.Equal(1, (int)turbo.Save()["turboLoot"]);
     }
