@@ -5,7 +5,6 @@ namespace FMOD.Studio
 {
     internal sealed class BusState
     {
-        internal string Path;
         internal bool Muted;
     }
 
@@ -16,11 +15,6 @@ namespace FMOD.Studio
         internal Bus(BusState state)
         {
             m_state = state;
-        }
-
-        internal string Path
-        {
-            get { return m_state == null ? null : m_state.Path; }
         }
 
         internal bool Muted

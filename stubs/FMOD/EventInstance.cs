@@ -1,5 +1,4 @@
-// Stand-in for FMOD Studio's EventInstance (FMOD, not rebuilt): a handle to shared state (started, parameters); no sound.
-using System.Collections.Generic;
+// Stand-in for FMOD Studio's EventInstance (FMOD, not rebuilt): a handle, valid once created; no sound.
 using FMOD;
 
 namespace FMOD.Studio
@@ -12,11 +11,6 @@ namespace FMOD.Studio
 
     internal sealed class EventState
     {
-        internal string Path;
-        internal bool Playing;
-        internal int StartCount;
-        internal STOP_MODE LastStopMode;
-        internal readonly Dictionary<string, float> Parameters = new Dictionary<string, float>();
     }
 
     public struct EventInstance
@@ -26,27 +20,6 @@ namespace FMOD.Studio
         internal EventInstance(EventState state)
         {
             m_state = state;
-        }
-
-        internal string Path
-        {
-            get { return m_state == null ? null : m_state.Path; }
-        }
-
-        internal bool IsPlaying
-        {
-            get { return m_state != null && m_state.Playing; }
-        }
-
-        internal int StartCount
-        {
-            get { return m_state == null ? 0 : m_state.StartCount; }
-        }
-
-        internal float GetParameter(string name)
-        {
-            float value;
-            return m_state != null && m_state.Parameters.TryGetValue(name, out value) ? value : 0f;
         }
 
         public bool isValid()
@@ -60,8 +33,6 @@ namespace FMOD.Studio
             {
                 return RESULT.ERR_INVALID_HANDLE;
             }
-            m_state.Playing = true;
-            m_state.StartCount++;
             return RESULT.OK;
         }
 
@@ -71,8 +42,6 @@ namespace FMOD.Studio
             {
                 return RESULT.ERR_INVALID_HANDLE;
             }
-            m_state.Playing = false;
-            m_state.LastStopMode = mode;
             return RESULT.OK;
         }
 
@@ -82,7 +51,6 @@ namespace FMOD.Studio
             {
                 return RESULT.ERR_INVALID_HANDLE;
             }
-            m_state.Parameters[name] = value;
             return RESULT.OK;
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for FMODUnity's RuntimeManager (FMOD for Unity, not rebuilt): creates event instances and buses that keep state, records one-shots; no sound.
+// Stand-in for FMODUnity's RuntimeManager (FMOD for Unity, not rebuilt): creates event instances and buses that keep their mute flag, records one-shots; no sound.
 using System.Collections.Generic;
 using FMOD.Studio;
 using UnityEngine;
@@ -8,7 +8,6 @@ namespace FMODUnity
     public class RuntimeManager
     {
         internal static readonly List<string> OneShots = new List<string>();
-        internal static readonly List<EventInstance> Instances = new List<EventInstance>();
         private static readonly Dictionary<string, BusState> s_buses = new Dictionary<string, BusState>();
 
         public static void PlayOneShot(string path, Vector3 position = default(Vector3))
@@ -18,9 +17,7 @@ namespace FMODUnity
 
         public static EventInstance CreateInstance(string path)
         {
-            EventInstance instance = new EventInstance(new EventState { Path = path });
-            Instances.Add(instance);
-            return instance;
+            return new EventInstance(new EventState());
         }
 
         public static Bus GetBus(string path)
@@ -28,7 +25,7 @@ namespace FMODUnity
             BusState state;
             if (!s_buses.TryGetValue(path, out state))
             {
-                state = new BusState { Path = path };
+                state = new BusState();
                 s_buses.Add(path, state);
             }
             return new Bus(state);
@@ -37,7 +34,6 @@ namespace FMODUnity
         internal static void Reset()
         {
             OneShots.Clear();
-            Instances.Clear();
             s_buses.Clear();
         }
     }

@@ -11,8 +11,6 @@ namespace Facebook.Unity
 
     public class FB
     {
-        internal static readonly List<string> LoggedEvents = new List<string>();
-
         public static bool IsInitialized { get; private set; }
 
         public static bool IsLoggedIn
@@ -35,7 +33,6 @@ namespace Facebook.Unity
 
         public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
         {
-            LoggedEvents.Add(logEvent);
         }
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
@@ -49,7 +46,6 @@ namespace Facebook.Unity
         internal static void Reset()
         {
             IsInitialized = false;
-            LoggedEvents.Clear();
         }
 
         private sealed class CancelledLoginResult : ILoginResult

@@ -137,11 +137,6 @@ namespace GooglePlayGames
             get { return m_achievements; }
         }
 
-        internal IDictionary<string, long> BestScores
-        {
-            get { return m_bestScores; }
-        }
-
         internal static void Reset()
         {
             s_instance = null;

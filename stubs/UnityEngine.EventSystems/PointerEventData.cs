@@ -3,11 +3,8 @@ namespace UnityEngine.EventSystems
 {
     public class PointerEventData
     {
-        private EventSystem m_eventSystem;
-
         public PointerEventData(EventSystem es)
         {
-            m_eventSystem = es;
         }
 
         public Vector2 position { get; set; }

@@ -1,18 +1,13 @@
-// Stand-in for UnityEngine.Events (Unity engine, not rebuilt): UnityEventBase, UnityEvent<T0> and UnityAction<T0>, with real runtime listeners.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for UnityEngine.Events (Unity engine, not rebuilt): UnityEventBase, UnityEvent<T0> and UnityAction<T0>; nothing
+// raises these events, so listeners are not kept.
 namespace UnityEngine.Events
 {
     public delegate void UnityAction<T0>(T0 arg0);
 
     public abstract class UnityEventBase
     {
-        internal List<Delegate> m_listeners = new List<Delegate>();
-
         public void RemoveAllListeners()
         {
-            m_listeners.Clear();
         }
     }
 
@@ -20,15 +15,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call)
         {
-            m_listeners.Add(call);
-        }
-
-        internal void Invoke(T0 arg0)
-        {
-            foreach (Delegate listener in m_listeners.ToArray())
-            {
-                ((UnityAction<T0>)listener)(arg0);
-            }
         }
     }
 }

@@ -1,53 +1,33 @@
-// Stand-in for Unity IAP's product records (UnityEngine.Purchasing, not rebuilt): Product, ProductDefinition, PurchaseEventArgs.
+// Stand-in for Unity IAP's product records (UnityEngine.Purchasing, not rebuilt): Product, ProductDefinition,
+// PurchaseEventArgs. No purchase completes, so the stand-in never fills one in.
 namespace UnityEngine.Purchasing
 {
     public class ProductDefinition
     {
-        private string m_id;
-
-        internal ProductDefinition(string id)
-        {
-            m_id = id;
-        }
-
         public string id
         {
-            get { return m_id; }
+            get { return null; }
         }
 
         public string storeSpecificId
         {
-            get { return m_id; }
+            get { return null; }
         }
     }
 
     public class Product
     {
-        private ProductDefinition m_definition;
-
-        internal Product(ProductDefinition definition)
-        {
-            m_definition = definition;
-        }
-
         public ProductDefinition definition
         {
-            get { return m_definition; }
+            get { return null; }
         }
     }
 
     public class PurchaseEventArgs
     {
-        private Product m_purchasedProduct;
-
-        internal PurchaseEventArgs(Product purchasedProduct)
-        {
-            m_purchasedProduct = purchasedProduct;
-        }
-
         public Product purchasedProduct
         {
-            get { return m_purchasedProduct; }
+            get { return null; }
         }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing, not rebuilt): Initialize reports a store that never completes a purchase.
-using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
@@ -32,8 +31,6 @@ namespace UnityEngine.Purchasing
 
     public class ConfigurationBuilder
     {
-        internal List<ProductDefinition> m_products = new List<ProductDefinition>();
-
         internal ConfigurationBuilder()
         {
         }
@@ -45,7 +42,6 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            m_products.Add(new ProductDefinition(id));
             return this;
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for uGUI's InputField (UnityEngine.UI, not rebuilt): no typing reaches it; onValueChanged keeps its listeners.
+// Stand-in for uGUI's InputField (UnityEngine.UI, not rebuilt): no typing reaches it, so onValueChanged never fires.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI

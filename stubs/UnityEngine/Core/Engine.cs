@@ -7,8 +7,6 @@ namespace UnityEngine
     internal sealed class SceneData
     {
         internal string Name;
-        internal int BuildIndex = -1;
-        internal bool Loaded = true;
     }
 
     internal static partial class Engine
@@ -16,7 +14,6 @@ namespace UnityEngine
         internal const float StepSeconds = 1f / 60f;
 
         private static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>();
-        private static readonly List<string> s_builderOrder = new List<string>();
         private static readonly List<KeyValuePair<string, int>> s_sceneOps = new List<KeyValuePair<string, int>>();
         private const int LoadSingle = 0, LoadAdditive = 1, Unload = 2;
 
@@ -26,7 +23,6 @@ namespace UnityEngine
         internal static SceneData s_buildingScene;
         internal static bool BuildingAsset;
 
-        private static bool s_paused;
         private static bool s_quit;
         private static bool s_quitRequested;
 
@@ -40,22 +36,8 @@ namespace UnityEngine
         internal static int s_frameCount;
         internal static bool s_inFixedUpdate;
 
-        internal static bool HasQuit
-        {
-            get { return s_quit; }
-        }
-
-        internal static bool Paused
-        {
-            get { return s_paused; }
-        }
-
         internal static void RegisterScene(string name, Action build)
         {
-            if (!s_builders.ContainsKey(name))
-            {
-                s_builderOrder.Add(name);
-            }
             s_builders[name] = build;
         }
 
@@ -123,7 +105,6 @@ namespace UnityEngine
 
         internal static void Pause(bool paused)
         {
-            s_paused = paused;
             SendToAll("OnApplicationPause", paused);
         }
 
@@ -169,13 +150,11 @@ namespace UnityEngine
             s_destroyQueue.Clear();
             s_methods.Clear();
             s_builders.Clear();
-            s_builderOrder.Clear();
             s_sceneOps.Clear();
             s_scenes.Clear();
             s_dontDestroyScene = null;
             s_buildingScene = null;
             BuildingAsset = false;
-            s_paused = false;
             s_quit = false;
             s_quitRequested = false;
             s_time = 0;
@@ -354,7 +333,6 @@ namespace UnityEngine
                 return;
             }
             DestroyRoots(scene);
-            scene.Loaded = false;
             s_scenes.Remove(scene);
             Console.WriteLine("[scene] unload " + name);
         }
@@ -366,11 +344,10 @@ namespace UnityEngine
                 foreach (SceneData old in s_scenes.ToArray())
                 {
                     DestroyRoots(old);
-                    old.Loaded = false;
                 }
                 s_scenes.Clear();
             }
-            SceneData scene = new SceneData { Name = name, BuildIndex = s_builderOrder.IndexOf(name) };
+            SceneData scene = new SceneData { Name = name };
             s_scenes.Add(scene);
             Console.WriteLine("[scene] load " + name + (additive ? " (additive)" : ""));
             if (!s_builders.TryGetValue(name, out Action build))

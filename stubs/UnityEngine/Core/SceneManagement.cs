@@ -19,21 +19,6 @@ namespace UnityEngine.SceneManagement
         {
             get { return m_data == null ? null : m_data.Name; }
         }
-
-        internal int buildIndex
-        {
-            get { return m_data == null ? -1 : m_data.BuildIndex; }
-        }
-
-        internal bool isLoaded
-        {
-            get { return m_data != null && m_data.Loaded; }
-        }
-
-        internal bool IsValid()
-        {
-            return m_data != null;
-        }
     }
 
     public static class SceneManager
@@ -46,11 +31,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetSceneAt(int i)
         {
             return new Scene(Engine.s_scenes[i]);
-        }
-
-        internal static Scene GetActiveScene()
-        {
-            return new Scene(Engine.s_scenes.Count > 0 ? Engine.s_scenes[0] : null);
         }
 
         // Loads at the end of this frame: single mode replaces every scene but DontDestroyOnLoad.

@@ -28,21 +28,5 @@ namespace UnityEngine
             get { return Engine.s_timeScale; }
             set { Engine.s_timeScale = value < 0f ? 0f : value; }
         }
-
-        internal static float unscaledTime
-        {
-            get { return (float)Engine.s_unscaledTime; }
-        }
-
-        internal static float fixedDeltaTime
-        {
-            get { return Engine.s_fixedDeltaTime; }
-            set { Engine.s_fixedDeltaTime = value; }
-        }
-
-        internal static int frameCount
-        {
-            get { return Engine.s_frameCount; }
-        }
     }
 }

@@ -13,11 +13,6 @@ namespace UnityEngine
         {
         }
 
-        internal AnimationCurve(params Keyframe[] keys)
-        {
-            this.keys = keys;
-        }
-
         public Keyframe[] keys
         {
             get { return (Keyframe[])m_keys.Clone(); }

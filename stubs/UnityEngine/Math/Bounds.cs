@@ -30,19 +30,11 @@ namespace UnityEngine
         public Vector3 min
         {
             get { return center - m_extents; }
-            set { SetMinMax(value, max); }
         }
 
         public Vector3 max
         {
             get { return center + m_extents; }
-            set { SetMinMax(min, value); }
-        }
-
-        private void SetMinMax(Vector3 lo, Vector3 hi)
-        {
-            m_extents = (hi - lo) * 0.5f;
-            center = lo + m_extents;
         }
     }
 }

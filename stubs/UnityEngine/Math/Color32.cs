@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's Color32 (Unity engine, not rebuilt): an RGBA color of bytes.
+// Stand-in for UnityEngine's Color32 (Unity engine, not rebuilt): an RGBA color of bytes; the code builds two it never
+// reads, so it keeps nothing.
 using System;
 
 namespace UnityEngine
@@ -6,17 +7,8 @@ namespace UnityEngine
     [Serializable]
     public struct Color32
     {
-        internal byte r;
-        internal byte g;
-        internal byte b;
-        internal byte a;
-
         public Color32(byte r, byte g, byte b, byte a)
         {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
         }
     }
 }

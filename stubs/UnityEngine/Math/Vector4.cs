@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine's Vector4 (Unity engine, not rebuilt): four floats, as passed to shader globals.
+// Stand-in for UnityEngine's Vector4 (Unity engine, not rebuilt): four floats passed to shader globals, which keep
+// nothing, so it keeps nothing either.
 using System;
 
 namespace UnityEngine
@@ -6,17 +7,8 @@ namespace UnityEngine
     [Serializable]
     public struct Vector4
     {
-        internal float x;
-        internal float y;
-        internal float z;
-        internal float w;
-
         public Vector4(float x, float y, float z, float w)
         {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = w;
         }
     }
 }

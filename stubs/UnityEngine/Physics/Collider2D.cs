@@ -26,15 +26,6 @@ namespace UnityEngine
 
         // Half size of the world axis-aligned box around the shape.
         internal abstract Vector2 WorldExtents { get; }
-
-        internal Bounds bounds
-        {
-            get
-            {
-                Vector2 e = WorldExtents;
-                return new Bounds(WorldCenter, new Vector3(e.x * 2f, e.y * 2f, 0f));
-            }
-        }
     }
 
     public class CircleCollider2D : Collider2D

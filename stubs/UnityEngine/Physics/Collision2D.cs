@@ -29,13 +29,11 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         private Collider2D m_collider;
-        internal Vector2 point;
         internal float distance;
 
-        internal RaycastHit2D(Collider2D collider, Vector2 point, float distance)
+        internal RaycastHit2D(Collider2D collider, float distance)
         {
             m_collider = collider;
-            this.point = point;
             this.distance = distance;
         }
 

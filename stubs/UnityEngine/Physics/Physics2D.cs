@@ -208,8 +208,7 @@ namespace UnityEngine
                 }
                 if (t >= 0f && t <= dist)
                 {
-                    Vector2 point = o + dir * t;
-                    hits.Add(new RaycastHit2D(c, point, t));
+                    hits.Add(new RaycastHit2D(c, t));
                 }
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));

@@ -1,12 +1,10 @@
-// Stand-in for UnityEngine's Animator (Unity engine, not rebuilt): keeps its parameters and update mode; no state
-// machine runs (animation events are fired by the host).
-using System.Collections.Generic;
+// Stand-in for UnityEngine's Animator (Unity engine, not rebuilt): keeps its update mode; parameters are not kept, as no
+// state machine runs (animation events are fired by the host).
 
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        private readonly Dictionary<int, object> m_parameters = new Dictionary<int, object>();
         private AnimatorUpdateMode m_updateMode;
 
         internal Animator()
@@ -32,19 +30,10 @@ namespace UnityEngine
 
         public void SetBool(int id, bool v)
         {
-            m_parameters[id] = v;
         }
 
         public void SetTrigger(string n)
         {
-            m_parameters[StringToHash(n)] = true;
-        }
-
-        // Host/tests: a parameter's value by name (a set trigger reads true), or null when never set.
-        internal object GetParameter(string name)
-        {
-            object v;
-            return m_parameters.TryGetValue(StringToHash(name), out v) ? v : null;
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's Material, MaterialPropertyBlock and Shader (Unity engine, not rebuilt): values are kept,
-// nothing is drawn.
+// Stand-in for UnityEngine's Material, MaterialPropertyBlock and Shader (Unity engine, not rebuilt): a property block keeps
+// its values; nothing reads shader globals back, so they are not kept; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -24,12 +24,6 @@ namespace UnityEngine
             m_floats[id] = v;
         }
 
-        internal float GetFloat(int id)
-        {
-            float v;
-            return m_floats.TryGetValue(id, out v) ? v : 0f;
-        }
-
         internal void CopyFrom(MaterialPropertyBlock other)
         {
             m_floats.Clear();
@@ -43,8 +37,6 @@ namespace UnityEngine
     public class Shader : Object
     {
         private static readonly Dictionary<string, int> s_ids = new Dictionary<string, int>();
-        internal static readonly Dictionary<int, Color> s_globalColors = new Dictionary<int, Color>();
-        internal static readonly Dictionary<int, Vector4> s_globalVectors = new Dictionary<int, Vector4>();
 
         internal Shader()
         {
@@ -63,12 +55,10 @@ namespace UnityEngine
 
         public static void SetGlobalColor(int id, Color c)
         {
-            s_globalColors[id] = c;
         }
 
         public static void SetGlobalVector(int id, Vector4 v)
         {
-            s_globalVectors[id] = v;
         }
     }
 }

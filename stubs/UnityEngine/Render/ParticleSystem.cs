@@ -61,7 +61,6 @@ namespace UnityEngine
         internal float startLifetime = 5f;
         private bool m_playing;
         private double m_playStart;
-        private float m_time;
         private bool m_useAutoRandomSeed = true;
         private uint m_randomSeed;
         private List<Particle> m_particles = new List<Particle>();
@@ -102,11 +101,6 @@ namespace UnityEngine
                 }
                 return m_playing;
             }
-        }
-
-        internal float time
-        {
-            get { return m_time; }
         }
 
         public void Play()
@@ -159,10 +153,6 @@ namespace UnityEngine
 
         public void Simulate(float t, bool withChildren, bool restart, bool fixedTimeStep)
         {
-            foreach (ParticleSystem ps in Systems(withChildren))
-            {
-                ps.m_time = restart ? t : ps.m_time + t;
-            }
         }
 
         public int GetParticles(Particle[] p)

@@ -11,12 +11,6 @@ namespace UnityEngine
         {
         }
 
-        internal Sprite(Texture2D texture, float pixelsPerUnit)
-        {
-            m_texture = texture;
-            m_pixelsPerUnit = pixelsPerUnit;
-        }
-
         public Texture2D texture
         {
             get
