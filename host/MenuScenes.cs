@@ -70,6 +70,9 @@ public static partial class Scenes
         shop.PanelRoot.PurchaseRoot = shop.PurchaseRoot;
         shop.BuyButton = shop.PurchaseRoot.BuyButton = Blank.Create<BuyButton>("BuyButton", shop.PurchaseRoot.transform);
         shop.BuyButton.PriceLabel = Blank.Create<Text>("PriceLabel", shop.BuyButton.transform);
+        // A refused buy flashes the gold view's graphic red.
+        shop.BuyButton.GoldView = shop.GoldView.gameObject;
+        shop.GoldView.gameObject.AddComponent<Image>();
         shop.BuyButton.ConsumUI = Blank.Create<ItemConsumeUI>("ItemConsume", shop.transform);
         shop.BuyButton.ConsumUI.ProgressionLabel = Blank.Create<Text>("ConsumeProgression", shop.BuyButton.ConsumUI.transform);
         for (int page = 0; page <= ShopPages.Length; page++)

@@ -26,6 +26,7 @@ public class MetaTests
         GameRun run = new GameRun("{\"BotCount\": 1, \"Gold\": 50}").Do(Boot
             + "call ShopRoot.OpenShop\nwait 1\ncall BuyButton.OnClic\ncall ShopRoot.OnPlayClic\nwait 1\nscreen\n");
 
+        Assert.DoesNotContain("Exception:", run.Output);
         Assert.Equal(50, (int)run.Save()["Gold"]);
         Assert.Null(run.Save()["TankerLevel"]);
         Assert.Contains("ShopGoldLabel: 50", run.Output);
