@@ -261,6 +261,7 @@ public static partial class Scenes
         Data.Populate(player, "Player.json");
         player.SkinName = new List<string>(SkinNames);
         player.HitFeedbacks = new[] { Blank.Prefab(() => Blank.Finish(Blank.Object("HitFeedback"))) };
+        player.WorldUIPrefab = Blank.Prefab(BuildWorldUI);
         player.Charac = ScriptableObject.CreateInstance<PlayerStatistique>();
         Data.Populate(player.Charac, "PlayerStatistique.json");
         player.ChallengeManager = ScriptableObject.CreateInstance<ChallengeManager>();
@@ -278,6 +279,14 @@ public static partial class Scenes
         player.Collider = body;
         BuildPlayerItems(player);
         return Blank.Finish(player.gameObject).GetComponent<Player>();
+    }
+
+    // The world title card (prefab) that a returning player's arrival shows; closing it removes the whole card.
+    private static GameObject BuildWorldUI()
+    {
+        WorldEnterRoot enter = Blank.Create<WorldEnterRoot>("WorldUI");
+        enter.DestroyTarget = enter.gameObject;
+        return Blank.Finish(enter.gameObject);
     }
 
     private static void BuildLevelComponent()

@@ -95,6 +95,15 @@ public class HyperjumpTests
         Assert.Equal(3, (int)run.Save()["StoryProgression"]);
         Assert.Contains("0", ((string)run.Save()["HyperJumpAsteroids0"]).Split(',', ';'));
     }
+
+    [Fact]
+    public void AReturningPlayersHyperjumpShowsTheWorldTitle()
+    {
+        GameRun run = new GameRun("{\"BotCount\": 1, \"BestWave\": 1}").Play(File.ReadAllText("../../../../host/examples/hyperjump.txt"));
+
+        Assert.DoesNotContain("Exception", run.Output);
+        Assert.Contains("Title: World 1", run.Output);
+    }
 }
 
 public class TutorialTests
