@@ -67,6 +67,8 @@ public static partial class Scenes
         PermissionGranterAndNotificationTest screen = Blank.Create<PermissionGranterAndNotificationTest>("PermissionTest");
         screen.StatusText = Blank.Path(screen.transform, "StatusText").AddComponent<Text>();
         Blank.Finish(screen.gameObject);
+        // The pump that runs a push's bookkeeping on the main thread, as the boot scene holds one.
+        Blank.Finish(Blank.Create<MainThread>("MainThread").gameObject);
     }
 
     // The capture tool aimed at a particle system: Space plays a 2-second one-shot effect to measure its life,

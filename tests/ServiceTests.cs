@@ -113,8 +113,10 @@ public class ServiceTests
         GameRun run = new GameRun().Play(File.ReadAllText("../../../../host/examples/permission-test.txt"), "PermissionTest");
 
         Assert.Contains("StatusText: Permission granted !\nandroid.permission.RECORD_AUDIO", run.Output);
-        int pushed = run.Output.IndexOf("[notification] 0 in 172800s: Your bot misses you");
-        Assert.True(pushed > 0 && pushed < run.Output.IndexOf("[notification] all cancelled"), run.Output);
+        const string push = "[notification] 0 in 172800s: Your bot misses you";
+        int pushed = run.Output.IndexOf(push);
+        int pushedAgain = run.Output.IndexOf(push, pushed + 1);
+        Assert.True(pushed > 0 && pushedAgain > pushed && pushedAgain < run.Output.IndexOf("[notification] all cancelled"), run.Output);
         Assert.Contains("StatusText: Cancel notif", run.Output);
     }
 
