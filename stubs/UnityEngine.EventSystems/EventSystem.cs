@@ -8,17 +8,10 @@ namespace UnityEngine.EventSystems
     {
         private static readonly List<EventSystem> s_eventSystems = new List<EventSystem>();
 
-        // As in Unity: the first enabled one, unless another was made current.
+        // As in Unity: the first enabled one.
         public static EventSystem current
         {
             get { return s_eventSystems.Count > 0 ? s_eventSystems[0] : null; }
-            set
-            {
-                if (s_eventSystems.Remove(value))
-                {
-                    s_eventSystems.Insert(0, value);
-                }
-            }
         }
 
         // As the graphic raycasters: every active, enabled raycast target under no disabled Canvas and no CanvasGroup
