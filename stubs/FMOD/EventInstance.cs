@@ -45,6 +45,15 @@ namespace FMOD.Studio
             return RESULT.OK;
         }
 
+        public RESULT release()
+        {
+            if (m_state == null)
+            {
+                return RESULT.ERR_INVALID_HANDLE;
+            }
+            return RESULT.OK;
+        }
+
         public RESULT setParameterValue(string name, float value)
         {
             if (m_state == null)
