@@ -35,7 +35,7 @@ public class AudioControler : MonoBehaviour
     public void PlayMusic(string Music, int timeCode = 0)
     {
         // If the instance is still valid and has the same path, the method returns early and the
-        // track keeps playing. A different path fades the old track out before the new one starts.
+        // track keeps playing. A different path fades the old track out and releases it before the new one starts.
         if(m_curentMusic.isValid())  
         {
             if(string.Compare(this.m_musicName, Music) == 0)
@@ -43,6 +43,7 @@ public class AudioControler : MonoBehaviour
                 return;
             }    
             m_curentMusic.stop(STOP_MODE.ALLOWFADEOUT);
+            m_curentMusic.release();
         }
         this.m_musicName = Music;
         m_curentMusic = FMODUnity.RuntimeManager.CreateInstance(Music);

@@ -21,7 +21,7 @@ public class EyeRoot : MonoBehaviour
                     availableSprites.Add(i);
                 }
             }
-            eyeId = availableSprites[(int)(Random.value * availableSprites.Count)];
+            eyeId = availableSprites[Mathf.Min((int)(Random.value * availableSprites.Count), availableSprites.Count - 1)];
         }
 
         EyesSpriteRenderer.sprite = Eyes[eyeId];

@@ -156,7 +156,7 @@ public class HyperJumpAsteroidManager : MonoBehaviour
                         AsteroidCountBySquare.Add(new List<int>());
                         for (int j = 0; j < AsteroidBySquare; j++)
                         {
-                            AsteroidCountBySquare[i].Add(0);
+                            AsteroidCountBySquare[AsteroidCountBySquare.Count - 1].Add(0);
                         }
                     }
                     aIndex = AsteroidCountBySquare.Count;

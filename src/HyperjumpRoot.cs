@@ -44,6 +44,7 @@ public class HyperjumpRoot : MonoBehaviour
 
 	public void StartHyperJump ()
 	{
+		BG_Front.transform.localPosition = new Vector3 (0.0f, 0.0f, 3.0f);
 		gameObject.SetActive (true);
 		StartCoroutine (FadeInCoroutine (m_hyperJumpMaterialAlpha, m_hyperJumpMaterialOpaque, m_hyperJumpSprite));
 	}
@@ -58,6 +59,7 @@ public class HyperjumpRoot : MonoBehaviour
 
 	public void StartBossJump ()
 	{
+		BG_Front.transform.localPosition = new Vector3 (0.0f, 0.0f, 3.0f);
 		gameObject.SetActive (true);
 		StartCoroutine (FadeInCoroutine (m_bossJumpMaterialAlpha, m_bossJumpMaterialOpaque, m_bonusJumpSprite));
 	}

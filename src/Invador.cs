@@ -42,6 +42,8 @@ public class Invador : BasePowerUP
         if (!m_pressed)
             return;
         m_pressed = false;
+        if (!m_curentBullet)
+            return;
         m_curentBullet.ThrowBullet();
         m_bullets.Add(m_curentBullet);
         if (Time.realtimeSinceStartup - m_pressTimer > BigShootTreshold)

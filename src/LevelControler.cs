@@ -756,6 +756,9 @@ public class LevelControler : MonoBehaviour
 
     public void Update()
     {
+        if (m_patterns == null)
+            return;
+
         float nextPlanetY = 0;
 
         for (int i = 0; i < m_patterns.Count; i++)

@@ -11,6 +11,7 @@ public class OxygenBottle : MonoBehaviour
     public bool ConsumeOxygen = true;
 
     private float m_currentFill = 3f;
+    private bool m_warning;
 
     private FMOD.Studio.EventInstance m_warningSound;
 
@@ -29,10 +30,13 @@ public class OxygenBottle : MonoBehaviour
 
         bool active = m_currentFill < 1.5f;
 
-        if (active && !Visual.activeSelf)
+        if (active && !m_warning)
         {
+            m_warning = true;
+            m_warningSound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
             m_warningSound = FMODUnity.RuntimeManager.CreateInstance("event:/SD/Bot/SFX_Bot_Death_Warning_01");
             m_warningSound.start();
+            m_warningSound.release();
         }
 
         Visual.SetActive(active && hasReactor);
@@ -51,6 +55,7 @@ public class OxygenBottle : MonoBehaviour
     public void Refill()
     {
         m_currentFill = MaxFillAmount;
+        m_warning = false;
         Visual.SetActive(false);
     }
 

@@ -101,6 +101,7 @@ public class PadLauncher : MonoBehaviour
 
         m_gaugeSound = FMODUnity.RuntimeManager.CreateInstance("event:/SD/Bot/SFX_Bot_LaunchingJauge_01");
         m_gaugeSound.start();
+        m_gaugeSound.release();
     }
 
     public void OnFilledBonus()

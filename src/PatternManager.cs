@@ -144,7 +144,7 @@ public class PatternManager : MonoBehaviour {
 
 		List<PatternInfo> tmp = m_EligiblePatternDictionnary[power][difficulty];
 
-		int n = (int)(tmp.Count * Random.value);
+		int n = Mathf.Min((int)(tmp.Count * Random.value), tmp.Count - 1);
 		PatternInfo pInfo = tmp[n];
 		m_EligiblePatternDictionnary[power][difficulty].RemoveAt(n);
 
@@ -172,7 +172,7 @@ public class PatternManager : MonoBehaviour {
 
 		List<PatternInfo> tmp = m_eligibleConditionnalPatternDictionnary[bonus][difficulty];
 
-		int n = (int)(tmp.Count * Random.value);
+		int n = Mathf.Min((int)(tmp.Count * Random.value), tmp.Count - 1);
 		PatternInfo pInfo = tmp[n];
 		m_eligibleConditionnalPatternDictionnary[bonus][difficulty].RemoveAt(n);
 

@@ -92,8 +92,10 @@ public class Planet : MonoBehaviour, IJumperCollider
             {
                 m_planetAnimator.SetTrigger("Collid");
             }
+            StopSound();
             m_ImpactSound = RuntimeManager.CreateInstance("event:/SD/Enemy/SFX_Enemy_PlanetBomb_Charge_01");
             m_ImpactSound.start();
+            m_ImpactSound.release();
         }
     }
 

@@ -237,7 +237,7 @@ public class Player : MonoBehaviour
     {
         if (m_curentSkin != null)
         {
-            Destroy(m_curentSkin);
+            Destroy(m_curentSkin.gameObject);
         }
 
         int colorID = ObscuredPrefs.GetInt("SkinID", 0);
@@ -255,7 +255,7 @@ public class Player : MonoBehaviour
                     possibultie.Add(i);
                 }
             }
-           colorID = possibultie[(int)(UnityEngine.Random.value* possibultie.Count)];
+           colorID = possibultie[Mathf.Min((int)(UnityEngine.Random.value* possibultie.Count), possibultie.Count - 1)];
         }
 
 
@@ -908,6 +908,8 @@ public class Player : MonoBehaviour
         TimeManager.instance.SetTimeScale(1f, float.MaxValue);
         Instantiate(HyperJumpFeedback, FeetPosition.position, FeetPosition.rotation);
 
+        m_hyperFlyEvt.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        m_hyperFlyEvt.release();
         m_hyperFlyEvt = FMODUnity.RuntimeManager.CreateInstance("event:/SD/Bot/SFX_Bot_HyperFly_01");
         m_hyperFlyEvt.start();
 

@@ -39,10 +39,14 @@ public class TutoCanvas : MonoBehaviour
             Hand.SetActive(false);
       }
 
-      public void Start()
+      public IEnumerator Start()
       {
-            if (m_cameraRoot == null)
+            while (m_cameraRoot == null)
+            {
                   m_cameraRoot = FindObjectOfType<CameraRoot>();
+                  if (m_cameraRoot == null)
+                        yield return null;
+            }
 
             GetComponent<Canvas>().worldCamera = m_cameraRoot.uiCamera;
       }
@@ -52,6 +56,8 @@ public class TutoCanvas : MonoBehaviour
             if(m_player == null)
             {
                   m_player = FindObjectOfType<Player>();
+                  if (m_player == null)
+                        return;
                   m_player.LockInput(true);
             }
 

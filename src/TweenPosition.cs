@@ -38,10 +38,10 @@ public class TweenPosition : TweenBase
 
     public override void ApplyModification(float evaluation)
     {
-        // The From weight is floored at -10 and the To weight at 0, so e = 1.5 gives 1.5*To -
-        // 0.5*From, while for e below 0 the To share drops out and From is scaled by 1 - e.
+        // The weights sum to 1 and the From weight is floored at -10, so e = 1.5 gives 1.5*To -
+        // 0.5*From and e = -0.2 gives 1.2*From - 0.2*To, along the path up to e = 11.
         float m1 = Mathf.Max(1 - evaluation, -10.0f);
-        float m2 = Mathf.Max(evaluation, 0.0f);
+        float m2 = 1 - m1;
         Vector3 predTmp = To * m2 + From * m1;
         if (World)
             Target.transform.position = predTmp;
