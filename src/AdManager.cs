@@ -73,9 +73,12 @@ public class AdManager : MonoBehaviour
 
     public void ShowRewardedVideo(Action onAdSuccessFullyComplete, Action onAdFailOrSkipped, string placementName = null)
     {
-        // placementName must be the name of an AdUtils.AdType member, because Enum.Parse throws
-        // otherwise.
-        AdUtils.type = (AdUtils.AdType)Enum.Parse(typeof(AdUtils.AdType), placementName);
+        // placementName, when given, must be the name of an AdUtils.AdType member, because
+        // Enum.Parse throws otherwise; without one the type stays as it was.
+        if (placementName != null)
+        {
+            AdUtils.type = (AdUtils.AdType)Enum.Parse(typeof(AdUtils.AdType), placementName);
+        }
         // Showing a rewarded ad pushes the next interstitial back fifteen minutes.
         NextAdDate = DateTime.Now.AddMinutes(15);
 

@@ -1,7 +1,7 @@
 /*
  * Shares a screenshot of the game through a native Android share chooser. A click plays a press
  * tween, and after 0.2 real seconds it hands PostRenderCallback to the camera helper and disables
- * the button. When that callback fires, it re-enables the button, requests a screenshot into the
+ * the button. When that callback fires, it re-enables the button, writes the rendered image into the
  * persistent data folder and passes that path to the Java share plugin. Awake hides a fixed button
  * in the calendar canvas and removes this one when the stored BotCount is zero.
  */
@@ -69,9 +69,10 @@ public class FacebookButton : MonoBehaviour
 
         string outputfile = @"cosmobot.png";
 
-        ScreenCapture.CaptureScreenshot(outputfile);
-
         string localPath = Application.persistentDataPath + Path.DirectorySeparatorChar + outputfile;
+
+        // The camera's shot is written now, so the file is there when the plugin is given its path.
+        File.WriteAllBytes(localPath, snap.EncodeToPNG());
         Debug.Log("FACEBOOK.Share: " + localPath);
 
         string unityPluginName = "com.pelnerix.android.plugin.ShareManager";

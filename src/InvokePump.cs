@@ -1,7 +1,6 @@
 /*
- * Runs actions on the thread that pumps it. BeginInvoke may be called from any thread (the
- * notification work runs on the thread pool); Update, called each frame by MainThread, runs the
- * queued actions in order on the main thread.
+ * Runs actions on the thread that pumps it. BeginInvoke may be called from any thread; Update,
+ * called each frame by MainThread, runs the queued actions in order on the main thread.
  */
 using System;
 using System.Collections.Generic;

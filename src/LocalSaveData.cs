@@ -75,7 +75,7 @@ public class LocalSaveData : MonoBehaviour
                 deathAround.Add(deathPosition);
             }
         }
-        if (deathAround.Count > 15)
+        while (deathAround.Count > 15)
         {
             deathAround.RemoveAt(0);
         }

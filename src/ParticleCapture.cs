@@ -129,6 +129,8 @@ public class ParticleCapture : MonoBehaviour
         Texture2D[] atlasParts = new Texture2D[atlasMatrixSize * atlasMatrixSize];
         if (m_createAtlas && duration > 0)
         {
+            // Each atlas fills its cells from the first, whatever an earlier capture counted.
+            m_number = 0;
             for (int i=0; i<atlasParts.Length; i++)
             {
                 atlasParts[i] = new Texture2D(m_resolutionX, m_resolutionY, TextureFormat.ARGB32, false);
@@ -168,13 +170,13 @@ public class ParticleCapture : MonoBehaviour
 
                 if (!m_createAtlas)
                 {
-                    texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+                    texture.ReadPixels(new Rect(0, 0, m_resolutionX, m_resolutionY), 0, 0);
                     byte[] bytes = texture.EncodeToPNG();
                     File.WriteAllBytes(m_path + m_number.ToString() + ".png", bytes);
                 }
                 else
                 {
-                    atlasParts[m_number].ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+                    atlasParts[m_number].ReadPixels(new Rect(0, 0, m_resolutionX, m_resolutionY), 0, 0);
                 }
 
                 m_number++;
@@ -198,7 +200,7 @@ public class ParticleCapture : MonoBehaviour
                     Debug.Log("Screen = " + Screen.width + " " + Screen.height);
                     Debug.Log("Texture = " + texture.width + " " + texture.height);
 
-                    texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+                    texture.ReadPixels(new Rect(0, 0, m_resolutionX, m_resolutionY), 0, 0);
                     byte[] bytes = texture.EncodeToPNG();
                     File.WriteAllBytes(m_path + m_number.ToString() + ".png", bytes);
 
@@ -228,6 +230,7 @@ public class ParticleCapture : MonoBehaviour
 
                 texture.SetPixels(x, y, atlasParts[i].width, atlasParts[i].height, col);
                 texture.Apply();
+                Destroy(atlasParts[i]);
             }
 
             byte[] bytes = texture.EncodeToPNG();

@@ -7,7 +7,6 @@
  * complete. MainThread holds a single InvokePump and calls its Update every frame.
  */
 using System;
-using System.Threading;
 
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -138,8 +137,7 @@ public class NotificationManager
     }
 
     /// <summary>
-    /// Settings copied from PlayerPrefs before work starts, so the scheduling code, which may run
-    /// on a pool thread, does not read PlayerPrefs, which Unity allows only on the main thread.
+    /// Settings copied from PlayerPrefs before work starts; the scheduling code reads these copies.
     /// </summary>
     public static bool PushSoundEnable = false;
     public static bool PushAllowed = false;
@@ -169,8 +167,9 @@ public class NotificationManager
         PushAllowed = NotificationEnabled;
         PushSoundEnable = SoundEnabled;
         PushVibrationEnable = VibrationEnabled;
-        // Same snapshot as the synchronous version, but the work runs on a ThreadPool thread.
-        ThreadPool.QueueUserWorkItem(CalculateAndPushNotifOnThread);
+        // Same snapshot as the synchronous version, but the work runs on a later frame through the
+        // MainThread pump: the prefs, the save data and Random it reads are main-thread only.
+        MainThread.Call(CalculateAndPushNotifOnThread, null);
     }
 
     private static bool _alreadyNotifying = false;

@@ -499,7 +499,11 @@ public class PlayerStatistique : ScriptableObject
     {
         m_typeToLevel[type] = i;
         SaveStatistics();
-        LoadStatistics();
+        // During a daily challenge nothing is saved, and a reload would bring back the normal stats.
+        if (m_canSaveStats)
+        {
+            LoadStatistics();
+        }
         
     }
     public int GetUpgradeLevel(UpgradeButtonType type)

@@ -324,11 +324,12 @@ public class SaveManager : MonoBehaviour
     private void MergeDate(string key, string value)
     {
         string d =ObscuredPrefs.GetString(key, string.Empty);
-        if (string.IsNullOrEmpty(value) || string.IsNullOrEmpty(d))
+        if (string.IsNullOrEmpty(value))
         {
             return;
         }
-        DateTime v = DateTime.Parse(d);
+        // With no local date, the cloud date is kept.
+        DateTime v = string.IsNullOrEmpty(d) ? DateTime.MinValue : DateTime.Parse(d);
         DateTime maxTime = DateTime.Parse(value);
         if (maxTime > v)
         {

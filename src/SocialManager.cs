@@ -246,7 +246,7 @@ public class SocialManager : MonoBehaviour
 
     /// <summary>
     /// Merging both descriptions in turn folds both conflicting versions into the save held by
-    /// SaveManager.
+    /// SaveManager; choosing a version then lets the open request complete.
     /// </summary>
     void ResolveGameSaveConflict(IConflictResolver resolver, ISavedGameMetadata original, byte[] originalData, ISavedGameMetadata unmerged, byte[] unmergedData)
     {
@@ -257,6 +257,8 @@ public class SocialManager : MonoBehaviour
 
         // Read the cloud save
         SaveManager.instance.MergeSave(unmerged.Description);
+
+        resolver.ChooseMetadata(original);
     }
 
     public void RestoreDataFromCloud()

@@ -452,6 +452,7 @@ public class Definition : IComparable<Definition>
 		this.Key = clef;
 		this.Trad = trad;
 		this.Description = desc;
+		DateTime.TryParse(date, out this.Date);
 	}
 
 	/// <summary>

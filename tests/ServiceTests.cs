@@ -48,14 +48,15 @@ public class ServiceTests
     }
 
     [Theory]
-    [InlineData(true, "reward")]
-    [InlineData(false, "fail")]
-    public void ARewardedVideoAnswersOnALaterFrameAndGivesTheMusicBack(bool completes, string expected)
+    [InlineData(true, "reward", "Restart")]
+    [InlineData(false, "fail", "Restart")]
+    [InlineData(true, "reward", null)]
+    public void ARewardedVideoAnswersOnALaterFrameAndGivesTheMusicBack(bool completes, string expected, string placement)
     {
         string result = null;
         GameRun run = new GameRun().Do(Boot);
         AndroidBridge.RewardedVideoCompletes = completes;
-        AdManager.Instance.ShowRewardedVideo(() => result = "reward", () => result = "fail", "Restart");
+        AdManager.Instance.ShowRewardedVideo(() => result = "reward", () => result = "fail", placement);
         Assert.True(FMODUnity.RuntimeManager.GetBus("bus:/MUSIC").Muted);
 
         run.Do("wait 0.1");
@@ -130,6 +131,23 @@ public class ServiceTests
 
         string[] frames = Directory.GetFiles(Path.Combine(run.DataPath, "ScreenShots", "Sparks"), "*.png");
         Assert.Equal(4, frames.Length);
+    }
+
+    [Fact]
+    public void ASecondAtlasCaptureWritesTheAtlasAgain()
+    {
+        GameRun run = new GameRun();
+        Program.Boot(run.DataPath, "ParticleCapture");
+        typeof(ParticleCapture).GetField("m_createAtlas", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(UnityEngine.Object.FindObjectOfType<ParticleCapture>(), true);
+        ScriptRunner runner = new ScriptRunner();
+        runner.RunLines(new StringReader("wait 0.1\nkey Space\nwait 3\n"));
+        string atlas = Path.Combine(run.DataPath, "ScreenShots", "Sparks", "Sparks.png");
+        Assert.True(File.Exists(atlas));
+        File.Delete(atlas);
+
+        runner.RunLines(new StringReader("key Space\nwait 3\n"));
+
+        Assert.True(File.Exists(atlas));
     }
 
     [Theory]

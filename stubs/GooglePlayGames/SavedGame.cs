@@ -15,6 +15,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
     public interface IConflictResolver
     {
+        void ChooseMetadata(ISavedGameMetadata chosenMetadata);
     }
 
     public interface ISavedGameMetadata

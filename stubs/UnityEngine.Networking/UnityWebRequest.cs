@@ -37,5 +37,9 @@ namespace UnityEngine.Networking
             downloadHandler.m_request = new HttpGet(m_url);
             return new AsyncOperation();
         }
+
+        public void Dispose()
+        {
+        }
     }
 }

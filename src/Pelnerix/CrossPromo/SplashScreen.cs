@@ -12,6 +12,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
@@ -130,7 +131,7 @@ namespace Pelnerix.CrossPromo
             var key = CROSSPROMO_SPLASHSCREEN_LOCAL_DATA;
             var defaultValue = new SplashScreenLocalData
             {
-                LastDisplayDate = DateTime.MinValue.ToString(SplashScreenLocalData.DISPLAY_DATE_FORMAT)
+                LastDisplayDate = DateTime.MinValue.ToString(SplashScreenLocalData.DISPLAY_DATE_FORMAT, CultureInfo.InvariantCulture)
             };
             // With no saved entry, the default has LastDisplayDate at DateTime.MinValue, so the
             // interval check treats the splash as long overdue.
@@ -221,7 +222,7 @@ namespace Pelnerix.CrossPromo
                 return;
             }
 
-            if (!DateTime.TryParse(_localData.LastDisplayDate, out DateTime lastDisplayDate))
+            if (!DateTime.TryParseExact(_localData.LastDisplayDate, SplashScreenLocalData.DISPLAY_DATE_FORMAT, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime lastDisplayDate))
             {
                 throw new Exception("[CrossPromo] Failed to parse last display date from PlayerPrefs");
             }
@@ -255,6 +256,7 @@ namespace Pelnerix.CrossPromo
             yield return www.Send();
 
             var image = www.downloadHandler.data;
+            www.Dispose();
 
             // Texture2D.LoadImage resizes the texture to the decoded image, so this starting size
             // is replaced once loading succeeds.
@@ -281,7 +283,7 @@ namespace Pelnerix.CrossPromo
 
             // Local state is saved only after the Canvas is enabled, so a failed download or load
             // leaves the last display date and history unchanged.
-            _localData.LastDisplayDate = DateTime.UtcNow.ToString(SplashScreenLocalData.DISPLAY_DATE_FORMAT);
+            _localData.LastDisplayDate = DateTime.UtcNow.ToString(SplashScreenLocalData.DISPLAY_DATE_FORMAT, CultureInfo.InvariantCulture);
             // The shown game joins the history before the next pick, so it is excluded from that
             // pick unless the history is reset.
             _localData.DisplayedGames.Add(_localData.CurrentGame);
@@ -332,6 +334,7 @@ namespace Pelnerix.CrossPromo
 
 
     #region Internal Classes
+    [Serializable]
     class SplashScreenGameRemoteData
     {
         public string AppName;
