@@ -561,6 +561,17 @@ namespace UnityEngine
             s_invokes.Add(new InvokeEntry { Owner = mb, Method = method, Next = s_time + time, Rate = rate });
         }
 
+        internal static void CancelInvoke(MonoBehaviour mb, string method)
+        {
+            foreach (InvokeEntry entry in s_invokes)
+            {
+                if (entry.Owner == mb && entry.Method == method)
+                {
+                    entry.Done = true;
+                }
+            }
+        }
+
         private static void RunInvokes()
         {
             foreach (InvokeEntry entry in s_invokes.ToArray())

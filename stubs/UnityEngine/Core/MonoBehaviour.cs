@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.MonoBehaviour (Unity engine, not rebuilt): the scripts' base; lifecycle state, coroutines, InvokeRepeating.
+// Stand-in for UnityEngine.MonoBehaviour (Unity engine, not rebuilt): the scripts' base; lifecycle state, coroutines, InvokeRepeating, CancelInvoke.
 using System.Collections;
 
 namespace UnityEngine
@@ -30,6 +30,11 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.AddInvoke(this, methodName, time, repeatRate);
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            Engine.CancelInvoke(this, methodName);
         }
     }
 }
