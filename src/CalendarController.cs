@@ -109,8 +109,6 @@ public class CalendarController : MonoBehaviour
         for (var i = 0; i < 4; i++)
         {
             var weekStart = baseDate.AddDays(-7 * (quadWeek - i));
-            var now = DateTime.Now;
-            baseDate = baseDate.AddYears(now.Year - baseDate.Year);
 
             var isCurrentWeek = DateTime.Now >= weekStart && DateTime.Now < weekStart.AddDays(7);
 

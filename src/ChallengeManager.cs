@@ -43,6 +43,10 @@ public class ChallengeManager : ScriptableObject
 
                 int.TryParse(ga[2], out data);
                 Challenge c = GetChallenge(id);
+                if (c == null)
+                {
+                    continue;
+                }
                 c.curentDataCount = data;
                 c.OnStartRun();
                 m_activeChallenges.Add(c);
@@ -252,6 +256,7 @@ public class ChallengeManager : ScriptableObject
         if (c != null)
         {
             c.SetData(0);
+            SaveChallenges();
         }
     }
 

@@ -203,6 +203,7 @@ public class ChallengeUIRoot : MonoBehaviour
 	public IEnumerator ChallengeCompletRoutine()
 	{
 		m_inEnding = true;
+		m_skipped = false;
 		WaitForEndOfFrame fin = new WaitForEndOfFrame();
 
 		int starCount = m_player.ChallengeManager.StarCount;

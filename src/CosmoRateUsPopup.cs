@@ -44,7 +44,7 @@ public class CosmoRateUsPopup : MonoBehaviour
 
         yield return new WaitForSeconds(0.3f);
 
-        IsOpen = false;
+        IsOpen = true;
         TweenAlpha.AddTween(Fader.gameObject, 0, 0.75f, 0.2f).UnscaledTime = true;
 
         float goalScale = 1;

@@ -36,7 +36,7 @@ public class DailyChallengeWave  {
 		int patternCount = Difficulties.Count - 2;
 
 		List<BonusType> patternBonus = new List<BonusType> ();
-		int fuelCount = (int)(minCollectible + r.NextDouble() * (maxCollectible - minCollectible));
+		int fuelCount = Mathf.Min(patternCount, (int)(minCollectible + r.NextDouble() * (maxCollectible - minCollectible)));
 
 		int nbNoBonus = patternCount - fuelCount;
 		for (int i = 0; i < nbNoBonus; ++i) {

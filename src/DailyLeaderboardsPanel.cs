@@ -57,6 +57,8 @@ public class DailyLeaderboardsPanel : MonoBehaviour
 
     public void ClicFriends()
     {
+        if (_loading)
+            return;
         this.FriendsButton.interactable = false;
         this.WorldButton.interactable = true;
         this.RefreshLeaderboard(UserScope.FriendsOnly);
@@ -64,6 +66,8 @@ public class DailyLeaderboardsPanel : MonoBehaviour
 
     public void ClicWorld()
     {
+        if (_loading)
+            return;
         this.FriendsButton.interactable = true;
         this.WorldButton.interactable = false;
         this.RefreshLeaderboard(UserScope.Global);

@@ -223,7 +223,7 @@ public class GameOverView : MonoBehaviour
             //Unlock the restart button after the player pass the tutorial
             bool hasFirstUpgrade = player.Charac.HasFirstUpgrade();
             int costfuelTanker = player.Charac.GetUpgradesInfo(UpgradeButtonType.FUEL_TANKER)[1].Cost;
-            if (!hasFirstUpgrade && totalgold > costfuelTanker)
+            if (!hasFirstUpgrade && totalgold >= costfuelTanker)
             { RestartBtn.GetComponent<Button>().interactable = false; }
 
             bool NeedstartJump = player.Charac.NeedStartJump();
@@ -429,7 +429,7 @@ public class GameOverView : MonoBehaviour
             goldascend.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
 
             coinRunText_Daily.text = PlanetTools.GetReadableInt(goldRun);
-            CoinTotalText.text = PlanetTools.GetReadableInt(goldRun);
+            CoinTotalText_Daily.text = PlanetTools.GetReadableInt(totalgold);
 
             if (!m_skiped) { yield return new WaitForSeconds(0.25f); }
             goldascend.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);

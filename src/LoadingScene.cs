@@ -34,7 +34,7 @@ public class LoadingScene : MonoBehaviour {
 	#region LoadingScene
 	public void LoadScene (string sceneName, string loadText = "UI_LOADING") {
 		float percent = Random.value;
-		int n = (int)( percent * Datas.Count);
+		int n = Mathf.Min((int)( percent * Datas.Count), Datas.Count - 1);
 		Illu.sprite = Datas[n].Illu;
 		Desc.text = Datas[n].Description;
 		Label.text = "--" + TranslationBase.Instance.GetTranslationFor(loadText, new string[0]) + "--";
@@ -58,6 +58,7 @@ public class LoadingScene : MonoBehaviour {
 		TweenAlpha.AddTween(Group.gameObject, 1, 0, 0.3f).UnscaledTime = true;
 		yield return new WaitForSecondsRealtime (0.3f);
 		Group.blocksRaycasts = false;
+		CancelInvoke("TurnIndicator");
 	}
 
 	#endregion

@@ -69,7 +69,10 @@ public class LootboxDailyRoot : MonoBehaviour
         m_collecting = false;
         Destroy(this.Chrono.GetComponent<TweenAlpha>());
         this.Chrono.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-        GetLootBox();
+        if (!cheating)
+        {
+            GetLootBox();
+        }
     }
 
     private void GetLootBox()

@@ -9,6 +9,7 @@ public class MenuListItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
 	private ScrollRect			_scrollRect;
 	bool						_draggingToScene = false;
 	GameObject					_patch;
+	Transform					_imgParent;
 	
 	void Start()
 	{
@@ -67,6 +68,7 @@ public class MenuListItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
 		_draggingToScene = true;
 		MenuDialog md = GetComponentInParent<MenuDialog>();
 		md.DragItem = ImgItem;
+		_imgParent = ImgItem.transform.parent;
 		ImgItem.transform.SetParent(md.transform, true);
 		
 		_patch = new GameObject();
@@ -88,6 +90,7 @@ public class MenuListItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
 		_draggingToScene = false;
 		MenuDialog md = GetComponentInParent<MenuDialog>();
 		md.DragItem = null;
+		ImgItem.transform.SetParent(_imgParent, true);
 		
 		Vector3 pos = Camera.main.ScreenToWorldPoint(eventData.position);
 		RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.zero, Mathf.Infinity);

@@ -47,6 +47,8 @@ public class PlayerUIRoot : MonoBehaviour
 
 	private Player m_player;
 
+	private Coroutine m_meteorRoutine;
+
 	public void Initialise(Player player, LevelState state)
 	{
 		Lootbox.gameObject.SetActive(false);
@@ -182,7 +184,11 @@ public class PlayerUIRoot : MonoBehaviour
 		WarningRoot.GetComponent<CanvasGroup>().alpha = 0f;
 		TweenAlpha.AddTween(WarningRoot, 0f, 1f, 0.1f).UnscaledTime = true;
 		
-		StartCoroutine(MeteorEnterRoutine());
+		if (m_meteorRoutine != null)
+		{
+			StopCoroutine(m_meteorRoutine);
+		}
+		m_meteorRoutine = StartCoroutine(MeteorEnterRoutine());
 	}
 
 

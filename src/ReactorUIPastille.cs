@@ -10,7 +10,7 @@ public class ReactorUIPastille : MonoBehaviour
     {
         Vector3 directionTarget = camera.WorldToViewportPoint(target.transform.position);
 
-        Rect rectCam = new Rect(-0.05f, -0.05f, 1.05f, 1.05f);
+        Rect rectCam = new Rect(-0.05f, -0.05f, 1.1f, 1.1f);
 
         if (rectCam.Contains(directionTarget))
         {
@@ -39,6 +39,7 @@ public class ReactorUIPastille : MonoBehaviour
         
         if (LookDirection.x == 0f)
         {
+            rot = LookDirection.y < 0f ? Mathf.PI : 0f;
         }
         else
         {

@@ -58,6 +58,15 @@ public class MetaTests
     }
 
     [Fact]
+    public void ASavedChallengeNoLongerInTheListIsReplacedAtStart()
+    {
+        GameRun run = new GameRun("{\"BotCount\": 3, \"StoryProgression\": 3, \"CurentChallenge\": \"[999,0];[16,0];[4,0];\"}").Do(Boot);
+
+        Assert.DoesNotContain("Exception:", run.Output);
+        Assert.StartsWith("[16,0];[4,0];[", run.Save()["CurentChallenge"].ToString());
+    }
+
+    [Fact]
     public void TheDailyBoxDealsItsCardsAndWaitsHalfAnHour()
     {
         GameRun run = new GameRun("{\"BotCount\": 3, \"StoryProgression\": 3}").Do(Boot
@@ -188,6 +197,23 @@ public class MetaTests
         System.Array.Find(UnityEngine.Object.FindObjectsOfType<CalendarWeekItem>(), item => item.WeekText.text == "Week " + (week + 1)).OnClic();
         Assert.Equal(1, (int)run.Save()[free[(week + 1) % 3]]);
         Assert.Equal(1, (int)run.Save()[premium[(week + 1) % 3]]);
+    }
+
+    [Fact]
+    public void APageAYearBackMarksNoWeekAsTheCurrentOne()
+    {
+        new GameRun("{\"BotCount\": 3}").Do(Boot + "call DailyChallengeUIBtn.OnClic\nwait 2\ncall DailyChallengePanel.OpenCalendar\nwait 1\n"
+            + string.Concat(System.Linq.Enumerable.Repeat("call CalendarController.PreviousClic\nwait 0.5\n", 13)));
+
+        Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<CalendarWeekItem>(), item => item.SkinRoot.activeSelf);
+    }
+
+    [Fact]
+    public void TheDailyGameOverShowsTheNewGoldTotal()
+    {
+        GameRun run = new GameRun("{\"BotCount\": 1, \"Gold\": 7}").Do(Boot + "call SplashCanvas.SwitchModeDaily\nwait 3\ntap\nwait 8\ntap\nwait 16\nscreen\n");
+
+        Assert.Contains("coinRunText_Daily: 1 \n  CoinTotalText_Daily: 8 \n", run.Output);
     }
 
     [Fact]
