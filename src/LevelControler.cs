@@ -259,7 +259,7 @@ public class LevelControler : MonoBehaviour
         if (m_availablePowerups.Count == 0)
             return PowerUpType.None;
 
-        int index = (int)(UnityEngine.Random.value * m_availablePowerups.Count);
+        int index = Mathf.Min((int)(UnityEngine.Random.value * m_availablePowerups.Count), m_availablePowerups.Count - 1);
         PowerUpType result = m_availablePowerups[index];
         return result;
     }
