@@ -380,13 +380,7 @@ namespace UnityEngine
                 CallMessage(mb, "OnDisable");
             }
             StopCoroutines(mb);
-            foreach (InvokeEntry entry in s_invokes)
-            {
-                if (entry.Owner == mb)
-                {
-                    entry.Done = true;
-                }
-            }
+            CancelInvoke(mb, null);
             if (mb.m_awoken)
             {
                 CallMessage(mb, "OnDestroy");
@@ -561,11 +555,12 @@ namespace UnityEngine
             s_invokes.Add(new InvokeEntry { Owner = mb, Method = method, Next = s_time + time, Rate = rate });
         }
 
+        // Ends mb's pending invokes of method, or all of them when method is null.
         internal static void CancelInvoke(MonoBehaviour mb, string method)
         {
             foreach (InvokeEntry entry in s_invokes)
             {
-                if (entry.Owner == mb && entry.Method == method)
+                if (entry.Owner == mb && (method == null || entry.Method == method))
                 {
                     entry.Done = true;
                 }
