@@ -105,7 +105,7 @@ public class ParticleCapture : MonoBehaviour
         float step = 1f / m_framerate;
         // A fixed frame count splits the duration evenly, so 2 seconds over 40 frames gives steps
         // of 0.05 s. Otherwise the step is 1/framerate, which is about 0.033 s at 30.
-        if (m_framecount > 0) step = (float)duration / m_framecount;
+        if (m_framecount > 0) step = duration / m_framecount;
 
         int atlasMatrixSize = 0;
         Texture2D texture;
