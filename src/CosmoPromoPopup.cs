@@ -104,7 +104,7 @@ public class CosmoPromoPopup : MonoBehaviour
                 oldPrice += Purchaser.instance.GetfloatPricefor(Purchaser.s_skinAstrobot);
                 oldPrice += Purchaser.instance.GetfloatPricefor(Purchaser.s_skinLicornobot);
 
-                string price = (float) Purchaser.instance.GetfloatPricefor(promo.Product) + "";
+                string price = Purchaser.instance.GetfloatPricefor(promo.Product) + "";
                 if (NewPrice.text.Contains("."))
                 {
                     price = price.Replace(",", ".");
@@ -131,7 +131,7 @@ public class CosmoPromoPopup : MonoBehaviour
                 oldPrice += Purchaser.instance.GetfloatPricefor(Purchaser.s_skinIopBot);
                 oldPrice += Purchaser.instance.GetfloatPricefor(Purchaser.s_noxineBot);
 
-                string price = (float) Purchaser.instance.GetfloatPricefor(promo.Product) + "";
+                string price = Purchaser.instance.GetfloatPricefor(promo.Product) + "";
                 if (NewPrice.text.Contains("."))
                 {
                     price = price.Replace(",", ".");
