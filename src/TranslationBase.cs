@@ -365,8 +365,7 @@ public class EncyclopediaPages
 
     public void Add(Definition newDef)
     {
-        Definition tempDef = newDef;
-        Translation.Add(tempDef);
+        Translation.Add(newDef);
     }
 
     public Definition GetDefinitionFromKey(string key)
