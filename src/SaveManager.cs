@@ -43,9 +43,9 @@ public class SaveManager : MonoBehaviour
         SaveRequest();
     }
 
-    public void SetBool(string skinName, bool b)
+    public void SetBool(string key, bool value)
     {
-        ObscuredPrefs.SetBool(skinName, b);
+        ObscuredPrefs.SetBool(key, value);
         SaveRequest();
     }
 
