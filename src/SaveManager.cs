@@ -235,36 +235,36 @@ public class SaveManager : MonoBehaviour
 
         foreach (var state in describedStates)
         {
-            string[] bracketSeparator = state.Split('[', ']');
+            string[] bracketParts = state.Split('[', ']');
 
-            //bracketSeparator[0] est là pour dire où on est dans la sauvegarde.
-            for (int i = 1; i < bracketSeparator.Length; i++)
+            //bracketParts[0] est là pour dire où on est dans la sauvegarde.
+            for (int i = 1; i < bracketParts.Length; i++)
             {
 
-                string content = bracketSeparator[i];
+                string content = bracketParts[i];
                 if (string.IsNullOrEmpty(content))
                 {
                     continue;
                 }
-                string[] separator = content.Split(':');
-                if (separator.Length < 2 || string.Equals("CurentChallenge:", content))
+                string[] keyAndValue = content.Split(':');
+                if (keyAndValue.Length < 2 || string.Equals("CurentChallenge:", content))
                 {
                     continue;
                 }
 
-                string key = separator[0];
-                string value = separator[1];
+                string key = keyAndValue[0];
+                string value = keyAndValue[1];
 
-                if (separator.Length >= 2)
+                if (keyAndValue.Length >= 2)
                 {
-                    for (int j = 2; j < separator.Length; j++)
+                    for (int j = 2; j < keyAndValue.Length; j++)
                     {
-                        value += ":" + separator[j];
+                        value += ":" + keyAndValue[j];
                     }
                 }
 
-                Debug.Log(bracketSeparator[0] + " " + key);
-                switch (bracketSeparator[0])
+                Debug.Log(bracketParts[0] + " " + key);
+                switch (bracketParts[0])
                 {
                     case "INT":
                         MergeInt(key, value);
