@@ -58,8 +58,8 @@ public class SocialManager : MonoBehaviour
     private void Start()
     {
         Debug.Log(Social.Active);
-        int socialEnabled = PlayerPrefs.GetInt(AUTO_SOCIAL_LOGIN_DISABLED, 0);
-        if (socialEnabled == 0)
+        int autoLoginDisabled = PlayerPrefs.GetInt(AUTO_SOCIAL_LOGIN_DISABLED, 0);
+        if (autoLoginDisabled == 0)
         {
             Authenticate();
         }
