@@ -156,8 +156,8 @@ public class AdManager : MonoBehaviour
     /// <summary>
     /// Subtracts each run's duration from the budget that CanHaveInterstitial checks.
     /// </summary>
-    public void OnRunFinished(float mRunTime){
-        m_remaingEffectifPlayTime -= mRunTime;
+    public void OnRunFinished(float runTime){
+        m_remaingEffectifPlayTime -= runTime;
     }
 
     /// <summary>
