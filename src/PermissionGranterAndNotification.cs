@@ -58,15 +58,15 @@ public class NotificationManager
     /// </summary>
     public static Action<long> Daily1 = t => { LocalNotification.SendNotification(_currentIdTmp++, t, TranslationBase.Instance.GetTranslationFor("Notification_Daily_Title1"), TranslationBase.Instance.GetTranslationFor("Notification_Daily_Message1"), true, true, true); };
 
-    public static Action<long, int, int> Daily2 = (t, a, w) =>
+    public static Action<long, int, int> Daily2 = (t, enemies, wave) =>
     {
         // The enemy count and the wave are passed as string arguments to the translated message.
-        LocalNotification.SendNotification(_currentIdTmp++, t, TranslationBase.Instance.GetTranslationFor("Notification_Daily_Title2"), TranslationBase.Instance.GetTranslationFor("Notification_Daily_Message2", a.ToString(), w.ToString()), true, true, true);
+        LocalNotification.SendNotification(_currentIdTmp++, t, TranslationBase.Instance.GetTranslationFor("Notification_Daily_Title2"), TranslationBase.Instance.GetTranslationFor("Notification_Daily_Message2", enemies.ToString(), wave.ToString()), true, true, true);
     };
 
-    public static Action<long, int, int> Daily3 = (t, a, w) =>
+    public static Action<long, int, int> Daily3 = (t, enemies, wave) =>
     {
-        LocalNotification.SendNotification(_currentIdTmp++, t, TranslationBase.Instance.GetTranslationFor("Notification_Daily_Title3"), TranslationBase.Instance.GetTranslationFor("Notification_Daily_Message3", a.ToString(), w.ToString()), true, true, true);
+        LocalNotification.SendNotification(_currentIdTmp++, t, TranslationBase.Instance.GetTranslationFor("Notification_Daily_Title3"), TranslationBase.Instance.GetTranslationFor("Notification_Daily_Message3", enemies.ToString(), wave.ToString()), true, true, true);
     };
 
     public static Action<long> DailyLootBox = t =>
