@@ -323,15 +323,15 @@ public class SaveManager : MonoBehaviour
     /// </summary>
     private void MergeDate(string key, string value)
     {
-        string d =ObscuredPrefs.GetString(key, string.Empty);
+        string localValue =ObscuredPrefs.GetString(key, string.Empty);
         if (string.IsNullOrEmpty(value))
         {
             return;
         }
         // With no local date, the cloud date is kept.
-        DateTime v = string.IsNullOrEmpty(d) ? DateTime.MinValue : DateTime.Parse(d);
+        DateTime localTime = string.IsNullOrEmpty(localValue) ? DateTime.MinValue : DateTime.Parse(localValue);
         DateTime maxTime = DateTime.Parse(value);
-        if (maxTime > v)
+        if (maxTime > localTime)
         {
             ObscuredPrefs.SetString(key, value);
         }
