@@ -47,7 +47,7 @@ public class SteppedScrollPanel : MonoBehaviour
 		}
 		// A huge last position makes the first Update after release see a large move, so a drag
 		// that ends at rest is not taken for inertia that has already stopped.
-		this.m_lastX = 2.1474836E+09f;
+		this.m_lastX = int.MaxValue;
 	}
 
 	public void Update()
@@ -83,7 +83,7 @@ public class SteppedScrollPanel : MonoBehaviour
 		// This is the fallback when no item qualifies, for example with fewer than three children;
 		// Mathf.Sign returns 1 for zero.
 		int result = (direction <= 0f) ? this.m_items.Count : -1;
-		float num = 3.40282347E+38f;
+		float num = float.MaxValue;
 		if (Mathf.Abs(direction) < 1f)
 		{
 			skipDirection = true;
