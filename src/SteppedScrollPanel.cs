@@ -67,14 +67,14 @@ public class SteppedScrollPanel : MonoBehaviour
 		float x = this.Content.transform.position.x;
 		// Update calls this before storing the new x, so the difference is under 0.1, the
 		// direction filter is always waived, and the result is the plain nearest item.
-		int num = this.GetNearestId(x - this.m_lastX, false);
+		int nearestId = this.GetNearestId(x - this.m_lastX, false);
 		// The same item as at release, with a press under 0.2 s ago, counts as a flick: a leftward
 		// drag (negative x) steps one item forward and a rightward drag one item back.
-		if (this.m_curentID == num && Time.realtimeSinceStartup - this.m_pressedTime < 0.2f)
+		if (this.m_curentID == nearestId && Time.realtimeSinceStartup - this.m_pressedTime < 0.2f)
 		{
-			num = Mathf.Clamp(num - (int)Mathf.Sign((Input.mousePosition - this.m_pressedPosition).x), 1, this.m_items.Count - 1);
+			nearestId = Mathf.Clamp(nearestId - (int)Mathf.Sign((Input.mousePosition - this.m_pressedPosition).x), 1, this.m_items.Count - 1);
 		}
-		this.m_curentID = Mathf.Clamp(num, 0, this.m_items.Count - 2);
+		this.m_curentID = Mathf.Clamp(nearestId, 0, this.m_items.Count - 2);
 		this.SetStep(this.m_curentID - 1, false);
 	}
 
@@ -83,7 +83,7 @@ public class SteppedScrollPanel : MonoBehaviour
 		// This is the fallback when no item qualifies, for example with fewer than three children;
 		// Mathf.Sign returns 1 for zero.
 		int result = (direction <= 0f) ? this.m_items.Count : -1;
-		float num = float.MaxValue;
+		float nearestDistance = float.MaxValue;
 		if (Mathf.Abs(direction) < 1f)
 		{
 			skipDirection = true;
@@ -94,11 +94,11 @@ public class SteppedScrollPanel : MonoBehaviour
 			// With the filter active, item i counts only when its trailing neighbour is already
 			// past Center; for example, when moving right (direction > 0), item i counts only if
 			// item i-1 lies left of Center.
-			bool flag = (this.m_items[i - (int)Mathf.Sign(direction)].position - this.Center.transform.position).x * direction < 0f;
-			if (magnitude < num && (flag || skipDirection))
+			bool neighbourPastCenter = (this.m_items[i - (int)Mathf.Sign(direction)].position - this.Center.transform.position).x * direction < 0f;
+			if (magnitude < nearestDistance && (neighbourPastCenter || skipDirection))
 			{
 				result = i;
-				num = magnitude;
+				nearestDistance = magnitude;
 			}
 		}
 		return result;
