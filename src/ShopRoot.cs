@@ -79,17 +79,17 @@ public class ShopRoot : MonoBehaviour, ICollectionPastille
 
         TweenScale.AddTween(Root, Vector3.zero, Vector3.one * size, 0.2f, TweenTools.GetStampKeys()).UnscaledTime = true;
 
-        int id;
-        int buttonId = TabRoot.SetFirstByableSelected(out id);
-        if (buttonId >= 0)
+        int buttonId;
+        int tabId = TabRoot.SetFirstByableSelected(out buttonId);
+        if (tabId >= 0)
         {
             if (!m_hasMagnetor)
             {
-                buttonId = 0;
-                id = 3;
+                tabId = 0;
+                buttonId = 3;
             }
 
-            TabRoot.ForceClicOnId(buttonId, id);
+            TabRoot.ForceClicOnId(tabId, buttonId);
         }
         else
         {
@@ -103,10 +103,10 @@ public class ShopRoot : MonoBehaviour, ICollectionPastille
             {
                 TabRoot.NeedShowPastille(false);
                 PanelRoot.NeedShowPastille(false);
-                buttonId = 0;
-                id = 2;
+                tabId = 0;
+                buttonId = 2;
 
-                TabRoot.ForceClicOnId(buttonId, id);
+                TabRoot.ForceClicOnId(tabId, buttonId);
                 Hand.SetActive(true);
             }
         }
