@@ -157,7 +157,6 @@ public class ShopRoot : MonoBehaviour, ICollectionPastille
 
     public bool NeedShowPastille(bool hasMagnetor)
     {
-        bool needToShow = false;
         m_hasMagnetor = hasMagnetor;
         if (!hasMagnetor)
         {
@@ -170,8 +169,7 @@ public class ShopRoot : MonoBehaviour, ICollectionPastille
         Hand.SetActive(!hasMagnetor);
         CloseBtn.SetActive(hasMagnetor);
 
-        return needToShow |
-        TabRoot.NeedShowPastille(hasMagnetor) |
+        return TabRoot.NeedShowPastille(hasMagnetor) |
         PanelRoot.NeedShowPastille(hasMagnetor);
     }
 }
