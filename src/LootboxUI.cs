@@ -139,8 +139,7 @@ public class LootboxUI : MonoBehaviour
 			weightTotal += content.Weight;
 		}
 		float rand = UnityEngine.Random.value * weightTotal;
-		Comparison<LootboxContent> first = (c1, c2) => -(int)(c1.Weight - c2.Weight);
-		contents.Sort(first);
+		contents.Sort((c1, c2) => -(int)(c1.Weight - c2.Weight));
 
 		foreach (LootboxContent content in contents)
 		{
