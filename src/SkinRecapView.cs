@@ -126,8 +126,7 @@ public class SkinRecapView : MonoBehaviour
         BuyButton.transform.localScale = Vector3.one;
         PriceLabel.gameObject.SetActive(true);
         EyeUIView view = eyeObj.GetComponent<EyeUIView>();
-        Sprite visual = view.Visual.sprite;
-        Eyes.sprite = visual;
+        Eyes.sprite = view.Visual.sprite;
         m_curentEye = view.ID;
         Eyes.gameObject.SetActive(m_curentEye != 100);
         if (view.IsOwned())
