@@ -380,10 +380,7 @@ public class PlayerStatistique : ScriptableObject
     public float GetPowerUpDuration(BasePowerUP powerUp)
     {
         UpgradeButtonType type = PlanetTools.PowerUpToUpgrade(powerUp.PowerType);
-        float retour = m_typeToInfo[type][m_typeToLevel[type]].data;
-        
-
-        return retour;
+        return m_typeToInfo[type][m_typeToLevel[type]].data;
     }
 
     public void AddGold(int gold)
@@ -448,8 +445,7 @@ public class PlayerStatistique : ScriptableObject
 
     public float GetFuelStart()
     {
-        float retour = FuelStarterPerLevel[m_typeToLevel[UpgradeButtonType.FUEL_START]].data;
-        return retour;
+        return FuelStarterPerLevel[m_typeToLevel[UpgradeButtonType.FUEL_START]].data;
     }
     public float GetFuelAmplificator()
     {
