@@ -39,9 +39,9 @@ public class ExpressionPanelView : ShopPanel
         content.sizeDelta = size;
     }
 
-    public override void SetEnable(bool b)
+    public override void SetEnable(bool active)
     {
-        base.SetEnable(b);
+        base.SetEnable(active);
     }
 
     public void ForceScroll(int skinId)

@@ -77,11 +77,11 @@ public class ShopPanel : MonoBehaviour , ICollectionPastille
         return -1;
     }
 
-    public virtual void SetEnable(bool b)
+    public virtual void SetEnable(bool active)
     {
-        Group.alpha = b ? 1 : 0;
-        Group.blocksRaycasts = b;
-        Group.interactable = b;
+        Group.alpha = active ? 1 : 0;
+        Group.blocksRaycasts = active;
+        Group.interactable = active;
     }
 
 	public void CheckAchievment()

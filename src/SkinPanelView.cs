@@ -63,10 +63,10 @@ public class SkinPanelView : ShopPanel
         return 0;
     }
 
-    public override void SetEnable(bool b)
+    public override void SetEnable(bool active)
     {
-        base.SetEnable(b);
-        this.m_srollingRect.enabled = b;
+        base.SetEnable(active);
+        this.m_srollingRect.enabled = active;
     }
 
     public void ForceScroll(int skinId)
