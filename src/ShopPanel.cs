@@ -42,12 +42,12 @@ public class ShopPanel : MonoBehaviour , ICollectionPastille
 
     public bool NeedShowPastille(bool hasMagnetor)
     {
-        bool b = false;
+        bool needPastille = false;
         foreach (ShopUpgradeButton item in m_buttons)
         {
-            b |= item.NeedShowPastille(hasMagnetor) && !(item is ShopUpgradeButtonReal);
+            needPastille |= item.NeedShowPastille(hasMagnetor) && !(item is ShopUpgradeButtonReal);
         }
-        return b;
+        return needPastille;
     }
 
     public void ForceClicOnId(int i)

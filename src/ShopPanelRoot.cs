@@ -33,15 +33,15 @@ public class ShopPanelRoot : MonoBehaviour , ICollectionPastille
 
     public bool NeedShowPastille(bool hasMagnetor)
     {
-        bool b = false;
+        bool needPastille = false;
         foreach (var item in m_panel)
         {
-            b |= item.NeedShowPastille(hasMagnetor);
+            needPastille |= item.NeedShowPastille(hasMagnetor);
         }
 
         if (m_lastClickedUpgrade != null)
             ClicOnButton(m_lastClickedUpgrade);
 
-        return b;
+        return needPastille;
     }
 }

@@ -99,9 +99,9 @@ public class ShopUpgradeButton : MonoBehaviour , ICollectionPastille , IBuyableS
     public virtual bool NeedShowPastille(bool hasMagnetor)
     {
         GetComponent<Button>().interactable = hasMagnetor;
-        bool b = Byable();
-        Pastille.SetActive(b);
-        return b;
+        bool needPastille = Byable();
+        Pastille.SetActive(needPastille);
+        return needPastille;
     }
     
     public virtual bool Byable()
@@ -188,7 +188,7 @@ public class ShopUpgradeButton : MonoBehaviour , ICollectionPastille , IBuyableS
 		return true;
 	}
 
-    public void SetSelected(bool b)
+    public void SetSelected(bool selected)
     {
 		bool locked = false;
 		int currentLvl = m_player.Charac.GetUpgradeLevel(Type);
@@ -200,6 +200,6 @@ public class ShopUpgradeButton : MonoBehaviour , ICollectionPastille , IBuyableS
 
 		Visual.sprite = (locked)?LockedCadre:DefaultCadre;
 
-        SelectedItem.SetActive(b);
+        SelectedItem.SetActive(selected);
     }
 }
