@@ -491,9 +491,9 @@ public class PlayerStatistique : ScriptableObject
     {
         return PunchingPerLevel[m_typeToLevel[UpgradeButtonType.PUNCHING_LEVEL]].data;
     }
-    public void SetLevel(UpgradeButtonType type, int i)
+    public void SetLevel(UpgradeButtonType type, int level)
     {
-        m_typeToLevel[type] = i;
+        m_typeToLevel[type] = level;
         SaveStatistics();
         // During a daily challenge nothing is saved, and a reload would bring back the normal stats.
         if (m_canSaveStats)
