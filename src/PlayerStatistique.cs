@@ -380,10 +380,7 @@ public class PlayerStatistique : ScriptableObject
     public float GetPowerUpDuration(BasePowerUP powerUp)
     {
         UpgradeButtonType type = PlanetTools.PowerUpToUpgrade(powerUp.PowerType);
-        float retour = m_typeToInfo[type][m_typeToLevel[type]].data;
-        
-
-        return retour;
+        return m_typeToInfo[type][m_typeToLevel[type]].data;
     }
 
     public void AddGold(int gold)
@@ -448,8 +445,7 @@ public class PlayerStatistique : ScriptableObject
 
     public float GetFuelStart()
     {
-        float retour = FuelStarterPerLevel[m_typeToLevel[UpgradeButtonType.FUEL_START]].data;
-        return retour;
+        return FuelStarterPerLevel[m_typeToLevel[UpgradeButtonType.FUEL_START]].data;
     }
     public float GetFuelAmplificator()
     {
@@ -495,9 +491,9 @@ public class PlayerStatistique : ScriptableObject
     {
         return PunchingPerLevel[m_typeToLevel[UpgradeButtonType.PUNCHING_LEVEL]].data;
     }
-    public void SetLevel(UpgradeButtonType type, int i)
+    public void SetLevel(UpgradeButtonType type, int level)
     {
-        m_typeToLevel[type] = i;
+        m_typeToLevel[type] = level;
         SaveStatistics();
         // During a daily challenge nothing is saved, and a reload would bring back the normal stats.
         if (m_canSaveStats)

@@ -42,12 +42,12 @@ public class ShopPanel : MonoBehaviour , ICollectionPastille
 
     public bool NeedShowPastille(bool hasMagnetor)
     {
-        bool b = false;
+        bool needPastille = false;
         foreach (ShopUpgradeButton item in m_buttons)
         {
-            b |= item.NeedShowPastille(hasMagnetor) && !(item is ShopUpgradeButtonReal);
+            needPastille |= item.NeedShowPastille(hasMagnetor) && !(item is ShopUpgradeButtonReal);
         }
-        return b;
+        return needPastille;
     }
 
     public void ForceClicOnId(int i)
@@ -77,11 +77,11 @@ public class ShopPanel : MonoBehaviour , ICollectionPastille
         return -1;
     }
 
-    public virtual void SetEnable(bool b)
+    public virtual void SetEnable(bool active)
     {
-        Group.alpha = b ? 1 : 0;
-        Group.blocksRaycasts = b;
-        Group.interactable = b;
+        Group.alpha = active ? 1 : 0;
+        Group.blocksRaycasts = active;
+        Group.interactable = active;
     }
 
 	public void CheckAchievment()

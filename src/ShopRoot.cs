@@ -79,17 +79,17 @@ public class ShopRoot : MonoBehaviour, ICollectionPastille
 
         TweenScale.AddTween(Root, Vector3.zero, Vector3.one * size, 0.2f, TweenTools.GetStampKeys()).UnscaledTime = true;
 
-        int id;
-        int buttonId = TabRoot.SetFirstByableSelected(out id);
-        if (buttonId >= 0)
+        int buttonId;
+        int tabId = TabRoot.SetFirstByableSelected(out buttonId);
+        if (tabId >= 0)
         {
             if (!m_hasMagnetor)
             {
-                buttonId = 0;
-                id = 3;
+                tabId = 0;
+                buttonId = 3;
             }
 
-            TabRoot.ForceClicOnId(buttonId, id);
+            TabRoot.ForceClicOnId(tabId, buttonId);
         }
         else
         {
@@ -103,10 +103,10 @@ public class ShopRoot : MonoBehaviour, ICollectionPastille
             {
                 TabRoot.NeedShowPastille(false);
                 PanelRoot.NeedShowPastille(false);
-                buttonId = 0;
-                id = 2;
+                tabId = 0;
+                buttonId = 2;
 
-                TabRoot.ForceClicOnId(buttonId, id);
+                TabRoot.ForceClicOnId(tabId, buttonId);
                 Hand.SetActive(true);
             }
         }
@@ -157,7 +157,6 @@ public class ShopRoot : MonoBehaviour, ICollectionPastille
 
     public bool NeedShowPastille(bool hasMagnetor)
     {
-        bool needToShow = false;
         m_hasMagnetor = hasMagnetor;
         if (!hasMagnetor)
         {
@@ -170,8 +169,7 @@ public class ShopRoot : MonoBehaviour, ICollectionPastille
         Hand.SetActive(!hasMagnetor);
         CloseBtn.SetActive(hasMagnetor);
 
-        return needToShow |
-        TabRoot.NeedShowPastille(hasMagnetor) |
+        return TabRoot.NeedShowPastille(hasMagnetor) |
         PanelRoot.NeedShowPastille(hasMagnetor);
     }
 }
