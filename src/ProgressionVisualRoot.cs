@@ -34,16 +34,15 @@ public class ProgressionVisualRoot : MonoBehaviour
 	{
 		this.TopRenderer.sprite = this.MeteorSprite;
 		this.StarRoot.SetActive(false);
-		float @float = ObscuredPrefs.GetFloat("BestRun", 0f);
-		string text = PlanetTools.GetReadableInt((int)@float) + " m";
-        this.BestText.text = text;
+		float bestRun = ObscuredPrefs.GetFloat("BestRun", 0f);
+        this.BestText.text = PlanetTools.GetReadableInt((int)bestRun) + " m";
         // The saved wave plus one is the number of markers treated as reached; marker 0 always is,
         // and the last renderer is left unchanged.
-        int @int  = ObscuredPrefs.GetInt("BestWave")+1;
+        int reachedCount  = ObscuredPrefs.GetInt("BestWave")+1;
 		this.Renderers[0].sprite = this.ReachedSprite;
 		for (int i = 1; i < this.Renderers.Count-1; i++)
 		{
-			if (@int > i)
+			if (reachedCount > i)
 			{
 				this.Renderers[i].sprite = this.ReachedSprite;
 			}
@@ -53,19 +52,18 @@ public class ProgressionVisualRoot : MonoBehaviour
 			}
 		}
 		// With no best run recorded, the pointer is hidden.
-		if (@float == 0f)
+		if (bestRun == 0f)
 		{
 			this.ProgressionRoot.SetActive(false);
 		}
 		else
 		{
-			int idMin = PlanetTools.MeterfromPattern(@int - 1,0,0);
-			int idMax = PlanetTools.MeterfromPattern(@int,0,0);
+			int minMeter = PlanetTools.MeterfromPattern(reachedCount - 1,0,0);
+			int maxMeter = PlanetTools.MeterfromPattern(reachedCount,0,0);
 			// t is the fraction of the way from the current wave's starting distance to the next;
 			// bounds of 100 and 300 with a best of 250 give t = 0.75.
-			float t = 1f -  (idMax - @float) / (idMax - idMin);
-			Vector3 position = Vector3.Lerp(this.Renderers[@int-1].transform.position, this.Renderers[@int].transform.position, t);
-			this.ProgressionRoot.transform.position =position;
+			float t = 1f -  (maxMeter - bestRun) / (maxMeter - minMeter);
+			this.ProgressionRoot.transform.position = Vector3.Lerp(this.Renderers[reachedCount-1].transform.position, this.Renderers[reachedCount].transform.position, t);
 		}
 	}
 
@@ -100,8 +98,7 @@ public class ProgressionVisualRoot : MonoBehaviour
 				}
 			}
 		}
-		Vector3 position = this.Renderers[todayID].transform.position;
-		this.ProgressionRoot.transform.position = position;
+		this.ProgressionRoot.transform.position = this.Renderers[todayID].transform.position;
 	}
 
 
