@@ -448,7 +448,7 @@ public class GameOverView : MonoBehaviour
             FMOD.Studio.EventInstance boulonascend = FMODUnity.RuntimeManager.CreateInstance("event:/SD/UI/SFX_UI_Count_Lp_01");
             boulonascend.start();
 
-            float progression = ((float)player.DailyCollectibleCount / (float)collectibleCount);
+            float progression = ((float)player.DailyCollectibleCount / collectibleCount);
 
             for (int i = 0; i < 30; i++)
             {
@@ -456,7 +456,7 @@ public class GameOverView : MonoBehaviour
 
                 ProgressGauge.sizeDelta = new Vector2((progression * m_defaultProgressGauge.x) * i / 30, m_defaultProgressGauge.y);
 
-                if (((int)(((float)i / 30f) * player.DailyCollectibleCount)) >= collectibleCount / 2) { Stars[1].SetActive(true); }
+                if (((int)((i / 30f) * player.DailyCollectibleCount)) >= collectibleCount / 2) { Stars[1].SetActive(true); }
                 if (m_skiped) { break; }
                 yield return new WaitForSeconds(1f / 60f);
             }
@@ -465,7 +465,7 @@ public class GameOverView : MonoBehaviour
             if (player.DailyCollectibleCount >= collectibleCount / 2) { Stars[1].SetActive(true); }
             if (player.DailyCollectibleCount >= collectibleCount) { Stars[2].SetActive(true); }
             boulonText_Daily.text = PlanetTools.GetReadableInt(player.DailyCollectibleCount);
-            ProgressGauge.sizeDelta = new Vector2(m_defaultProgressGauge.x * ((float)player.DailyCollectibleCount / (float)collectibleCount), m_defaultProgressGauge.y);
+            ProgressGauge.sizeDelta = new Vector2(m_defaultProgressGauge.x * ((float)player.DailyCollectibleCount / collectibleCount), m_defaultProgressGauge.y);
             yield return new WaitForSeconds(0.5f);
 
             //スキンカードを公開

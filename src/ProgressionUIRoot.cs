@@ -23,7 +23,7 @@ public class ProgressionUIRoot : MonoBehaviour
 		int actualPoint = PlanetTools.MeterfromPattern(m_waveID, 0, m_patternCount);
 		int endPoint = PlanetTools.MeterfromPattern(m_waveID, m_patternCount, m_patternCount);
 
-		float ratio = (meters - actualPoint) / (float)(endPoint - actualPoint);
+		float ratio = (meters - actualPoint) / (endPoint - actualPoint);
 
 		ratio = Mathf.Clamp01(ratio);
 		
