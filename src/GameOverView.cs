@@ -469,15 +469,15 @@ public class GameOverView : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
 
             //スキンカードを公開
-            Skin m_unlockedSkin = Calendar.GetUnlockedSkin();
-            if (m_unlockedSkin != null)
+            Skin unlockedSkin = Calendar.GetUnlockedSkin();
+            if (unlockedSkin != null)
             {
-                PurchaseSaver.UnlockSkin(m_unlockedSkin.ProductName);
+                PurchaseSaver.UnlockSkin(unlockedSkin.ProductName);
 
                 CardLocker.raycastTarget = false;
                 yield return new WaitForSecondsRealtime(0.3f);
-                SkinVisual.sprite = m_unlockedSkin.IdlePSprite[0];
-                EyeSkinCard.color = m_unlockedSkin.EyeColor;
+                SkinVisual.sprite = unlockedSkin.IdlePSprite[0];
+                EyeSkinCard.color = unlockedSkin.EyeColor;
                 Card.Initialise(0);
                 CardRoot.SetActive(true);
                 CardTitle.text = TranslationBase.Instance.GetTranslationFor("NEW_SKIN");
