@@ -26,22 +26,22 @@ public class ChallengeManager : ScriptableObject
         m_activeChallenges = new List<Challenge>();
 
         StarCount = ObscuredTypes.ObscuredPrefs.GetInt("ChallengeStar", 0);
-        string s = ObscuredTypes.ObscuredPrefs.GetString("CurentChallenge", "[]");
+        string savedChallenges = ObscuredTypes.ObscuredPrefs.GetString("CurentChallenge", "[]");
         System.StringSplitOptions options = System.StringSplitOptions.RemoveEmptyEntries;
-        string[] sArray = s.Split(new[] { ';' }, options);
+        string[] entries = savedChallenges.Split(new[] { ';' }, options);
 
-        for (int i = 0; i < sArray.Length; i++)
+        for (int i = 0; i < entries.Length; i++)
         {
-            string ss = sArray[i];
-            string[] ga = ss.Split(new[] { '[', ']', ',' });
+            string entry = entries[i];
+            string[] fields = entry.Split(new[] { '[', ']', ',' });
 
 
             int id = 0;
-            if (int.TryParse(ga[1], out id))
+            if (int.TryParse(fields[1], out id))
             {
                 int data = 0;
 
-                int.TryParse(ga[2], out data);
+                int.TryParse(fields[2], out data);
                 Challenge c = GetChallenge(id);
                 if (c == null)
                 {
