@@ -153,8 +153,7 @@ public class ChallengeManager : ScriptableObject
     {
         if (level < 41)
         {
-            int res = (level - 1) / 5 + 3;
-            return res;
+            return (level - 1) / 5 + 3;
         }
         return (level - 1) / 10 + 7;
     }
