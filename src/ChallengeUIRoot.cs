@@ -213,13 +213,13 @@ public class ChallengeUIRoot : MonoBehaviour
 		for (int i = 0; i < m_cards.Count; i++)
 		{
 			ChallengeCard card = m_cards[i];
-			Challenge data = m_player.ChallengeManager.GetChallengeAt(i);
+			Challenge challenge = m_player.ChallengeManager.GetChallengeAt(i);
 			
 			yield return card.FillGauge();
 			
-			if (data.curentDataCount >= data.Data.Datatreshold)
+			if (challenge.curentDataCount >= challenge.Data.Datatreshold)
 			{
-				int rewardStarCount = data.Data.StarReward;
+				int rewardStarCount = challenge.Data.StarReward;
 				int starCountToEndShow = 0;
 				int beginLevel = m_player.ChallengeManager.GetLevel( out starCountToEndShow, starCount);
 
@@ -229,7 +229,7 @@ public class ChallengeUIRoot : MonoBehaviour
 
 				yield return card.GoldTextCoroutine();
 
-				m_player.Charac.AddGold(data.Data.RewardGold);
+				m_player.Charac.AddGold(challenge.Data.RewardGold);
 				m_player.ChallengeManager.CollectChallengeAt(i);
 				starCount = m_player.ChallengeManager.StarCount;
 				
