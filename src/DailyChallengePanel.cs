@@ -68,9 +68,9 @@ public class DailyChallengePanel : MonoBehaviour
 
         if (daily)
         {
-            var wins = 0;
-            List<int> numberedList = this.CalendarRoot.GetWeekProgression(out wins);
-            this.m_world.ProgressionRoot.BuildDaily(numberedList, wins);
+            var todayId = 0;
+            List<int> dayProgression = this.CalendarRoot.GetWeekProgression(out todayId);
+            this.m_world.ProgressionRoot.BuildDaily(dayProgression, todayId);
         }
         else
         {
