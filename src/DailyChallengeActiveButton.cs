@@ -61,13 +61,13 @@ public class DailyChallengeActiveButton : MonoBehaviour
     private IEnumerator PortalOpenCoroutine()
     {
         var wait = new WaitForEndOfFrame();
-        var initialTransform = this.portalTransform.localScale;
+        var initialScale = this.portalTransform.localScale;
         this.portalGo.SetActive(true);
         FXsUtilities.Play(FXsPortalOpen);
         float time = 0f;
         while (time < 1f)
         {
-            this.portalTransform.localScale = Vector3.LerpUnclamped(initialTransform, this.portalScale, this.portalAnimationCurve.Evaluate(time));
+            this.portalTransform.localScale = Vector3.LerpUnclamped(initialScale, this.portalScale, this.portalAnimationCurve.Evaluate(time));
             time += Time.deltaTime / this.portalAnimationDuration;
             yield return wait;
         }
