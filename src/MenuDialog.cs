@@ -13,11 +13,11 @@ public class MenuDialog : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		foreach (var obj in Sprites)
+		foreach (var sprite in Sprites)
 		{
-			var customText = Instantiate(CustoItemPrefab);
-			customText.GetComponentInChildren<Image>().sprite = obj;
-			customText.GetComponent<RectTransform>().SetParent(Content);
+			var customItem = Instantiate(CustoItemPrefab);
+			customItem.GetComponentInChildren<Image>().sprite = sprite;
+			customItem.GetComponent<RectTransform>().SetParent(Content);
 		}
 	}
 }
