@@ -62,9 +62,9 @@ public class OptionUICanvas : MonoBehaviour
         
     }
 
-    void OnLevelDebugChange(string arg0)
+    void OnLevelDebugChange(string value)
     {
-        int world = int.Parse(arg0);
+        int world = int.Parse(value);
         FindObjectOfType<LevelControler>().GoToSpecificWorld = world;
     }
         
