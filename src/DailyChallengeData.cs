@@ -41,10 +41,10 @@ public class DailyChallengeData
     private static DailyChallengeData Create(string data)
     {
         DailyChallengeData d = new DailyChallengeData();
-        string[] s = data.Split(new[] { ';' });
-        d.DateKey = s[0];
-        d.Score = int.Parse(s[1]);
-        int.TryParse(s[2], out d.StarCount);
+        string[] fields = data.Split(new[] { ';' });
+        d.DateKey = fields[0];
+        d.Score = int.Parse(fields[1]);
+        int.TryParse(fields[2], out d.StarCount);
         return d;
     }
 }
