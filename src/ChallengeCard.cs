@@ -48,7 +48,7 @@ public class ChallengeCard : MonoBehaviour
         Description.text = string.Format("CHALLENGE_{0:d3}", challenge.Data.Id);
         
         int currentData = Mathf.Clamp((!initialValue) ? challenge.curentDataCount : challenge.StartRunData, 0, challenge.Data.Datatreshold);
-        float f         = Mathf.Clamp01(((!initialValue) ? challenge.curentDataCount : challenge.StartRunData) / (float) challenge.Data.Datatreshold);
+        float fill      = Mathf.Clamp01(((!initialValue) ? challenge.curentDataCount : challenge.StartRunData) / (float) challenge.Data.Datatreshold);
         
         Counter.text    = currentData + "/" + challenge.Data.Datatreshold;
 
@@ -63,7 +63,7 @@ public class ChallengeCard : MonoBehaviour
             star.Completed.color                   = Color.white;
         }
         
-        GaugeFill.color = new Color(0, 0, f, 1);
+        GaugeFill.color = new Color(0, 0, fill, 1);
         
         Icon.sprite = m_root.GetChallengeVisual(challenge.Data.Action);
         
