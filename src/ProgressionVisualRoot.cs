@@ -24,9 +24,9 @@ public class ProgressionVisualRoot : MonoBehaviour
 			DateTime utc7Date = DailyChallengeManager.GetUTC7Date();
 			// Time left until the next midnight of the date from GetUTC7Date, shown as two-digit
 			// fields; 5 h 3 min 9 s reads 05:03:09.
-			DateTime dateTime = utc7Date.Date.AddDays(1.0);
-			TimeSpan timeSpan = dateTime - utc7Date;
-			this.BestText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", timeSpan.Hours,timeSpan.Minutes,timeSpan.Seconds);
+			DateTime nextMidnight = utc7Date.Date.AddDays(1.0);
+			TimeSpan timeLeft = nextMidnight - utc7Date;
+			this.BestText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", timeLeft.Hours,timeLeft.Minutes,timeLeft.Seconds);
 		}
 	}
 
