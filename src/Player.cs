@@ -122,7 +122,7 @@ public class Player : MonoBehaviour
 
     Vector3 m_viewportPosition;
 
-    Vector3 m_previousDirection;
+    Vector3 m_previousPosition;
 
     PlayerState m_state;
     float m_startJumpTimer;
@@ -413,7 +413,7 @@ public class Player : MonoBehaviour
             UpdateBumper();
         }
 
-        m_previousDirection = transform.position;
+        m_previousPosition = transform.position;
     }
 
     IEnumerator ResetCameraRoutine()
@@ -615,7 +615,7 @@ public class Player : MonoBehaviour
             _rigidbody.drag = 00f;
         }
 
-        Vector3 direction = -(transform.position - m_previousDirection);
+        Vector3 direction = -(transform.position - m_previousPosition);
 
         if (direction.magnitude > 0.015f)
         {
@@ -1411,7 +1411,7 @@ public class Player : MonoBehaviour
         initial_speed = -Mathf.Abs(initial_speed);
 
         Vector3 directionCurrent = current.position - transform.position;
-        Vector3 directionOld = current.position - m_previousDirection;
+        Vector3 directionOld = current.position - m_previousPosition;
 
         float cross = Vector3.Cross(directionCurrent, directionOld).z;
 
