@@ -986,9 +986,9 @@ public class Player : MonoBehaviour
         {
             FMODUnity.RuntimeManager.PlayOneShot("event:/SD/UI/SFX_UI_PowerUp_New_01");
 
-            GameObject tutoCanvas = Instantiate(WorldUIPrefab);
-            WorldEnterRoot tutoPowerUp = tutoCanvas.GetComponentInChildren<WorldEnterRoot>();
-            tutoPowerUp.Initialise(m_level.GetCurrentWave());
+            GameObject worldCanvas = Instantiate(WorldUIPrefab);
+            WorldEnterRoot worldEnterRoot = worldCanvas.GetComponentInChildren<WorldEnterRoot>();
+            worldEnterRoot.Initialise(m_level.GetCurrentWave());
 
             yield return new WaitForSeconds(0.3f);
         }
@@ -1426,8 +1426,8 @@ public class Player : MonoBehaviour
     {
         if (GetPowerType() == PowerUpType.Eclator)
         {
-            const int x = 1;
-            for (int i = 0; i < x; i++)
+            const int coinCount = 1;
+            for (int i = 0; i < coinCount; i++)
             {
                 Vector3 offset = new Vector3(UnityEngine.Random.value - 0.5f, UnityEngine.Random.value - 0.5f, 0).normalized;
                 GameObject coin = m_level.SpawnCoin(transform.position + offset * 3);
@@ -1690,28 +1690,28 @@ public class Player : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collider)
     {
-        IJumperCollider temp = collider.GetComponent<IJumperCollider>();
-        if (temp != null)
+        IJumperCollider jumperCollider = collider.GetComponent<IJumperCollider>();
+        if (jumperCollider != null)
         {
-            temp.OnCollid(this);
+            jumperCollider.OnCollid(this);
         }
     }
 
     void OnCollisionEnter2D(Collision2D collision)
     {
-        IJumperCollider temp = collision.collider.GetComponent<IJumperCollider>();
+        IJumperCollider jumperCollider = collision.collider.GetComponent<IJumperCollider>();
 
-        if (temp != null)
+        if (jumperCollider != null)
         {
-            temp.OnCollid(this);
+            jumperCollider.OnCollid(this);
         }
     }
 
-    public void OnCollectGold(int i, bool isPerfect)
+    public void OnCollectGold(int gain, bool isPerfect)
     {
         FMODUnity.RuntimeManager.PlayOneShot("event:/SD/Bot/SFX_Bot_Coin_PickUp_01");
 
-        int GoldAdded = (int)(i * CashMachine.Multiplicator);
+        int GoldAdded = (int)(gain * CashMachine.Multiplicator);
         ChallengeManager.OnCoinCollected(GoldAdded);
         RunInformation.ModifyGold(GoldAdded,isPerfect);
     }
