@@ -515,8 +515,7 @@ public class Player : MonoBehaviour
         {
             foreach (float dist in m_previousDistToGrappin)
             {
-                float dist2 = dist;
-                if (dist2 > currentDist)
+                if (dist > currentDist)
                 {
                     m_previousDistToGrappin.Add(currentDist);
                     if(m_previousDistToGrappin.Count> 10)
@@ -612,7 +611,7 @@ public class Player : MonoBehaviour
 
         if (speed < SpeedDragCancel / 2f)
         {
-            _rigidbody.drag = 00f;
+            _rigidbody.drag = 0f;
         }
 
         Vector3 direction = -(transform.position - m_previousPosition);
