@@ -41,15 +41,13 @@ public class PowerUpManager : MonoBehaviour
     public PowerUpType GetPowerUpToSpawn(Player player)
     {
         Build();
-        int res = m_patternFinished;
-
         for (int i = 0; i < Thresolds.Count; i++)
         {
             PowerupThreshold t = Thresolds[i];
             UpgradeButtonType upgradeType = PlanetTools.PowerUpToUpgrade(t.type);
             if (player.Charac.GetUpgradeLevel(upgradeType) > 0)
                 continue;
-            if (t.level < res)
+            if (t.level < m_patternFinished)
                 return Thresolds[i].type;
         }
 
