@@ -82,8 +82,8 @@ public class MicroReactor : MonoBehaviour
     {
         Vector3 direction = new Vector3(Random.value - 0.5f, Random.value - 0.5f, 0f).normalized;
 
-        var coin = Instantiate(ReactorChargeFollower, SpawnPosition + direction * 2f, Quaternion.identity);
-        coin.SetRepulse(direction, player);
+        var charger = Instantiate(ReactorChargeFollower, SpawnPosition + direction * 2f, Quaternion.identity);
+        charger.SetRepulse(direction, player);
     }
 
     public bool FirstJump(Player player)

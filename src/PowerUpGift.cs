@@ -31,8 +31,8 @@ public class PowerUpGift : MonoBehaviour, IJumperCollider
 	{
 		if(!IsHardSpawned && m_player == null)
 		{
-			var challenge = GameObject.FindGameObjectWithTag("Player");
-			m_player = challenge.GetComponent<Player>();
+			var playerObject = GameObject.FindGameObjectWithTag("Player");
+			m_player = playerObject.GetComponent<Player>();
 			if(m_player == null)
 			{
 				return;
