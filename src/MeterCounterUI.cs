@@ -103,9 +103,9 @@ public class MeterCounterUI : MonoBehaviour
         m_addPatternSize = add;
     }
 
-    public void AddMeters(int i)
+    public void AddMeters(int meters)
     {
-        m_cheatedMeters += i;
+        m_cheatedMeters += meters;
     }
 
     public void FinishedGame()

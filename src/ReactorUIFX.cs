@@ -7,9 +7,9 @@ public class ReactorUIFX : MonoBehaviour
 
 	public RectTransform RectTrans;
 
-	public void Activate(bool b)
+	public void Activate(bool active)
 	{
-		gameObject.SetActive(b);
+		gameObject.SetActive(active);
 	}
 
 	public void PlayOutFx(Vector3 origin, Vector2 maxSize)

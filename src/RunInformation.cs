@@ -97,11 +97,11 @@ public class RunInformation
         m_gold = 0;
     }
 
-    public string GetKillReason(KillReason space)
+    public string GetKillReason(KillReason reason)
     {
         string id = string.Empty;
         int planetFlavorID = (int)(UnityEngine.Random.value * 4);
-        switch (space)
+        switch (reason)
         {
             case KillReason.ASTEROID:
                 id += "GO_ASTEROID_";
