@@ -27,7 +27,7 @@ public class Deadbot : MonoBehaviour
 
         center.transform.rotation = Quaternion.Euler(euler);
 
-        Vector3 r = (m_direction * 10 + (Vector3)Random.insideUnitSphere)/ 11;
+        Vector3 r = (m_direction * 10 + Random.insideUnitSphere)/ 11;
         if (useTranslation)
         {
             transform.position += r * m_speed * Time.deltaTime;

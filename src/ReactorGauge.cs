@@ -61,6 +61,6 @@ public class ReactorGauge : MonoBehaviour
 
     public void SetColor(Color color)
     {
-        ((Graphic) StepFillReactor.GetComponent<Image>()).color = color;
+        StepFillReactor.GetComponent<Image>().color = color;
     }
 }

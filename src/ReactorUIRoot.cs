@@ -76,7 +76,7 @@ public class ReactorUIRoot : MonoBehaviour
             ReactorGauge gauge = Instantiate(SubGauge, SubGauge.transform.parent);
             gauge.gameObject.SetActive(true);
             m_instanciatedMarkers.Add(gauge);
-            float percent = 1f / (float)max;
+            float percent = 1f / max;
             gauge.Initialise(new Vector2(BGGauge.rectTransform.rect.width, percent * BGGauge.rectTransform.rect.height));
             gauge.transform.localPosition = -i*percent * (new Vector3(0,BGGauge.rectTransform.rect.height, 0));
             gauge.transform.SetAsFirstSibling();
@@ -90,7 +90,7 @@ public class ReactorUIRoot : MonoBehaviour
     {
         if (currentAmout < maxAmount)
             TweenScale.AddTween(ReactorSprite.gameObject, Vector3.one * 1.3f, Vector3.one, 0.15f);
-        float amount = (float)currentAmout;
+        float amount = currentAmout;
 
         if (m_instanciatedMarkers.Count < maxAmount / 100)
             BuildUI();
