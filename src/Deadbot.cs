@@ -27,10 +27,10 @@ public class Deadbot : MonoBehaviour
 
         center.transform.rotation = Quaternion.Euler(euler);
 
-        Vector3 r = (m_direction * 10 + Random.insideUnitSphere)/ 11;
+        Vector3 drift = (m_direction * 10 + Random.insideUnitSphere)/ 11;
         if (useTranslation)
         {
-            transform.position += r * m_speed * Time.deltaTime;
+            transform.position += drift * m_speed * Time.deltaTime;
         }
         m_direction.z = 0;
     }

@@ -8,11 +8,11 @@ public class ReactorUIPastille : MonoBehaviour
 
     public void SetTarget(Transform target, Transform player, Camera camera)
     {
-        Vector3 directionTarget = camera.WorldToViewportPoint(target.transform.position);
+        Vector3 targetViewportPoint = camera.WorldToViewportPoint(target.transform.position);
 
         Rect rectCam = new Rect(-0.05f, -0.05f, 1.1f, 1.1f);
 
-        if (rectCam.Contains(directionTarget))
+        if (rectCam.Contains(targetViewportPoint))
         {
             gameObject.SetActive(false);
         }
@@ -20,11 +20,11 @@ public class ReactorUIPastille : MonoBehaviour
         {
             gameObject.SetActive(true);
 
-            float max = Mathf.Max(Mathf.Abs(directionTarget.x - 0.5f), Mathf.Abs(directionTarget.y - 0.5f)) + 0.5f;
-            directionTarget.x = Mathf.Clamp01(((directionTarget.x - 0.5f) / max + 0.5f));
-            directionTarget.y = Mathf.Clamp01(((directionTarget.y - 0.5f) / max + 0.5f));
+            float max = Mathf.Max(Mathf.Abs(targetViewportPoint.x - 0.5f), Mathf.Abs(targetViewportPoint.y - 0.5f)) + 0.5f;
+            targetViewportPoint.x = Mathf.Clamp01(((targetViewportPoint.x - 0.5f) / max + 0.5f));
+            targetViewportPoint.y = Mathf.Clamp01(((targetViewportPoint.y - 0.5f) / max + 0.5f));
 
-            Vector3 world = camera.ViewportToWorldPoint(directionTarget);
+            Vector3 world = camera.ViewportToWorldPoint(targetViewportPoint);
             world.z = 0f;
 
             transform.position = world;
