@@ -52,7 +52,7 @@ public class CollectibleFollower : MonoBehaviour, IJumperCollider, IPowerUpCllid
             AttractionSpeed += deltaTime * 25f;
             m_lerpByTime = Mathf.Clamp01(m_lerpByTime);
 
-            m_repulseDirectop = Vector3.Lerp(m_repulseDirectop, direc, m_lerpByTime).normalized; ;
+            m_repulseDirectop = Vector3.Lerp(m_repulseDirectop, direc, m_lerpByTime).normalized;
             transform.position += m_repulseDirectop * move;
         }
 
