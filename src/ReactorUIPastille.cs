@@ -51,6 +51,6 @@ public class ReactorUIPastille : MonoBehaviour
             }
         }
 
-        return Quaternion.Euler(0f, 0f, rot * 57.29578f);
+        return Quaternion.Euler(0f, 0f, rot * Mathf.Rad2Deg);
     }
 }

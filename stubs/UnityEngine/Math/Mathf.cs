@@ -7,6 +7,7 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Infinity = float.PositiveInfinity;
+        public const float Rad2Deg = 57.29578f;
 
         public static float Abs(float f)
         {
