@@ -122,7 +122,7 @@ public class Player : MonoBehaviour
 
     Vector3 m_viewportPosition;
 
-    Vector3 m_previousDirection;
+    Vector3 m_previousPosition;
 
     PlayerState m_state;
     float m_startJumpTimer;
@@ -413,7 +413,7 @@ public class Player : MonoBehaviour
             UpdateBumper();
         }
 
-        m_previousDirection = transform.position;
+        m_previousPosition = transform.position;
     }
 
     IEnumerator ResetCameraRoutine()
@@ -515,8 +515,7 @@ public class Player : MonoBehaviour
         {
             foreach (float dist in m_previousDistToGrappin)
             {
-                float dist2 = dist;
-                if (dist2 > currentDist)
+                if (dist > currentDist)
                 {
                     m_previousDistToGrappin.Add(currentDist);
                     if(m_previousDistToGrappin.Count> 10)
@@ -612,10 +611,10 @@ public class Player : MonoBehaviour
 
         if (speed < SpeedDragCancel / 2f)
         {
-            _rigidbody.drag = 00f;
+            _rigidbody.drag = 0f;
         }
 
-        Vector3 direction = -(transform.position - m_previousDirection);
+        Vector3 direction = -(transform.position - m_previousPosition);
 
         if (direction.magnitude > 0.015f)
         {
@@ -986,9 +985,9 @@ public class Player : MonoBehaviour
         {
             FMODUnity.RuntimeManager.PlayOneShot("event:/SD/UI/SFX_UI_PowerUp_New_01");
 
-            GameObject tutoCanvas = Instantiate(WorldUIPrefab);
-            WorldEnterRoot tutoPowerUp = tutoCanvas.GetComponentInChildren<WorldEnterRoot>();
-            tutoPowerUp.Initialise(m_level.GetCurrentWave());
+            GameObject worldCanvas = Instantiate(WorldUIPrefab);
+            WorldEnterRoot worldEnterRoot = worldCanvas.GetComponentInChildren<WorldEnterRoot>();
+            worldEnterRoot.Initialise(m_level.GetCurrentWave());
 
             yield return new WaitForSeconds(0.3f);
         }
@@ -1411,7 +1410,7 @@ public class Player : MonoBehaviour
         initial_speed = -Mathf.Abs(initial_speed);
 
         Vector3 directionCurrent = current.position - transform.position;
-        Vector3 directionOld = current.position - m_previousDirection;
+        Vector3 directionOld = current.position - m_previousPosition;
 
         float cross = Vector3.Cross(directionCurrent, directionOld).z;
 
@@ -1426,8 +1425,8 @@ public class Player : MonoBehaviour
     {
         if (GetPowerType() == PowerUpType.Eclator)
         {
-            const int x = 1;
-            for (int i = 0; i < x; i++)
+            const int coinCount = 1;
+            for (int i = 0; i < coinCount; i++)
             {
                 Vector3 offset = new Vector3(UnityEngine.Random.value - 0.5f, UnityEngine.Random.value - 0.5f, 0).normalized;
                 GameObject coin = m_level.SpawnCoin(transform.position + offset * 3);
@@ -1690,28 +1689,28 @@ public class Player : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collider)
     {
-        IJumperCollider temp = collider.GetComponent<IJumperCollider>();
-        if (temp != null)
+        IJumperCollider jumperCollider = collider.GetComponent<IJumperCollider>();
+        if (jumperCollider != null)
         {
-            temp.OnCollid(this);
+            jumperCollider.OnCollid(this);
         }
     }
 
     void OnCollisionEnter2D(Collision2D collision)
     {
-        IJumperCollider temp = collision.collider.GetComponent<IJumperCollider>();
+        IJumperCollider jumperCollider = collision.collider.GetComponent<IJumperCollider>();
 
-        if (temp != null)
+        if (jumperCollider != null)
         {
-            temp.OnCollid(this);
+            jumperCollider.OnCollid(this);
         }
     }
 
-    public void OnCollectGold(int i, bool isPerfect)
+    public void OnCollectGold(int gain, bool isPerfect)
     {
         FMODUnity.RuntimeManager.PlayOneShot("event:/SD/Bot/SFX_Bot_Coin_PickUp_01");
 
-        int GoldAdded = (int)(i * CashMachine.Multiplicator);
+        int GoldAdded = (int)(gain * CashMachine.Multiplicator);
         ChallengeManager.OnCoinCollected(GoldAdded);
         RunInformation.ModifyGold(GoldAdded,isPerfect);
     }
