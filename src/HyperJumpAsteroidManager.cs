@@ -270,7 +270,7 @@ public class HyperJumpAsteroidSquare
                 aString += ",";
             }
 
-            aString += a != null && !a.Destroyed ? ((int) a.GetAsteroidType()) : 0;
+            aString += a != null && !a.Destroyed ? a.GetAsteroidType() : 0;
         }
 
         return aString;
