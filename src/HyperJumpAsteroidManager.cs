@@ -19,7 +19,7 @@ public class HyperJumpAsteroidManager : MonoBehaviour
 
     public int AsteroidBySquare = 10;
     private List<HyperJumpAsteroidSquare> Squares = new List<HyperJumpAsteroidSquare>();
-    private List<List<int>> AsteroidCountBySquare;
+    private List<List<int>> AsteroidTypesBySquare;
     private List<GameObject> _pooledAsteroids = new List<GameObject>();
     [HideInInspector]
     public float FuelPerAsteroid;
@@ -108,25 +108,25 @@ public class HyperJumpAsteroidManager : MonoBehaviour
             if (string.IsNullOrEmpty(aSave) == false)
             {
                 var aSplit = aSave.Split(';');
-                AsteroidCountBySquare = new List<List<int>>(System.Array.ConvertAll(aSplit,
+                AsteroidTypesBySquare = new List<List<int>>(System.Array.ConvertAll(aSplit,
                     delegate(string s) { return Utils.ConvertToIntArray(s, ','); }));
             }
             else
             {
-                AsteroidCountBySquare = LevelLoader.Instance.BuildSquares(world, beltCount, goldCount);
+                AsteroidTypesBySquare = LevelLoader.Instance.BuildSquares(world, beltCount, goldCount);
             }
 
             int aIndex = 0;
             int safeTime = 0;
-            while (AsteroidCountBySquare.Count < GetSquareCount())
+            while (AsteroidTypesBySquare.Count < GetSquareCount())
             {
-                if (aIndex >= AsteroidCountBySquare.Count)
+                if (aIndex >= AsteroidTypesBySquare.Count)
                 {
                     aIndex = 0;
                 }
 
                 float x = Random.value;
-                var aCount = AsteroidCountBySquare[aIndex].Count;
+                var aCount = AsteroidTypesBySquare[aIndex].Count;
                 if (aCount == 0)
                 {
                     aIndex++;
@@ -135,16 +135,16 @@ public class HyperJumpAsteroidManager : MonoBehaviour
                 }
 
                 int aChildIndex = Random.Range(0, aCount);
-                int value = AsteroidCountBySquare[aIndex][aChildIndex];
-                if (x < (1f - aCount * 0.2f) && AsteroidCountBySquare[aIndex].Count > value)
+                int value = AsteroidTypesBySquare[aIndex][aChildIndex];
+                if (x < (1f - aCount * 0.2f) && AsteroidTypesBySquare[aIndex].Count > value)
                 {
                     if (value > 0.9f)
                     {
-                        AsteroidCountBySquare[aIndex].Insert(aChildIndex, 0);
+                        AsteroidTypesBySquare[aIndex].Insert(aChildIndex, 0);
                     }
                     else
                     {
-                        AsteroidCountBySquare[aIndex].Add(0);
+                        AsteroidTypesBySquare[aIndex].Add(0);
                     }
                 }
 
@@ -153,13 +153,13 @@ public class HyperJumpAsteroidManager : MonoBehaviour
                 {
                     for (int i = 0; i < GetSquareCount(); i++)
                     {
-                        AsteroidCountBySquare.Add(new List<int>());
+                        AsteroidTypesBySquare.Add(new List<int>());
                         for (int j = 0; j < AsteroidBySquare; j++)
                         {
-                            AsteroidCountBySquare[AsteroidCountBySquare.Count - 1].Add(0);
+                            AsteroidTypesBySquare[AsteroidTypesBySquare.Count - 1].Add(0);
                         }
                     }
-                    aIndex = AsteroidCountBySquare.Count;
+                    aIndex = AsteroidTypesBySquare.Count;
                 }
             }
         }
@@ -171,14 +171,14 @@ public class HyperJumpAsteroidManager : MonoBehaviour
 
     IEnumerator EnableAsteroidRoutine()
     {
-        for (int i = 0; i < AsteroidCountBySquare.Count; i++)
+        for (int i = 0; i < AsteroidTypesBySquare.Count; i++)
         {
             HyperJumpAsteroidSquare aSquare = new HyperJumpAsteroidSquare(i, this);
             Squares.Add(aSquare);
             aSquare.XSpeed = -(5f + (Random.value * 20)) * (i % 2 - 0.5f);
             aSquare.XOffset = (Random.value - 0.5f) * (3 + CurrentWave) * 20;
 
-            var row = AsteroidCountBySquare[i];
+            var row = AsteroidTypesBySquare[i];
             aSquare.Ready = false;
 
             for (int j = 0; j < row.Count; j++)
@@ -190,7 +190,7 @@ public class HyperJumpAsteroidManager : MonoBehaviour
 
                 var aAsteroid = GetPooledAsteroid();
                 aAsteroid.SetActive(true);
-                ASTEROID_TYPE aType = AsteroidCountBySquare[i][j] <= 1.5f
+                ASTEROID_TYPE aType = AsteroidTypesBySquare[i][j] <= 1.5f
                     ? ASTEROID_TYPE.NORMAL
                     : ASTEROID_TYPE.GOLD;
                 var aLocalType = aType;
@@ -200,7 +200,7 @@ public class HyperJumpAsteroidManager : MonoBehaviour
                 }
 
                 aSquare.AddAsteroid(aAsteroid.GetComponent<HyperJumpAsteroid>(),
-                    AsteroidCountBySquare[i][j] < 0.5f, i, aType, aLocalType);
+                    AsteroidTypesBySquare[i][j] < 0.5f, i, aType, aLocalType);
             }
 
             aSquare.Ready = true;
