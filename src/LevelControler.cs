@@ -260,8 +260,7 @@ public class LevelControler : MonoBehaviour
             return PowerUpType.None;
 
         int index = Mathf.Min((int)(UnityEngine.Random.value * m_availablePowerups.Count), m_availablePowerups.Count - 1);
-        PowerUpType result = m_availablePowerups[index];
-        return result;
+        return m_availablePowerups[index];
     }
 
     public void ConsumePowerup(PowerUpType type)
@@ -750,8 +749,7 @@ public class LevelControler : MonoBehaviour
 
     public int GetProgression()
     {
-        int bestScore = m_cameraRoot.PlayerUI.MeterRoot.GetBestScore();
-        return bestScore;
+        return m_cameraRoot.PlayerUI.MeterRoot.GetBestScore();
     }
 
     public void Update()
@@ -773,10 +771,9 @@ public class LevelControler : MonoBehaviour
             }
         }
 
-        var player = m_player;
-        if (player.IsinGame() && m_curentBotCount > 0)
+        if (m_player.IsinGame() && m_curentBotCount > 0)
         {
-            m_cameraRoot.PlayerUI.SetProgressionInformation(m_currentWaveCount, m_resolvedPatternCount, player.transform.position.y, nextPlanetY, player.DailyCollectibleCount);
+            m_cameraRoot.PlayerUI.SetProgressionInformation(m_currentWaveCount, m_resolvedPatternCount, m_player.transform.position.y, nextPlanetY, m_player.DailyCollectibleCount);
         }
 
         if (m_cameraRoot.IsGameStarted() && this.m_player.IsAlive())
