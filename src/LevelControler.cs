@@ -485,19 +485,19 @@ public class LevelControler : MonoBehaviour
             {
                 MobModuleInfo module = createdPattern.MobRoot.GetComponentsInChildren<MobModuleInfo>()[i];
 
-                BaseEnemy instanciatedPlanet = Instantiate(Patterns.EnemyList[module.ID], createdPattern.transform);
-                spawnedEnemies.Add(instanciatedPlanet);
+                BaseEnemy instanciatedEnemy = Instantiate(Patterns.EnemyList[module.ID], createdPattern.transform);
+                spawnedEnemies.Add(instanciatedEnemy);
 
                 Vector3 localPosition = module.transform.localPosition;
                 localPosition.x = localPosition.x * flip;
 
-                instanciatedPlanet.transform.localPosition = localPosition;
+                instanciatedEnemy.transform.localPosition = localPosition;
 
                 Vector3 localRotation = module.transform.localRotation.eulerAngles;
                 localRotation.z = localRotation.z * flip;
 
-                instanciatedPlanet.transform.localRotation = Quaternion.Euler(localRotation);
-                instanciatedPlanet.Initialise(m_player, module.PatternID, module.MobID);
+                instanciatedEnemy.transform.localRotation = Quaternion.Euler(localRotation);
+                instanciatedEnemy.Initialise(m_player, module.PatternID, module.MobID);
 
                 Destroy(module.gameObject);
             }
@@ -514,17 +514,17 @@ public class LevelControler : MonoBehaviour
             {
                 PatternModuleInfo module = createdPattern.CoinRoot.GetComponentsInChildren<PatternModuleInfo>()[i];
 
-                var planetType = module.ID;
-                if(State == LevelState.DailyChallenge && planetType == 2) {
-					planetType = 6;
+                var collectibleID = module.ID;
+                if(State == LevelState.DailyChallenge && collectibleID == 2) {
+					collectibleID = 6;
 				}
 
-                GameObject instanciatedPlanet = Instantiate(Patterns.CollectibleList[planetType], createdPattern.transform);
+                GameObject instanciatedCollectible = Instantiate(Patterns.CollectibleList[collectibleID], createdPattern.transform);
 
                 Vector3 localPosition = module.transform.localPosition;
                 localPosition.x = localPosition.x * flip;
 
-                instanciatedPlanet.transform.localPosition = localPosition;
+                instanciatedCollectible.transform.localPosition = localPosition;
 
                 Destroy(module.gameObject);
             }
@@ -543,14 +543,14 @@ public class LevelControler : MonoBehaviour
             for (int i = 0; i < createdPattern.CoinRoot.GetComponentsInChildren<CoinModuleInfo>().Length; i++)
             {
                 CoinModuleInfo module = createdPattern.CoinRoot.GetComponentsInChildren<CoinModuleInfo>()[i];
-                GameObject instanciatedPlanet = Instantiate(Patterns.CollectibleList[module.ID], createdPattern.transform);
+                GameObject instanciatedCollectible = Instantiate(Patterns.CollectibleList[module.ID], createdPattern.transform);
 
                 Vector3 localPosition = module.transform.localPosition;
                 localPosition.x = localPosition.x * flip;
 
-                instanciatedPlanet.transform.localPosition = localPosition;
+                instanciatedCollectible.transform.localPosition = localPosition;
 
-                Coin instanciatedCoin = instanciatedPlanet.GetComponent<Coin>();
+                Coin instanciatedCoin = instanciatedCollectible.GetComponent<Coin>();
 
                 bool endPatternHint = module.PatternID >= 0 && module.CoinID == coinMaxInPattern[module.PatternID];
                 instanciatedCoin.Initialise(module.CoinID, module.PatternID, endPatternHint, GetCoinMultiplicator);
