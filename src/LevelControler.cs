@@ -281,9 +281,9 @@ public class LevelControler : MonoBehaviour
         if (m_defaultPowerUpType != PowerUpType.None)
         {
             m_defaultPowerUp.gameObject.SetActive(true);
-            PowerUpGift pud = m_defaultPowerUp.GetComponentInChildren<PowerUpGift>();
-            pud.IsHardSpawned = true;
-            pud.SetPowerUpType(m_defaultPowerUpType);
+            PowerUpGift powerUpGift = m_defaultPowerUp.GetComponentInChildren<PowerUpGift>();
+            powerUpGift.IsHardSpawned = true;
+            powerUpGift.SetPowerUpType(m_defaultPowerUpType);
         }
 
         if (State == LevelState.Endless || State == LevelState.DailyChallenge)
