@@ -91,10 +91,10 @@ public class PatternManager : MonoBehaviour {
 		if (m_EligiblePatternDictionnary[PowerUpType.None][difficulty].Count == 0)
 			m_EligiblePatternDictionnary[PowerUpType.None][difficulty] = new List<PatternInfo>(m_allPatternDictionnary[PowerUpType.None][difficulty]).ConvertAll(p => PointFToPoint(p));
 
-		List<PatternInfo> tmp = m_EligiblePatternDictionnary[PowerUpType.None][difficulty];
+		List<PatternInfo> eligiblePatterns = m_EligiblePatternDictionnary[PowerUpType.None][difficulty];
 
-		int n = random.Next(tmp.Count);
-		PatternInfo pInfo = tmp[n];
+		int n = random.Next(eligiblePatterns.Count);
+		PatternInfo pInfo = eligiblePatterns[n];
 		m_EligiblePatternDictionnary[PowerUpType.None][difficulty].RemoveAt(n);
 
 		return pInfo;
@@ -115,10 +115,10 @@ public class PatternManager : MonoBehaviour {
 		if (m_eligibleConditionnalPatternDictionnary[bonus][difficulty].Count == 0)
 			m_eligibleConditionnalPatternDictionnary[bonus][difficulty] = new List<PatternInfo>(m_conditionnalPatternDictionnary[bonus][difficulty]).ConvertAll(p => PointFToPoint(p));
 
-		List<PatternInfo> tmp = m_eligibleConditionnalPatternDictionnary[bonus][difficulty];
+		List<PatternInfo> eligiblePatterns = m_eligibleConditionnalPatternDictionnary[bonus][difficulty];
 
-        int n = random.Next(tmp.Count);
-		PatternInfo pInfo = tmp[n];
+        int n = random.Next(eligiblePatterns.Count);
+		PatternInfo pInfo = eligiblePatterns[n];
 		m_eligibleConditionnalPatternDictionnary [bonus] [difficulty].RemoveAt (n);
 
 		return pInfo;
@@ -142,10 +142,10 @@ public class PatternManager : MonoBehaviour {
 		if (m_EligiblePatternDictionnary[power][difficulty].Count == 0)
 			m_EligiblePatternDictionnary[power][difficulty] = new List<PatternInfo>(m_allPatternDictionnary[power][difficulty]).ConvertAll(p => PointFToPoint(p));
 
-		List<PatternInfo> tmp = m_EligiblePatternDictionnary[power][difficulty];
+		List<PatternInfo> eligiblePatterns = m_EligiblePatternDictionnary[power][difficulty];
 
-		int n = Mathf.Min((int)(tmp.Count * Random.value), tmp.Count - 1);
-		PatternInfo pInfo = tmp[n];
+		int n = Mathf.Min((int)(eligiblePatterns.Count * Random.value), eligiblePatterns.Count - 1);
+		PatternInfo pInfo = eligiblePatterns[n];
 		m_EligiblePatternDictionnary[power][difficulty].RemoveAt(n);
 
 		return pInfo;
@@ -170,10 +170,10 @@ public class PatternManager : MonoBehaviour {
 		if (m_eligibleConditionnalPatternDictionnary[bonus][difficulty].Count == 0)
 			m_eligibleConditionnalPatternDictionnary[bonus][difficulty] = new List<PatternInfo>(m_conditionnalPatternDictionnary[bonus][difficulty]).ConvertAll(p => PointFToPoint(p));
 
-		List<PatternInfo> tmp = m_eligibleConditionnalPatternDictionnary[bonus][difficulty];
+		List<PatternInfo> eligiblePatterns = m_eligibleConditionnalPatternDictionnary[bonus][difficulty];
 
-		int n = Mathf.Min((int)(tmp.Count * Random.value), tmp.Count - 1);
-		PatternInfo pInfo = tmp[n];
+		int n = Mathf.Min((int)(eligiblePatterns.Count * Random.value), eligiblePatterns.Count - 1);
+		PatternInfo pInfo = eligiblePatterns[n];
 		m_eligibleConditionnalPatternDictionnary[bonus][difficulty].RemoveAt(n);
 
 		return pInfo;
