@@ -21,8 +21,8 @@ public class PlanetTools : MonoBehaviour {
     /// </summary>
     public static int MeterfromPattern(int wave, int id, int wavePatternCount)
     {
-        int longWaveLength = GetPatternLength(wave, wavePatternCount);
-        return wave * wave * 1000 + id * longWaveLength;    
+        int patternLength = GetPatternLength(wave, wavePatternCount);
+        return wave * wave * 1000 + id * patternLength;    
     }
 
     /// <summary>
