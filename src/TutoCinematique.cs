@@ -14,10 +14,9 @@ public class TutoCinematique : MonoBehaviour
 
       public IEnumerator Start()
       {
-            var AB = "AB";
             var customEventAB = new Dictionary<string, object>();
             customEventAB.Add("segmentAB", (int)(UnityEngine.Random.value * 2.0f));
-            UnityEngine.Analytics.Analytics.CustomEvent(AB, customEventAB);
+            UnityEngine.Analytics.Analytics.CustomEvent("AB", customEventAB);
 
             String path = "World/World01";
             World w = Resources.Load<World>(path);
