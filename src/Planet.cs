@@ -6,7 +6,7 @@ using FMODUnity;
 public class Planet : MonoBehaviour, IJumperCollider
 {
 
-    private static int ID;
+    private static int s_nextID;
     private int _id;
 
     [Header("Tags")]
@@ -62,7 +62,7 @@ public class Planet : MonoBehaviour, IJumperCollider
 
     private void Awake()
     {
-        _id = ID++;
+        _id = s_nextID++;
         if (PlanetStyle == PlanetType.Bursting)
         {
             InitialSize = ChargeEffect.transform.localScale;
