@@ -14,12 +14,7 @@ public class WorldEnterRoot : MonoBehaviour
 	public void Initialise(int worldID)
 	{
 		RuntimeManager.PlayOneShot("event:/SD/UI/SFX_UI_Level_Name_Apparition_01", default(Vector3));
-		this.ImageTuto.sprite = Resources.Load<Sprite>(string.Concat(new string[]
-		{
-			"Textures/WorldUI",
-			"/",
-			string.Format("{0:D2}", worldID)
-		}));
+		this.ImageTuto.sprite = Resources.Load<Sprite>("Textures/WorldUI/" + string.Format("{0:D2}", worldID));
 		this.Title.text = TranslationBase.Instance.GetTranslationFor("WORLD_TITLE_" + string.Format("{0:D2}", worldID), new string[0]);
 		this.Animator.updateMode = AnimatorUpdateMode.UnscaledTime;
 		this.canvas.worldCamera = UnityEngine.Object.FindObjectOfType<CameraRoot>().uiCamera;
