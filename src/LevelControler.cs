@@ -260,8 +260,7 @@ public class LevelControler : MonoBehaviour
             return PowerUpType.None;
 
         int index = Mathf.Min((int)(UnityEngine.Random.value * m_availablePowerups.Count), m_availablePowerups.Count - 1);
-        PowerUpType result = m_availablePowerups[index];
-        return result;
+        return m_availablePowerups[index];
     }
 
     public void ConsumePowerup(PowerUpType type)
@@ -282,9 +281,9 @@ public class LevelControler : MonoBehaviour
         if (m_defaultPowerUpType != PowerUpType.None)
         {
             m_defaultPowerUp.gameObject.SetActive(true);
-            PowerUpGift pud = m_defaultPowerUp.GetComponentInChildren<PowerUpGift>();
-            pud.IsHardSpawned = true;
-            pud.SetPowerUpType(m_defaultPowerUpType);
+            PowerUpGift powerUpGift = m_defaultPowerUp.GetComponentInChildren<PowerUpGift>();
+            powerUpGift.IsHardSpawned = true;
+            powerUpGift.SetPowerUpType(m_defaultPowerUpType);
         }
 
         if (State == LevelState.Endless || State == LevelState.DailyChallenge)
@@ -486,19 +485,19 @@ public class LevelControler : MonoBehaviour
             {
                 MobModuleInfo module = createdPattern.MobRoot.GetComponentsInChildren<MobModuleInfo>()[i];
 
-                BaseEnemy instanciatedPlanet = Instantiate(Patterns.EnemyList[module.ID], createdPattern.transform);
-                spawnedEnemies.Add(instanciatedPlanet);
+                BaseEnemy instanciatedEnemy = Instantiate(Patterns.EnemyList[module.ID], createdPattern.transform);
+                spawnedEnemies.Add(instanciatedEnemy);
 
                 Vector3 localPosition = module.transform.localPosition;
                 localPosition.x = localPosition.x * flip;
 
-                instanciatedPlanet.transform.localPosition = localPosition;
+                instanciatedEnemy.transform.localPosition = localPosition;
 
                 Vector3 localRotation = module.transform.localRotation.eulerAngles;
                 localRotation.z = localRotation.z * flip;
 
-                instanciatedPlanet.transform.localRotation = Quaternion.Euler(localRotation);
-                instanciatedPlanet.Initialise(m_player, module.PatternID, module.MobID);
+                instanciatedEnemy.transform.localRotation = Quaternion.Euler(localRotation);
+                instanciatedEnemy.Initialise(m_player, module.PatternID, module.MobID);
 
                 Destroy(module.gameObject);
             }
@@ -515,17 +514,17 @@ public class LevelControler : MonoBehaviour
             {
                 PatternModuleInfo module = createdPattern.CoinRoot.GetComponentsInChildren<PatternModuleInfo>()[i];
 
-                var planetType = module.ID;
-                if(State == LevelState.DailyChallenge && planetType == 2) {
-					planetType = 6;
+                var collectibleID = module.ID;
+                if(State == LevelState.DailyChallenge && collectibleID == 2) {
+					collectibleID = 6;
 				}
 
-                GameObject instanciatedPlanet = Instantiate(Patterns.CollectibleList[planetType], createdPattern.transform);
+                GameObject instanciatedCollectible = Instantiate(Patterns.CollectibleList[collectibleID], createdPattern.transform);
 
                 Vector3 localPosition = module.transform.localPosition;
                 localPosition.x = localPosition.x * flip;
 
-                instanciatedPlanet.transform.localPosition = localPosition;
+                instanciatedCollectible.transform.localPosition = localPosition;
 
                 Destroy(module.gameObject);
             }
@@ -544,14 +543,14 @@ public class LevelControler : MonoBehaviour
             for (int i = 0; i < createdPattern.CoinRoot.GetComponentsInChildren<CoinModuleInfo>().Length; i++)
             {
                 CoinModuleInfo module = createdPattern.CoinRoot.GetComponentsInChildren<CoinModuleInfo>()[i];
-                GameObject instanciatedPlanet = Instantiate(Patterns.CollectibleList[module.ID], createdPattern.transform);
+                GameObject instanciatedCollectible = Instantiate(Patterns.CollectibleList[module.ID], createdPattern.transform);
 
                 Vector3 localPosition = module.transform.localPosition;
                 localPosition.x = localPosition.x * flip;
 
-                instanciatedPlanet.transform.localPosition = localPosition;
+                instanciatedCollectible.transform.localPosition = localPosition;
 
-                Coin instanciatedCoin = instanciatedPlanet.GetComponent<Coin>();
+                Coin instanciatedCoin = instanciatedCollectible.GetComponent<Coin>();
 
                 bool endPatternHint = module.PatternID >= 0 && module.CoinID == coinMaxInPattern[module.PatternID];
                 instanciatedCoin.Initialise(module.CoinID, module.PatternID, endPatternHint, GetCoinMultiplicator);
@@ -750,8 +749,7 @@ public class LevelControler : MonoBehaviour
 
     public int GetProgression()
     {
-        int bestScore = m_cameraRoot.PlayerUI.MeterRoot.GetBestScore();
-        return bestScore;
+        return m_cameraRoot.PlayerUI.MeterRoot.GetBestScore();
     }
 
     public void Update()
@@ -773,10 +771,9 @@ public class LevelControler : MonoBehaviour
             }
         }
 
-        var player = m_player;
-        if (player.IsinGame() && m_curentBotCount > 0)
+        if (m_player.IsinGame() && m_curentBotCount > 0)
         {
-            m_cameraRoot.PlayerUI.SetProgressionInformation(m_currentWaveCount, m_resolvedPatternCount, player.transform.position.y, nextPlanetY, player.DailyCollectibleCount);
+            m_cameraRoot.PlayerUI.SetProgressionInformation(m_currentWaveCount, m_resolvedPatternCount, m_player.transform.position.y, nextPlanetY, m_player.DailyCollectibleCount);
         }
 
         if (m_cameraRoot.IsGameStarted() && this.m_player.IsAlive())
