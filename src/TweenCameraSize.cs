@@ -49,7 +49,6 @@ public class TweenCameraSize : TweenBase {
 
         // Mathf.Lerp clamps evaluation to 0..1, so an overshooting curve still keeps the size
         // between From and To.
-        float value = Mathf.Lerp(From, To, evaluation);
-        m_camera.orthographicSize = value;
+        m_camera.orthographicSize = Mathf.Lerp(From, To, evaluation);
     }
 }

@@ -47,7 +47,6 @@ public class TweenFillAmout : TweenBase {
         // at To.
         float m1 = Mathf.Max(1 - evaluation, -10.0f);
         float m2 = Mathf.Max(evaluation, -10.0f);
-        float predTmp = To * m2 + From * m1;
-        m_imageTarget.fillAmount = predTmp;
+        m_imageTarget.fillAmount = To * m2 + From * m1;
     }
 }

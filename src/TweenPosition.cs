@@ -42,10 +42,10 @@ public class TweenPosition : TweenBase
         // 0.5*From and e = -0.2 gives 1.2*From - 0.2*To, along the path up to e = 11.
         float m1 = Mathf.Max(1 - evaluation, -10.0f);
         float m2 = 1 - m1;
-        Vector3 predTmp = To * m2 + From * m1;
+        Vector3 position = To * m2 + From * m1;
         if (World)
-            Target.transform.position = predTmp;
+            Target.transform.position = position;
         else
-            Target.transform.localPosition = predTmp;
+            Target.transform.localPosition = position;
     }
 }

@@ -48,7 +48,6 @@ public class TweenRectSize : TweenBase {
         // 1.1 gives To + 0.1*(To - From), since the weights are floored only at -10.
         float m1 = Mathf.Max(1 - evaluation, -10.0f);
         float m2 = Mathf.Max(evaluation, -10.0f);
-        Vector2 predTmp = To * m2 + From * m1;
-        m_rectTarget.sizeDelta = predTmp;
+        m_rectTarget.sizeDelta = To * m2 + From * m1;
     }
 }

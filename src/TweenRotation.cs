@@ -46,7 +46,6 @@ public class TweenRotation : TweenBase {
         // rather than from From.
         float m1 = Mathf.Max(1 - evaluation, 0f);
         float m2 = Mathf.Max(evaluation, 0f);
-        Vector3 predTmp = To * m2 + From * m1;
-        Target.transform.localRotation = Quaternion.Euler(predTmp);
+        Target.transform.localRotation = Quaternion.Euler(To * m2 + From * m1);
     }
 }

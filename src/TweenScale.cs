@@ -37,7 +37,6 @@ public class TweenScale : TweenBase
         // below 0 it is From scaled by 1 - e, because both weights are floored at 0.
         float m1 = Mathf.Max(1 - evaluation, 0f);
         float m2 = Mathf.Max(evaluation, 0f);
-        Vector3 predTmp = To * m2 + From * m1;
-        Target.transform.localScale = predTmp;
+        Target.transform.localScale = To * m2 + From * m1;
     }
 }

@@ -51,7 +51,6 @@ public class TweenScaleTime : TweenBase {
 
         // Mathf.Lerp clamps evaluation to 0..1, so the requested time scale never leaves the
         // From..To range.
-        float val = Mathf.Lerp(From, To, evaluation);
-        m_time.SetTimeScale(val, float.MaxValue);
+        m_time.SetTimeScale(Mathf.Lerp(From, To, evaluation), float.MaxValue);
     }
 }
