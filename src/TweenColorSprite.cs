@@ -12,7 +12,7 @@ public class TweenColorSprite : TweenBase
     public Color From;
     public Color To;
 
-    private SpriteRenderer m_maskable;
+    private SpriteRenderer m_sprite;
 
     public static TweenColorSprite AddTween(GameObject target, Color from, Color to, float duration)
     {
@@ -39,7 +39,7 @@ public class TweenColorSprite : TweenBase
     {
         // GetComponentInChildren checks the target first and then its descendants depth-first, so
         // when several sprites are present only the first one found is tinted.
-        m_maskable = Target.GetComponentInChildren<SpriteRenderer>();
+        m_sprite = Target.GetComponentInChildren<SpriteRenderer>();
         base.Initialise();
     }
 
@@ -48,6 +48,6 @@ public class TweenColorSprite : TweenBase
         base.ApplyModification(evaluation);
 
         // apply color
-        m_maskable.color = Color.Lerp(From, To, evaluation);
+        m_sprite.color = Color.Lerp(From, To, evaluation);
     }
 }

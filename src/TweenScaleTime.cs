@@ -11,7 +11,7 @@ public class TweenScaleTime : TweenBase {
     public float From;
     public float To;
 
-    private TimeManager m_time;
+    private TimeManager m_timeManager;
 
     public static TweenScaleTime AddTween(GameObject target, float from, float to, float duration)
     {
@@ -38,7 +38,7 @@ public class TweenScaleTime : TweenBase {
     public override void Initialise()
     {
         // The instance is read once, when AddTween calls Initialise, so it has to exist by then.
-        m_time = TimeManager.instance;
+        m_timeManager = TimeManager.instance;
         base.Initialise();
     }
 
@@ -51,6 +51,6 @@ public class TweenScaleTime : TweenBase {
 
         // Mathf.Lerp clamps evaluation to 0..1, so the requested time scale never leaves the
         // From..To range.
-        m_time.SetTimeScale(Mathf.Lerp(From, To, evaluation), float.MaxValue);
+        m_timeManager.SetTimeScale(Mathf.Lerp(From, To, evaluation), float.MaxValue);
     }
 }
