@@ -10,8 +10,7 @@ public class BorderSpeedLight : MonoBehaviour {
 	// Use this for initialization
 	public void Start () 
 	{
-		SpriteRenderer tmpsp = GetComponentInChildren<SpriteRenderer>();
-		tmpsp.transform.localPosition += new Vector3(0, Random.value * 2 - 2, 0);
+		GetComponentInChildren<SpriteRenderer>().transform.localPosition += new Vector3(0, Random.value * 2 - 2, 0);
 	}
 
 
