@@ -13,12 +13,12 @@ public class CameraTrigger : MonoBehaviour, IJumperCollider
     public bool UseZoom;
     public float CameraZoom;
 
-    protected CameraRoot _mMyCameraRootTools;
+    protected CameraRoot m_cameraRoot;
 
     protected virtual void Start()
     {
         //使用cameraroot的tag寻找到这个脚本
-        _mMyCameraRootTools = GameObject.FindGameObjectWithTag("CameraRoot").GetComponent<CameraRoot>();
+        m_cameraRoot = GameObject.FindGameObjectWithTag("CameraRoot").GetComponent<CameraRoot>();
 
     }
     /// <summary>
@@ -28,7 +28,7 @@ public class CameraTrigger : MonoBehaviour, IJumperCollider
     {
         if (TriggerType == CameraTriggerType.Trigger)
         {
-            _mMyCameraRootTools.SetTarget(CameraTarget, TriggerType, Vector3.zero);
+            m_cameraRoot.SetTarget(CameraTarget, TriggerType, Vector3.zero);
         }
     }
     /// <summary>
@@ -37,19 +37,19 @@ public class CameraTrigger : MonoBehaviour, IJumperCollider
     private void OnTriggerExit2D(Collider2D collider)
     {
         if (TriggerType == CameraTriggerType.Trigger)
-            _mMyCameraRootTools.SetTarget(collider.transform, TriggerType, Offset);
+            m_cameraRoot.SetTarget(collider.transform, TriggerType, Offset);
     }
 
     public virtual void OnCollid(Player player)
     {
         if (TriggerType == CameraTriggerType.Trigger)
-            _mMyCameraRootTools.SetTarget(CameraTarget, TriggerType, Vector3.zero);
+            m_cameraRoot.SetTarget(CameraTarget, TriggerType, Vector3.zero);
 
         if (TriggerType == CameraTriggerType.Player)
-            _mMyCameraRootTools.SetTarget(player.transform, TriggerType, Offset);
+            m_cameraRoot.SetTarget(player.transform, TriggerType, Offset);
 
         if (TriggerType == CameraTriggerType.Fix)
-            _mMyCameraRootTools.SetTarget(null, TriggerType, Vector3.zero);
+            m_cameraRoot.SetTarget(null, TriggerType, Vector3.zero);
 
         if (UseZoom)
         {
@@ -58,7 +58,7 @@ public class CameraTrigger : MonoBehaviour, IJumperCollider
             if (PlanetTools.IsIphoneX())
                 zoom += 4;
 
-            TweenCameraSize t = TweenCameraSize.AddTween(_mMyCameraRootTools.mainCamera.gameObject, _mMyCameraRootTools.mainCamera.orthographicSize, zoom, .8f);
+            TweenCameraSize t = TweenCameraSize.AddTween(m_cameraRoot.mainCamera.gameObject, m_cameraRoot.mainCamera.orthographicSize, zoom, .8f);
             t.UnscaledTime = true;
         }
     }
