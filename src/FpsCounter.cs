@@ -10,7 +10,7 @@ public class FpsCounter : MonoBehaviour
 {
     public Text fpsLabel;
 
-    List<float> fps = new List<float>();
+    List<float> frameTimes = new List<float>();
 
     public void Awake()
     {
@@ -20,22 +20,22 @@ public class FpsCounter : MonoBehaviour
     // Update is called once per frame
     void Update ()
     {
-		fps.Add(Time.unscaledDeltaTime);
+		frameTimes.Add(Time.unscaledDeltaTime);
 
-        if(fps.Count > 10)
+        if(frameTimes.Count > 10)
         {
-            float temp = 0;
+            float totalTime = 0;
 
-            for (int i = 0; i < fps.Count; i++)
+            for (int i = 0; i < frameTimes.Count; i++)
             {
-                temp += fps[i];
+                totalTime += frameTimes[i];
             }
 
             // Divides the frame count by the summed seconds, so eleven frames totalling 0.22
             // seconds show 50; unscaled time keeps a changed time scale from skewing the result.
-            fpsLabel.text = ((int)(fps.Count / temp)).ToString();
+            fpsLabel.text = ((int)(frameTimes.Count / totalTime)).ToString();
 
-            fps.Clear();
+            frameTimes.Clear();
         }
 	}
 }
