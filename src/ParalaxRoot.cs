@@ -69,16 +69,16 @@ public class ParalaxRoot : MonoBehaviour
 		{
 			this.m_cameraRoot = GameObject.FindGameObjectWithTag("CameraRoot").GetComponent<CameraRoot>();
 		}
-		float num = 0.1f;
+		float margin = 0.1f;
 		// A factor of 0 leaves the layer fixed in the world, 1 carries it with the camera so it
 		// looks still on screen, and negative values move it against the camera; a factor of 0.5
 		// with the camera 20 units up gives a 10-unit shift.
-		Vector3 vector = this.m_initialPosition + (this.m_cameraRoot.transform.position - this.m_initialCamPosition) * this.ParalaxFactor;
+		Vector3 layerPosition = this.m_initialPosition + (this.m_cameraRoot.transform.position - this.m_initialCamPosition) * this.ParalaxFactor;
 		if (this.ParalaxXFix)
 		{
-			vector.x = this.m_cameraRoot.transform.position.x;
+			layerPosition.x = this.m_cameraRoot.transform.position.x;
 		}
-		base.transform.position = vector;
+		base.transform.position = layerPosition;
 		// Only permanent layers recycle their sprites.
 		if (!this.IsPermanent)
 		{
@@ -89,7 +89,7 @@ public class ParalaxRoot : MonoBehaviour
 			SpriteRenderer spriteRenderer = this.m_renderers[i];
 			// A sprite whose right edge is more than 0.1 viewport widths past the left edge is
 			// moved off the right side.
-			if (this.m_cameraRoot.mainCamera.WorldToViewportPoint(spriteRenderer.bounds.max).x < -num)
+			if (this.m_cameraRoot.mainCamera.WorldToViewportPoint(spriteRenderer.bounds.max).x < -margin)
 			{
 				Vector3 position = this.m_renderers[i].transform.position;
 				if (!this.LinkedItems)
@@ -108,36 +108,36 @@ public class ParalaxRoot : MonoBehaviour
 			}
 			// In the mirror case, a sprite fully past the right edge moves to just left of the
 			// view, or before the next sprite in the ring.
-			if (this.m_cameraRoot.mainCamera.WorldToViewportPoint(spriteRenderer.bounds.min).x > 1f + num)
+			if (this.m_cameraRoot.mainCamera.WorldToViewportPoint(spriteRenderer.bounds.min).x > 1f + margin)
 			{
-				Vector3 position3 = this.m_renderers[i].transform.position;
+				Vector3 position = this.m_renderers[i].transform.position;
 				if (!this.LinkedItems)
 				{
-					position3.x = this.m_cameraRoot.mainCamera.ViewportToWorldPoint(Vector3.zero).x - spriteRenderer.bounds.extents.x;
+					position.x = this.m_cameraRoot.mainCamera.ViewportToWorldPoint(Vector3.zero).x - spriteRenderer.bounds.extents.x;
 				}
 				else
 				{
-					int index2 = (i + 1) % this.m_renderers.Count;
-					position3 = spriteRenderer.transform.position;
-					position3.x = this.m_renderers[index2].bounds.min.x - spriteRenderer.bounds.extents.x;
+					int index = (i + 1) % this.m_renderers.Count;
+					position = spriteRenderer.transform.position;
+					position.x = this.m_renderers[index].bounds.min.x - spriteRenderer.bounds.extents.x;
 				}
-				spriteRenderer.transform.position = position3;
+				spriteRenderer.transform.position = position;
 			}
 			// Vertical wrapping ignores the linked layout and only places the sprite just outside
 			// the opposite edge.
 			if (this.IsYPermanent)
 			{
-				if (this.m_cameraRoot.mainCamera.WorldToViewportPoint(spriteRenderer.bounds.max).y < -num)
+				if (this.m_cameraRoot.mainCamera.WorldToViewportPoint(spriteRenderer.bounds.max).y < -margin)
 				{
-					Vector3 position5 = this.m_renderers[i].transform.position;
-					position5.y = this.m_cameraRoot.mainCamera.ViewportToWorldPoint(Vector3.one).y + spriteRenderer.bounds.extents.y;
-					spriteRenderer.transform.position = position5;
+					Vector3 position = this.m_renderers[i].transform.position;
+					position.y = this.m_cameraRoot.mainCamera.ViewportToWorldPoint(Vector3.one).y + spriteRenderer.bounds.extents.y;
+					spriteRenderer.transform.position = position;
 				}
-				if (this.m_cameraRoot.mainCamera.WorldToViewportPoint(spriteRenderer.bounds.min).y > 1f + num)
+				if (this.m_cameraRoot.mainCamera.WorldToViewportPoint(spriteRenderer.bounds.min).y > 1f + margin)
 				{
-					Vector3 position6 = this.m_renderers[i].transform.position;
-					position6.y = this.m_cameraRoot.mainCamera.ViewportToWorldPoint(Vector3.zero).y - spriteRenderer.bounds.extents.y;
-					spriteRenderer.transform.position = position6;
+					Vector3 position = this.m_renderers[i].transform.position;
+					position.y = this.m_cameraRoot.mainCamera.ViewportToWorldPoint(Vector3.zero).y - spriteRenderer.bounds.extents.y;
+					spriteRenderer.transform.position = position;
 				}
 			}
 		}
