@@ -30,36 +30,36 @@ public class RandomDecorControl : MonoBehaviour
 		{
 			this.m_spriteRenderer.sortingLayerName = "Front";
 		}
-		float num = 1f;
+		float direction = 1f;
 		if (this.m_randomDirection)
 		{
 			// A random ±1 mirrors the sprite and its drift; Mathf.Sign(0) yields 1.
-			num = Mathf.Sign(UnityEngine.Random.value - 0.5f);
+			direction = Mathf.Sign(UnityEngine.Random.value - 0.5f);
 		}
 		// Pieces with larger factors shrink and slow: a factor of 0.25 gives three quarters of the
 		// size and speed, and a factor of -0.5 gives one and a half times.
-		float num2 = 1f - this.m_paralax.ParalaxFactor;
+		float scale = 1f - this.m_paralax.ParalaxFactor;
 		Vector3 localScale = base.transform.localScale;
-		localScale.x *= num;
-		base.transform.localScale = localScale * num2;
-		this.m_speed.x = this.m_speed.x * num;
-		this.m_speed *= num2;
+		localScale.x *= direction;
+		base.transform.localScale = localScale * scale;
+		this.m_speed.x = this.m_speed.x * direction;
+		this.m_speed *= scale;
 		float orthographicSize = this.m_camera.orthographicSize;
-		Vector3 vector = patternPosition;
+		Vector3 position = patternPosition;
 		// The horizontal spread uses the camera's orthographic half-height as its range.
-		vector.x += UnityEngine.Random.Range(-orthographicSize, orthographicSize);
-		vector.y += UnityEngine.Random.Range(0f, patternYSize);
+		position.x += UnityEngine.Random.Range(-orthographicSize, orthographicSize);
+		position.y += UnityEngine.Random.Range(0f, patternYSize);
 		// Depth scales with the factor, so background pieces sit behind and foreground pieces in
 		// front.
-		vector.z = this.m_paralax.ParalaxFactor * AmbianceManager.parallaxZDistance;
-		this.m_visualTransform.position = vector;
+		position.z = this.m_paralax.ParalaxFactor * AmbianceManager.parallaxZDistance;
+		this.m_visualTransform.position = position;
 	}
 
 	private void Update()
 	{
-		bool flag = this.CheckIfOutOfScreen();
-		this.m_paralax.enabled = flag;
-		if (flag)
+		bool onScreen = this.CheckIfOnScreen();
+		this.m_paralax.enabled = onScreen;
+		if (onScreen)
 		{
 			this.m_visualTransform.position -= new Vector3(this.m_speed.x, this.m_speed.y, 0f) * Time.deltaTime;
 		}
@@ -70,18 +70,18 @@ public class RandomDecorControl : MonoBehaviour
 	/// around the camera; pieces past either side or below are destroyed, and pieces still above
 	/// are kept but idle.
 	/// </summary>
-	private bool CheckIfOutOfScreen()
+	private bool CheckIfOnScreen()
 	{
 		Vector3 position = this.m_visualTransform.position;
-		Vector3 position2 = this.m_cameraTransform.position; Vector2 vector = (Vector3)this.m_spriteRenderer.bounds.size;
-		vector.x += this.m_camera.orthographicSize;
-		vector.y += this.m_camera.orthographicSize;
-		if (position.x < position2.x - vector.x || position.x > position2.x + vector.x || position.y < position2.y - vector.y)
+		Vector3 cameraPosition = this.m_cameraTransform.position; Vector2 margin = this.m_spriteRenderer.bounds.size;
+		margin.x += this.m_camera.orthographicSize;
+		margin.y += this.m_camera.orthographicSize;
+		if (position.x < cameraPosition.x - margin.x || position.x > cameraPosition.x + margin.x || position.y < cameraPosition.y - margin.y)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 			return false;
 		}
-		if (position.y > position2.y + vector.y)
+		if (position.y > cameraPosition.y + margin.y)
 		{
 			return false;
 		}
