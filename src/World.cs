@@ -88,15 +88,15 @@ public class World : MonoBehaviour
 	{
 		// Integer Random.Range excludes its maximum, so the +1 makes SpawnMax reachable; a min of
 		// 2 and max of 4 yields 2, 3 or 4 pieces.
-		int num = UnityEngine.Random.Range(decor.SpawnMin, decor.SpawnMax + 1);
+		int count = UnityEngine.Random.Range(decor.SpawnMin, decor.SpawnMax + 1);
 		Vector3 position = info.transform.position;
 		// The pattern end's local height bounds how far above the pattern's origin the pieces may
 		// start.
-		float y = info.EndTarget.localPosition.y;
-		for (int i = 0; i < num; i++)
+		float patternYSize = info.EndTarget.localPosition.y;
+		for (int i = 0; i < count; i++)
 		{
 			RandomDecorControl randomDecorControl = UnityEngine.Object.Instantiate<RandomDecorControl>(decor.Prefab[UnityEngine.Random.Range(0, decor.Prefab.Length)], base.transform);
-			randomDecorControl.SetLayer(decor.ParalaxFactorMin, decor.ParalaxFactorMax, position, y);
+			randomDecorControl.SetLayer(decor.ParalaxFactorMin, decor.ParalaxFactorMax, position, patternYSize);
 		}
 	}
 
