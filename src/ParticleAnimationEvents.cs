@@ -72,9 +72,9 @@ public class ParticleAnimationEvents : MonoBehaviour {
         
         for (int i = 0; i < size; i++)
         {
-            int ent_size = pSystems[i].emitters.Length;
+            int emitterCount = pSystems[i].emitters.Length;
 
-            for (int j = 0; j < ent_size; j++)
+            for (int j = 0; j < emitterCount; j++)
             {
                 // The false argument limits the check to the emitter itself, so child systems
                 // count only if they are listed in a group.
